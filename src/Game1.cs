@@ -1,0 +1,331 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Net;
+using Microsoft.Xna.Framework.Storage;
+using System.IO;
+using System.Xml.Serialization;
+using System.Threading;
+using MenuBGBlur;
+
+namespace adrift
+{
+	/// <summary>
+	/// Carries one serialized int; XmlSerializer needs the public parameterless constructor.
+	/// </summary>
+	public class BLAH
+	{
+		public int count;
+
+		public BLAH()
+		{
+		}
+	}
+
+    /// <summary>
+    /// This is the main type for your game
+    /// </summary>
+    public class Game1 : Microsoft.Xna.Framework.Game, ILoadingMessage
+    {
+        GraphicsDeviceManager aGraphics;
+
+//loading screen
+     
+        GraphicsDevice graphicsDevice;
+        SpriteBatch spriteBatch;
+        Texture2D loadingText;
+        Vector2 loadingTextLocation;
+        Texture2D loadingCircle;
+        Vector2 loadingCircleLocation;
+        float loadingCircleAngle;
+        Vector2 loadingCircleRotationCenter;
+        Color white;
+        Texture2D loadingHead;
+        Vector2 loadingHeadLocation;
+        Thread backgroundThread;
+        EventWaitHandle backgroundThreadExit;
+        GameTime loadStartTime;
+        bool[] loadComplete;
+        float[] timeWhenCompleted;
+
+        UserControl users;
+        GameStateManager gmp;
+        MenuManager menu;
+              
+        /// <summary>
+        /// Sets the back buffer only when the default adapter lists a mode of exactly that width
+        /// and height; returns false otherwise and leaves the settings unchanged.
+        /// </summary>
+        bool InitGraphicsMode(GraphicsDeviceManager graphics, int iWidth, int iHeight)
+        {
+            DisplayModeCollection modes = GraphicsAdapter.DefaultAdapter.SupportedDisplayModes;
+            foreach (var displayMode in modes)
+            {
+                if (displayMode.Width != iWidth || displayMode.Height != iHeight)
+                    continue;
+
+                graphics.PreferredBackBufferWidth = iWidth;
+                graphics.PreferredBackBufferHeight = iHeight;
+
+                return true;
+            }
+
+            return false;
+        }
+
+
+        public Game1()
+        {
+            aGraphics = new GraphicsDeviceManager(this); 
+            aGraphics.IsFullScreen = true;
+            aGraphics.PreferredBackBufferWidth = 1280;
+            aGraphics.PreferredBackBufferHeight = 720;
+
+            aGraphics.PreferMultiSampling = true;
+            aGraphics.SynchronizeWithVerticalRetrace = false;
+
+            // These parameters are never handed to the device, so they have no effect on it.
+            PresentationParameters pp = new PresentationParameters();
+            
+            pp.IsFullScreen = false;
+            Content.RootDirectory = "Content";
+            // Variable time step with vsync off lets frames run as fast as the machine allows.
+            this.IsFixedTimeStep = false;
+
+            Components.Add(new Microsoft.Xna.Framework.GamerServices.GamerServicesComponent(this));
+
+            Services.AddService(typeof(ILoadingMessage), this);
+            
+            
+       
+        }
+
+        
+        protected override void Initialize()
+        {
+            graphicsDevice = aGraphics.GraphicsDevice;
+
+            spriteBatch = new SpriteBatch(graphicsDevice);
+            // The loading animation thread starts before the managers are created, so it draws
+            // while their setup runs.
+            backgroundThread = new Thread(new ThreadStart(this.BackgroundWorkerThread));
+            backgroundThreadExit = new ManualResetEvent(false);
+            backgroundThread.Start();
+
+            // One completion flag per loading object; ExitLoadingThread indexes it by ObjectID,
+            // which must be 0 to 3.
+            loadComplete = new bool[4];
+            timeWhenCompleted = new float[4];
+            
+       
+            users = new UserControl(this);
+            gmp = new GameStateManager(this, aGraphics);
+            menu = new MenuManager(this, aGraphics);
+            
+            base.Initialize();
+        }
+
+        protected override void LoadContent()
+        {
+        }
+
+        /// <summary>
+        /// Save blah to file...
+        /// </summary>
+        public void SerializeBlah(BLAH blah)
+        {
+            XmlSerializer serializer = new XmlSerializer(typeof(BLAH));
+
+            TextWriter textWriter = new StreamWriter(@"blah.xml");
+            serializer.Serialize(textWriter, blah);
+            textWriter.Close();
+        }
+        public BLAH DeserializeBlah()
+        {
+            XmlSerializer deserializer = new XmlSerializer(typeof(BLAH));
+            TextReader textReader = new StreamReader(@"blah.xml");
+            object obj = deserializer.Deserialize(textReader);
+            textReader.Close();
+
+            return (BLAH)obj;
+        }
+
+
+      /// <summary>
+      /// Test config Serialize
+      /// </summary>
+        public VideoConfig LoadConfig()
+        {
+            VideoConfig vc = null;
+            try
+            {
+
+                XmlSerializer deserializer = new XmlSerializer(typeof(VideoConfig));
+                TextReader textReader = new StreamReader(@"Content\video_config.xml");
+                object obj = deserializer.Deserialize(textReader);
+                textReader.Close();
+
+                vc = (VideoConfig)obj;
+            }
+            catch (FileNotFoundException) { }
+            catch (DirectoryNotFoundException) { }
+            catch (IOException) { }
+            catch (InvalidOperationException) { }
+
+            if (vc == null)
+                vc = new VideoConfig();
+
+            return vc;
+        } // end config serialize
+
+        protected override void UnloadContent()
+        {
+        }
+
+        /// <summary>
+        /// Marks one part as loaded; only when all four are done is the animation thread signalled
+        /// and joined before render states are set.
+        /// </summary>
+        public void ExitLoadingThread (int ObjectID)
+        {
+            loadComplete[ObjectID] = true;
+
+            bool response = true;
+
+            
+            for (int i =0; i < loadComplete.Length; i++)
+                if (!loadComplete[i])
+                    response = false;
+
+            if (response)
+            {
+                if (backgroundThread != null)
+                {
+                    backgroundThreadExit.Set();
+                    // Join waits for the last frame the thread draws, so the device is no longer
+                    // used by it when render states are set.
+                    backgroundThread.Join();
+                }
+                gmp.SetRenderStates();
+            }
+
+        }
+
+        /// <summary>
+        /// Runs off the main thread; it loads its own textures and draws straight to the device
+        /// until the exit event fires.
+        /// </summary>
+        private void BackgroundWorkerThread()
+        {
+            // Load animation content.
+
+            loadingText = Content.Load<Texture2D>(@"screens\m_loading_screen");
+            loadingCircle = Content.Load<Texture2D>(@"screens\m_loading_animation");
+
+            loadingTextLocation = new Vector2(365, 70);
+            loadingCircleLocation= new Vector2(640, 420);
+
+            loadingCircleRotationCenter = new Vector2(loadingCircle.Width / 2f, loadingCircle.Height / 2f);
+            loadingCircleAngle =0;
+            white = new Color(1f, 1f, 1f, 1);
+
+            loadingHead = Content.Load<Texture2D>(@"screens\at_04");
+            loadingHeadLocation = new Vector2(585, 365);
+            
+            // Run until our termination event becomes signaled.
+            int rate = 100;
+            int waitBetweenUpdates = rate;
+
+            Random rand = new Random();
+
+            // WaitOne doubles as the frame delay: it returns true once signalled and ends the
+            // loop, otherwise it times out after the random wait.
+            while (!backgroundThreadExit.WaitOne(waitBetweenUpdates, false))
+            {
+                DrawLoadAnimation();
+                // Each frame turns the circle by 0 to 0.3 radians.
+                loadingCircleAngle += 0.1f * (float)rand.NextDouble() * 3.0f;
+                float temp = (float)rand.NextDouble() * 3.0f;
+                // Waits between 0 and 300 ms, so the spin looks uneven.
+                waitBetweenUpdates = (int)(rate * temp);
+            }
+        }
+
+        GameTime GetGameTime(ref long lastTime)
+        {
+           
+            if (loadStartTime == null)
+                loadStartTime = new GameTime();
+
+            long thisTime = Stopwatch.GetTimestamp();
+            long ticksElapsed = thisTime - lastTime;
+            lastTime = thisTime;
+
+            
+            // Converts Stopwatch ticks to TimeSpan ticks, since the two tick rates can differ.
+            TimeSpan elapsedTime = TimeSpan.FromTicks(ticksElapsed * TimeSpan.TicksPerSecond / Stopwatch.Frequency);
+            
+            
+            return new GameTime(loadStartTime.TotalRealTime + elapsedTime, elapsedTime, loadStartTime.TotalGameTime + elapsedTime, elapsedTime);
+        }
+
+        
+        private void DrawLoadAnimation()
+        {
+            
+            // Once a draw fails the device reference is cleared, so later frames on this thread do
+            // nothing.
+            if (graphicsDevice == null || graphicsDevice.IsDisposed)
+                return;
+            if (spriteBatch == null)
+                spriteBatch = new SpriteBatch(graphicsDevice);
+
+            try
+            {
+
+                graphicsDevice.Clear(Color.Black);
+
+
+                spriteBatch.Begin();
+                spriteBatch.Draw(loadingText, loadingTextLocation, white);
+                spriteBatch.Draw(loadingHead, loadingHeadLocation, white);
+                spriteBatch.Draw(loadingCircle, loadingCircleLocation, null, white,
+                    loadingCircleAngle, loadingCircleRotationCenter, 1, SpriteEffects.None, 0);
+                spriteBatch.End();
+                graphicsDevice.Present();
+
+
+            }
+            catch
+            {
+                graphicsDevice = null;
+            }
+        }
+
+
+        /// <summary>
+        /// Allows the game to run logic such as updating the world,
+        /// checking for collisions, gathering input, and playing audio.
+        /// </summary>
+        /// <param name="gameTime">Provides a snapshot of timing values.</param>
+        protected override void Update(GameTime gameTime)
+        {
+            base.Update(gameTime);
+        }
+
+        /// <summary>
+        /// This is called when the game should draw itself.
+        /// </summary>
+        /// <param name="gameTime">Provides a snapshot of timing values.</param>
+        protected override void Draw(GameTime gameTime)
+        {
+            base.Draw(gameTime);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Microsoft.Xna.Framework;
+
+namespace adrift
+{
+    public interface IDelayedExplosion
+    {
+        /// <summary>
+        /// OnWater takes an array, and gt is a float time rather than a GameTime.
+        /// </summary>
+        void AddDelayedExplosion(float Radius, Vector2 Position, float[] OnWater, float gt);
+    }
+}

@@ -1,0 +1,10 @@
+namespace adrift
+{
+    /// <summary>
+    /// Called by a loading worker to signal it has finished, identified by ObjectID.
+    /// </summary>
+    public interface ILoadingMessage
+    {
+        void ExitLoadingThread(int ObjectID);
+    }
+}

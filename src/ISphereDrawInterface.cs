@@ -1,0 +1,13 @@
+using Microsoft.Xna.Framework.Graphics;
+
+namespace adrift
+{
+    /// <summary>
+    /// Debug drawing of collision spheres and shooting positions.
+    /// </summary>
+    public interface ISphereDrawInterface
+    {
+        void Draw(Sphere bs, Color color);
+        void DrawShoot(ShootingPosition bs, Color color);
+    }
+}

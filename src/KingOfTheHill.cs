@@ -1,0 +1,66 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace adrift
+{
+    /// <summary>
+    /// A capture point that moves among a fixed set of locations each time it is taken.
+    /// </summary>
+    public class KingOfTheHill
+    {
+        public Vector2[] locations;
+        public int addedLocations;
+        public int currentLocation;
+        public int takeOverCount;
+        public int maxTakeOvers;
+        public bool taken;  //true if boat arrives to the current location
+        public float resetTimer;
+        public int side;    // group side
+        public int fraction;    // group fraction
+
+        public KingOfTheHill(int LocationCount, int MaxTakeOvers, int Side, int Fraction)
+        {
+            maxTakeOvers = MaxTakeOvers;
+            locations = new Vector2[LocationCount];
+            addedLocations = 0;
+            currentLocation = 0;
+            takeOverCount = 0;
+            taken = false;
+            resetTimer = 0;
+            side = Side;
+            fraction = Fraction;
+        }
+
+        public void AddLocation(Vector2 loc)
+        {
+            // Locations beyond the capacity set in the constructor are dropped without error.
+            if (addedLocations < locations.Length)
+            {
+                locations[addedLocations] = loc;
+                addedLocations++;
+            }
+        }
+
+        /// <summary>
+        /// Picks from the whole array, not just the added locations, so unfilled slots stay at
+        /// Vector2.Zero and can be chosen.
+        /// </summary>
+        public Vector2 PickNextLocation(Random r)
+        {
+            int newLoc = r.Next(locations.Length);
+            while (newLoc == currentLocation && locations.Length > 1) newLoc = r.Next(locations.Length);
+            currentLocation = newLoc;
+            return locations[currentLocation];
+        }
+
+        public void Reset()
+        {
+            currentLocation = 0;
+            takeOverCount = 0;
+            taken = false;
+            resetTimer = 0;
+        }
+
+    }
+}

@@ -1,0 +1,11 @@
+namespace adrift
+{
+    /// <summary>
+    /// Selects the menu or in-game music track.
+    /// </summary>
+    public enum MusicTypes
+    {
+        menu,
+        game
+    }
+}
