@@ -432,7 +432,7 @@ namespace adrift
         /// Sets device to screen
         /// </summary>
         /// <param name="renderState"></param>
-        public void SetBackRenderStates(RenderState renderState)
+        public void SetBackRenderStates(GraphicsDevice renderState)
         {
         }
 
@@ -440,7 +440,7 @@ namespace adrift
         /// Sets device to region of screen
         /// </summary>
         /// <param name="renderState"></param>
-        public void SetRenderStates(RenderState renderState)
+        public void SetRenderStates(GraphicsDevice renderState)
         {
         }
 

@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using GameStateManagement;
 using Microsoft.Xna.Framework.Input;
-using BEPUphysics;
-using BEPUphysics.Materials;
-using BEPUphysics.Entities.Prefabs;
-using BEPUphysics.CollisionShapes.ConvexShapes;
 using Microsoft.Xna.Framework.Content;  
 
 

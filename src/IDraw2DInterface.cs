@@ -49,8 +49,8 @@ namespace adrift
         /// Render state is set and restored in pairs, so callers should balance SetRenderStates
         /// with SetBackRenderStates.
         /// </summary>
-        void SetBackRenderStates(Microsoft.Xna.Framework.Graphics.RenderState renderState);
-        void SetRenderStates(Microsoft.Xna.Framework.Graphics.RenderState renderState);
+        void SetBackRenderStates(GraphicsDevice renderState);
+        void SetRenderStates(GraphicsDevice renderState);
 
         void UpdateUsersMap(List<Camera> uc);
         void UpdateUsersHud(int UserIndex, float Health);

@@ -3,7 +3,7 @@ using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 namespace adrift {
-	public class ObjectStore : DrawableGameComponent, IObjectStoreInterface {
+	public partial class ObjectStore : DrawableGameComponent, IObjectStoreInterface {
         /// <summary>
         /// Builds a fresh Mission for the given mission number. Each case adds sides, faction
         /// colours, groups and timed waves in a fixed order. Any number without its own case falls

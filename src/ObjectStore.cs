@@ -14,7 +14,7 @@ namespace adrift
     /// registers itself as a game component and as the IObjectStoreInterface service, so only one
     /// instance can exist per Game, because adding the same service type twice throws.
     /// </summary>
-    public class ObjectStore : DrawableGameComponent, IObjectStoreInterface
+    public partial class ObjectStore : DrawableGameComponent, IObjectStoreInterface
     {
         /// <summary>
         /// Each count below must equal the number of values in its enum. LoadContent builds one

@@ -95,26 +95,6 @@ namespace adrift
         moneyAndHealthAndOrbsAndSW,
         flag
     }
-    public enum EditItem
-    {
-        vessels,
-        islands,
-        none
-    }
-    public enum EditOption
-    {
-        displayProperties,
-        spheres,
-        shoots,
-        save,
-        moveCamera,
-        none
-    }
-    public enum EditStates
-    {
-        gamePlay,
-        edit
-    }
     public enum EnvType
     {
         original,
