@@ -31,7 +31,6 @@ namespace adrift
         private IUserInterface users;
 
         private ArrowVertex[] billboardVertices;
-        private VertexDeclaration myVertexDeclaration;
         private Effect arrowEffect;
 
         public ArrowControl(Game game)
@@ -83,10 +82,6 @@ namespace adrift
             white = Vector4.One;
 
             base.Initialize();
-
-            // The vertex declaration needs the graphics device, so it is created only after
-            // base.Initialize has run.
-            myVertexDeclaration = new VertexDeclaration(this.GraphicsDevice, ArrowVertex.VertexElements);
         }
 
         protected override void LoadContent()
@@ -105,7 +100,7 @@ namespace adrift
             Effect arrowEffectA = Game.Content.Load<Effect>(@"shaders\arrowEffect");
             // The loaded effect is cloned so that setting parameters here does not change the
             // shared instance returned by the content manager.
-            arrowEffect = arrowEffectA.Clone(GraphicsDevice);
+            arrowEffect = arrowEffectA.Clone();
             arrowEffect.CurrentTechnique = arrowEffect.Techniques["CylBillboard"];
 
             Texture2D arrowTexture = Game.Content.Load<Texture2D>(@"textures\arrow_pointer");
@@ -250,19 +245,14 @@ namespace adrift
                 GraphicsDevice device = GraphicsDevice;
                 arrowEffect.Parameters["xWorldViewProjection"].SetValue(transformMatrix * camera.GetView() * camera.GetProjection());
                 arrowEffect.Parameters["xCamPos"].SetValue(camera.GetTruePosition(UserIndex));
-                arrowEffect.Begin();
                 for (int pass = 0; pass < arrowEffect.CurrentTechnique.Passes.Count; pass++)
                 {
-                    arrowEffect.CurrentTechnique.Passes[pass].Begin();
+                    arrowEffect.CurrentTechnique.Passes[pass].Apply();
 
-                    device.VertexDeclaration = myVertexDeclaration;
                     // Each slot is one quad of two triangles, so the primitive count is twice the
                     // number of filled slots.
                     device.DrawUserPrimitives(PrimitiveType.TriangleList, billboardVertices, 0, noVertices * 2);
-
-                    arrowEffect.CurrentTechnique.Passes[pass].End();
                 }
-                arrowEffect.End();
             }
         }
 

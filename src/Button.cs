@@ -27,7 +27,7 @@ namespace adrift
         /// <param name="StoneRelativeLocation"></param>
         /// <param name="Action"></param>
         /// <param name="UserControls"></param>
-        public Button(string FileName, Vector2 StoneLocation, Vector2 StoneRelativeLocation, ActionType Action, int UserControls)
+        public Button(string FileName, Vector2 StoneLocation, Vector2 StoneRelativeLocation, ActionType Action, int UserControls = 0)
         {
             imageFilename = FileName;
             action = Action;

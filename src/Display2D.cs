@@ -73,7 +73,6 @@ namespace adrift
         private Vector2 screenSize;
         private Vector2 waterTextureSize;
         private VertexPositionTexture[] myVertices;
-        private VertexDeclaration myVertexDeclaration;
         private Vector4 vRed = Color.Red.ToVector4();
         private Vector4 vGreen = Color.Green.ToVector4();
         #endregion
@@ -103,14 +102,14 @@ namespace adrift
         /// </summary>
         public override void Initialize()
         {
-            // A unit square drawn as a two-triangle fan (0-1-2, 0-2-3). The shaders scale and
+            // A unit square drawn as a two-triangle strip (0-1-2, 1-2-3). The shaders scale and
             // place it from the location and size parameters. V runs opposite to Y, so texture row
             // 0 lands at the top of the quad.
             myVertices = new VertexPositionTexture[4];
             myVertices[0] = new VertexPositionTexture(new Vector3(0.0f, 0.0f, 0.0f), new Vector2(0f, 1f));
             myVertices[1] = new VertexPositionTexture(new Vector3(0.0f, 1.0f, 0.0f), new Vector2(0f, 0f));
-            myVertices[2] = new VertexPositionTexture(new Vector3(1.0f, 1.0f, 0.0f), new Vector2(1f, 0f));
-            myVertices[3] = new VertexPositionTexture(new Vector3(1.0f, 0.0f, 0.0f), new Vector2(1f, 1f));
+            myVertices[2] = new VertexPositionTexture(new Vector3(1.0f, 0.0f, 0.0f), new Vector2(1f, 1f));
+            myVertices[3] = new VertexPositionTexture(new Vector3(1.0f, 1.0f, 0.0f), new Vector2(1f, 0f));
 
             // Shared scratch buffer filled by the ConvertNumberToDisplay methods and handed to the
             // number shader.
@@ -134,8 +133,6 @@ namespace adrift
         protected override void LoadContent()
         {
             #region Initialization
-            myVertexDeclaration = new VertexDeclaration(GraphicsDevice, VertexPositionTexture.VertexElements);
-            
             // The services are resolved here rather than in the constructor, because the
             // components that provide them must already be registered by this point.
             camera = (ICameraInterface)Game.Services.GetService(typeof(ICameraInterface));
@@ -147,9 +144,9 @@ namespace adrift
             Effect numTempEff = Game.Content.Load<Effect>("shaders\\numberShader");
             // The effects are cloned so that the many parameter changes made here stay off the
             // instance the content manager caches and hands to other loaders of the same asset.
-            numEffect = numTempEff.Clone(GraphicsDevice);
+            numEffect = numTempEff.Clone();
             Effect picTempEff = Game.Content.Load<Effect>("shaders\\pictureShader");
-            picEffect = picTempEff.Clone(GraphicsDevice);
+            picEffect = picTempEff.Clone();
             #endregion
 
             #region Effect Parameter Loading
@@ -268,15 +265,11 @@ namespace adrift
             picEffect.CurrentTechnique = picEffect.Techniques["TechNoChange"];
             GraphicsDevice device = GraphicsDevice;
 
-            picEffect.Begin();
             for (int pass = 0; pass < picEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                picEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                picEffect.CurrentTechnique.Passes[pass].End();
+                picEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            picEffect.End();
         }
 
         /// <summary>
@@ -296,15 +289,11 @@ namespace adrift
             picEffect.CurrentTechnique = picEffect.Techniques["TechNoChange"];
             GraphicsDevice device = GraphicsDevice;
 
-            picEffect.Begin();
             for (int pass = 0; pass < picEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                picEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                picEffect.CurrentTechnique.Passes[pass].End();
+                picEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            picEffect.End();
         }
 
         /// <summary>
@@ -326,15 +315,11 @@ namespace adrift
             picEffect.CurrentTechnique = picEffect.Techniques["TechAlphaChange"];
             GraphicsDevice device = GraphicsDevice;
 
-            picEffect.Begin();
             for (int pass = 0; pass < picEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                picEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                picEffect.CurrentTechnique.Passes[pass].End();
+                picEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            picEffect.End();
         }
 
         /// <summary>
@@ -354,15 +339,11 @@ namespace adrift
             picEffect.CurrentTechnique = picEffect.Techniques["TechAlphaChange"];
             GraphicsDevice device = GraphicsDevice;
 
-            picEffect.Begin();
             for (int pass = 0; pass < picEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                picEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                picEffect.CurrentTechnique.Passes[pass].End();
+                picEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            picEffect.End();
         }
 
         /// <summary>
@@ -382,15 +363,11 @@ namespace adrift
             picEffect.CurrentTechnique = picEffect.Techniques["TechColorChange"];
             GraphicsDevice device = GraphicsDevice;
 
-            picEffect.Begin();
             for (int pass = 0; pass < picEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                picEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                picEffect.CurrentTechnique.Passes[pass].End();
+                picEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            picEffect.End();
         }
 
         /// <summary>
@@ -417,15 +394,11 @@ namespace adrift
             picEffect.CurrentTechnique = picEffect.Techniques["TechVolumeCircle"];
             GraphicsDevice device = GraphicsDevice;
 
-            picEffect.Begin();
             for (int pass = 0; pass < picEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                picEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                picEffect.CurrentTechnique.Passes[pass].End();
+                picEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            picEffect.End();
         }
 
         /// <summary>
@@ -714,15 +687,11 @@ namespace adrift
             picEffect.CurrentTechnique = picEffect.Techniques["TechHealthRound"];
             GraphicsDevice device = GraphicsDevice;
 
-            picEffect.Begin();
             for (int pass = 0; pass < picEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                picEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                picEffect.CurrentTechnique.Passes[pass].End();
+                picEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            picEffect.End();
         }
 
         /// <summary>
@@ -738,15 +707,11 @@ namespace adrift
             picEffect.CurrentTechnique = picEffect.Techniques["TechAlphaHorizontal"];
             GraphicsDevice device = GraphicsDevice;
 
-            picEffect.Begin();
             for (int pass = 0; pass < picEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                picEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                picEffect.CurrentTechnique.Passes[pass].End();
+                picEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            picEffect.End();
         }
 
         /// <summary>
@@ -765,15 +730,11 @@ namespace adrift
             numEffect.CurrentTechnique = numEffect.Techniques["TechColorChange"];
             GraphicsDevice device = GraphicsDevice;
 
-            numEffect.Begin();
             for (int pass = 0; pass < numEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                numEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                numEffect.CurrentTechnique.Passes[pass].End();
+                numEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            numEffect.End();
         }
 
         public void DrawDigitArrayAlphaVertical(int[] DigitsToDisplay, int DigitCount, Vector2 Location, Vector2 FontSize, Vector4 nColor, float Alpha)
@@ -787,15 +748,11 @@ namespace adrift
             numEffect.CurrentTechnique = numEffect.Techniques["TechLoadVertical"];
             GraphicsDevice device = GraphicsDevice;
 
-            numEffect.Begin();
             for (int pass = 0; pass < numEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                numEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                numEffect.CurrentTechnique.Passes[pass].End();
+                numEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            numEffect.End();
         }
 
         public void DrawMenuNumber(int NumberToDisplay, Vector2 Location, Vector2 FontSize, Texture2D TexSS, float Alpha)
@@ -812,15 +769,11 @@ namespace adrift
             numEffect.CurrentTechnique = numEffect.Techniques["TechNoChange"];
             GraphicsDevice device = GraphicsDevice;
 
-            numEffect.Begin();
             for (int pass = 0; pass < numEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                numEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                numEffect.CurrentTechnique.Passes[pass].End();
+                numEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            numEffect.End();
 
             // Restores the default digit sheet, because the other number draws never set the
             // texture themselves.
@@ -840,15 +793,11 @@ namespace adrift
             numEffect.CurrentTechnique = numEffect.Techniques["TechNoChange"];
             GraphicsDevice device = GraphicsDevice;
 
-            numEffect.Begin();
             for (int pass = 0; pass < numEffect.CurrentTechnique.Passes.Count; pass++)
             {
-                numEffect.CurrentTechnique.Passes[pass].Begin();
-                device.VertexDeclaration = myVertexDeclaration;
-                device.DrawUserPrimitives(PrimitiveType.TriangleFan, myVertices, 0, 2);
-                numEffect.CurrentTechnique.Passes[pass].End();
+                numEffect.CurrentTechnique.Passes[pass].Apply();
+                device.DrawUserPrimitives(PrimitiveType.TriangleStrip, myVertices, 0, 2);
             }
-            numEffect.End();
             // Restores the default digit sheet for the draws that follow.
             epNumTexture.SetValue(numberTexture);
         }

@@ -29,7 +29,6 @@ namespace adrift
         EffectParameter effectWorldParameter;
 
         DockVertex[] particles;
-        VertexDeclaration vertexDeclaration;
 
         public DockingLocation(Game game)
         {
@@ -71,9 +70,6 @@ namespace adrift
                 particles[ind].Position = new Vector3();
                 particles[ind++].TexCoord = new Vector2(0, 1);
             }
-
-            vertexDeclaration = new VertexDeclaration(game.GraphicsDevice,
-                DockVertex.VertexElements);
 
             dockEffect = game.Content.Load<Effect>("shaders\\dockBBEffect");
 
@@ -182,17 +178,13 @@ namespace adrift
             if (particleCount > 0)
             {
                 effectWorldParameter.SetValue(transform * view * proj);
-                dockEffect.Begin();
 
                 for (int i = 0; i < dockEffect.CurrentTechnique.Passes.Count; i++)
                 {
-                    dockEffect.CurrentTechnique.Passes[i].Begin();
-                    gd.VertexDeclaration = vertexDeclaration;
+                    dockEffect.CurrentTechnique.Passes[i].Apply();
                     gd.DrawUserPrimitives<DockVertex>(
                             PrimitiveType.TriangleList, particles, 0, particleCount * 2);
-                    dockEffect.CurrentTechnique.Passes[i].End();
                 }
-                dockEffect.End();
             }
         }
     }

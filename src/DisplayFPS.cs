@@ -127,14 +127,22 @@ namespace adrift
         private void DrawText()
         {
 
-            // SaveState puts the device render states back after this batch so the game's 3D
-            // drawing is not disturbed.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            // The device states that the batch changes are saved and put back after it, so the
+            // game's 3D drawing is not disturbed.
+            BlendState oldBlendState = GraphicsDevice.BlendState;
+            DepthStencilState oldDepthStencilState = GraphicsDevice.DepthStencilState;
+            RasterizerState oldRasterizerState = GraphicsDevice.RasterizerState;
+            SamplerState oldSamplerState = GraphicsDevice.SamplerStates[0];
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.DrawString(font, blah[blahInt],
                 new Vector2(100, 80), Color.Yellow);
 
             spriteBatch.End();
+            GraphicsDevice.BlendState = oldBlendState;
+            GraphicsDevice.DepthStencilState = oldDepthStencilState;
+            GraphicsDevice.RasterizerState = oldRasterizerState;
+            GraphicsDevice.SamplerStates[0] = oldSamplerState;
         }
     }
 }

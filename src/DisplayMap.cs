@@ -10,7 +10,7 @@ using Microsoft.Xna.Framework.Storage;
 namespace adrift
 {
     /// <summary>
-    /// Minimap drawn as point sprites. Island and scenery dots fill the buffer first, and per-frame
+    /// Minimap drawn as points. Island and scenery dots fill the buffer first, and per-frame
     /// icons are appended after them up to maxParticles.
     /// </summary>
     public class DisplayMap : DrawableGameComponent, IDisplayMapInterface
@@ -53,9 +53,6 @@ namespace adrift
 
         // particles:
         private MapDotVertex[] particles;
-
-        // resources for drawing:
-        private VertexDeclaration mapVertexDeclaration;
 
 
 
@@ -103,7 +100,6 @@ namespace adrift
         {
             white = Vector4.One;
 
-            mapVertexDeclaration = new VertexDeclaration(GraphicsDevice, MapDotVertex.VertexElements);
             camera = (ICameraInterface)Game.Services.GetService(typeof(ICameraInterface));
             users = (IUserInterface)Game.Services.GetService(typeof(IUserInterface));
             // Depends on the camera and user services already being registered, because the
@@ -113,7 +109,7 @@ namespace adrift
             Effect effect = Game.Content.Load<Effect>(@"shaders\displayMapEffect");
             // Works on a clone, so parameter changes here do not affect other users of the loaded
             // effect.
-            dmapEffect = effect.Clone(GraphicsDevice);
+            dmapEffect = effect.Clone();
             EffectParameterCollection p = dmapEffect.Parameters;
             epUserLocationOnMap = p["xOnMapLocation"];
             epRelativeSize = p["xRelativeSize"];
@@ -160,37 +156,19 @@ namespace adrift
 
             GraphicsDevice gd = GraphicsDevice;
 
-            //saving current state to restore later
-            bool oldPointSpriteEnable = gd.RenderState.PointSpriteEnable;
-            float oldPointSizeMax = gd.RenderState.PointSizeMax;
-
-            // set point sprites:
-            gd.RenderState.PointSpriteEnable = true;
-            gd.RenderState.PointSizeMax = 256;
-
             epUserLocationOnMap.SetValue(camera.GetOnMapPosition(userIndex));
             // mapPosition and mapSize must already be set for this userIndex through
             // UpdateMapOnScreenPositionAndSize, or they stay zero.
             epRelativeLocation.SetValue(mapPosition[userIndex]);
             epRelativeSize.SetValue(mapSize[userIndex]);
 
-            dmapEffect.Begin();
-
             for (int pass = 0; pass < dmapEffect.CurrentTechnique.Passes.Count; ++pass)
             {
-                dmapEffect.CurrentTechnique.Passes[pass].Begin();
-                gd.VertexDeclaration = mapVertexDeclaration;
+                dmapEffect.CurrentTechnique.Passes[pass].Apply();
                 // Draws only the filled prefix of the buffer, lastActiveParticle points, with one
                 // point per particle.
                 gd.DrawUserPrimitives(PrimitiveType.PointList, particles, 0, lastActiveParticle);
-                dmapEffect.CurrentTechnique.Passes[pass].End();
             }
-
-            dmapEffect.End();
-
-            //restoring old settings
-            gd.RenderState.PointSpriteEnable = oldPointSpriteEnable;
-            gd.RenderState.PointSizeMax = oldPointSizeMax;
         }
         /// <summary>
         /// if we are saving map, then dont paint anything

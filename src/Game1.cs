@@ -270,7 +270,7 @@ namespace adrift
             TimeSpan elapsedTime = TimeSpan.FromTicks(ticksElapsed * TimeSpan.TicksPerSecond / Stopwatch.Frequency);
             
             
-            return new GameTime(loadStartTime.TotalRealTime + elapsedTime, elapsedTime, loadStartTime.TotalGameTime + elapsedTime, elapsedTime);
+            return new GameTime(loadStartTime.TotalGameTime + elapsedTime, elapsedTime);
         }
 
         

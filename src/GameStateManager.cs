@@ -148,8 +148,6 @@ namespace adrift
         protected override void LoadContent()
         {
             idt = Matrix.Identity;
-            // The alpha test with reference 0 and Greater discards fully transparent pixels, so
-            // they do not write depth over objects drawn later. Blending handles partial alpha.
             SetRenderStates();
             aCamera.ConfigMenuCamera();
             
@@ -158,17 +156,8 @@ namespace adrift
 
         public void SetRenderStates()
         {
-            GraphicsDevice.RenderState.AlphaTestEnable = true;
-
-            GraphicsDevice.RenderState.AlphaBlendEnable = true;
-            GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-            GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-            GraphicsDevice.RenderState.AlphaBlendOperation = BlendFunction.Add;
-
-            GraphicsDevice.RenderState.AlphaFunction = CompareFunction.Greater;
-            GraphicsDevice.RenderState.ReferenceAlpha = 0;
-
-            GraphicsDevice.RenderState.DepthBufferEnable = true;
+            GraphicsDevice.BlendState = BlendState.NonPremultiplied;
+            GraphicsDevice.DepthStencilState = DepthStencilState.Default;
         }
 
         #endregion

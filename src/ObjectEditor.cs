@@ -1482,8 +1482,13 @@ namespace adrift
 
         private void DrawText()
         {
-            // SaveState keeps the 3D device state in place for rendering after the text.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            // Saving the states that the batch changes and setting them back after it keeps the
+            // 3D device state in place for rendering after the text.
+            BlendState oldBlendState = GraphicsDevice.BlendState;
+            DepthStencilState oldDepthStencilState = GraphicsDevice.DepthStencilState;
+            RasterizerState oldRasterizerState = GraphicsDevice.RasterizerState;
+            SamplerState oldSamplerState = GraphicsDevice.SamplerStates[0];
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.DrawString(font, "editor mode:" + currentState.ToString() + "; 3 - change",
             new Vector2(40, 40), Color.Yellow);
             
@@ -1653,6 +1658,10 @@ namespace adrift
             }
             
             spriteBatch.End();
+            GraphicsDevice.BlendState = oldBlendState;
+            GraphicsDevice.DepthStencilState = oldDepthStencilState;
+            GraphicsDevice.RasterizerState = oldRasterizerState;
+            GraphicsDevice.SamplerStates[0] = oldSamplerState;
         }
     }
 

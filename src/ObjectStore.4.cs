@@ -10,15 +10,16 @@ namespace adrift
         /// </summary>
         public Map CreateMap(adrift.Mtype type)
         {
+            Map map;
             switch (type)
             {
                 // The single-player and multiplayer variants of a level share most offsets; the
                 // multiplayer variant moves the cluster to the field centre (500, 500) and spreads
                 // its drop zones out.
                 case Mtype.AdenIsland:
-                    // The local map is declared in this first case and only assigned in the later
-                    // ones, so each case must create a new Map before adding islands to it.
-                    Map map = new Map(new Vector2(1000, 1000));
+                    // The local map is declared before the switch, so each case, this one too,
+                    // must create a new Map before adding islands to it.
+                    map = new Map(new Vector2(1000, 1000));
                     map.environment = EnvType.rocky;
 
                     // Island positions are offsets from this origin, so moving the origin moves

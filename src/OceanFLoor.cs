@@ -11,7 +11,6 @@ namespace adrift
     public class OceanFLoor : DrawableGameComponent
     {
         VertexPositionTexture[] ppVertices;
-        VertexDeclaration ppVertexDeclaration;
 
         //each level of tracks has their own floor
         Texture2D[][] texture;
@@ -48,7 +47,6 @@ namespace adrift
             ppVertices[2] = new VertexPositionTexture(new Vector3(1, 0, 1), new Vector2(1, 0));
             ppVertices[3] = new VertexPositionTexture(new Vector3(1, 0, -1), new Vector2(1, 1));
 
-            ppVertexDeclaration = new VertexDeclaration(Game.GraphicsDevice, VertexPositionTexture.VertexElements);
             // Each array is indexed first by EnvType and then by day (0) or night (1). The third
             // environment uses the same texture for both.
             texture = new Texture2D[3][];
@@ -66,7 +64,7 @@ namespace adrift
             currentTimeOfDay = 0;
 
             //Create basic effect with just matricies and textures
-            be = new BasicEffect(GraphicsDevice, null);
+            be = new BasicEffect(GraphicsDevice);
 
             base.LoadContent();
         }
@@ -93,19 +91,13 @@ namespace adrift
             be.Texture = texture[currentTexture][currentTimeOfDay];
             be.TextureEnabled = true;
 
-            be.Begin();
             for (int i = 0; i < be.CurrentTechnique.Passes.Count; i++)
             {
-                be.CurrentTechnique.Passes[i].Begin();
-                //set the declaration as always needed
-                GraphicsDevice.VertexDeclaration = ppVertexDeclaration;
+                be.CurrentTechnique.Passes[i].Apply();
 
                 //draw the original vertices
                 GraphicsDevice.DrawUserPrimitives<VertexPositionTexture>(PrimitiveType.TriangleStrip, ppVertices, 0, 2);
-
-                be.CurrentTechnique.Passes[i].End();
             }
-            be.End();
         }
 
     }

@@ -10,7 +10,7 @@ using Microsoft.Xna.Framework.Storage;
 namespace adrift
 {
     /// <summary>
-    /// Batches on-map markers into one point-sprite list drawn with the ProgressBarEffect shader.
+    /// Batches on-map markers into one point list drawn with the ProgressBarEffect shader.
     /// Each marker occupies one slot, or two for groups, flags and orbs, until the list is cleared.
     /// </summary>
     public class ProgressBar : DrawableGameComponent, IProgressBarInterface
@@ -20,9 +20,6 @@ namespace adrift
 
         Texture2D texture;
         ICameraInterface camera;
-        // render states to restore (for convenience not actual value stored)
-        float psm;
-        bool pse;
         Effect particleEffect;
         EffectParameter effectWorldParameter;
         EffectParameter effectProjectionParameter;
@@ -34,7 +31,6 @@ namespace adrift
         float sizeChange;
         Vector4 white;
         ProgressVertex[] particles;
-        VertexDeclaration vertexDeclaration;
         bool isUpdating;
         /// <summary>
         /// Capacity of the shared vertex array. Every Add method stops silently once it is full, so
@@ -75,7 +71,6 @@ namespace adrift
         protected override void LoadContent()
         {
             LoadParticleEffect();
-            vertexDeclaration = new VertexDeclaration(GraphicsDevice, ProgressVertex.VertexElements);
             camera = (ICameraInterface)(Game.Services.GetService(typeof(ICameraInterface)));
             // The effect parameter is only fetched in LoadParticleEffect, so that call must come
             // first or this parameter is still null.
@@ -88,7 +83,7 @@ namespace adrift
             Effect effect = Game.Content.Load<Effect>(@"shaders\ProgressBarEffect");
             // A clone is used so setting parameters here does not change the effect instance
             // shared through the content manager.
-            particleEffect = effect.Clone(GraphicsDevice);
+            particleEffect = effect.Clone();
 
             EffectParameterCollection parameters = particleEffect.Parameters;
 
@@ -176,45 +171,14 @@ namespace adrift
             effectParticleSize.SetValue((particleSize+ sizeChange) * psSize);
 
 
-            // Saves the current point-sprite states before changing them. The restore afterwards
-            // depends on this running first on every draw.
-            SetParticleRenderStates(device.RenderState);
-
-            particleEffect.Begin();
             for (int i = 0; i < particleEffect.CurrentTechnique.Passes.Count; i++)
             {
-                particleEffect.CurrentTechnique.Passes[i].Begin();
-                device.VertexDeclaration = vertexDeclaration;
+                particleEffect.CurrentTechnique.Passes[i].Apply();
 
                 device.DrawUserPrimitives(PrimitiveType.PointList,
                                           particles, 0,lastActiveParticle);
-                particleEffect.CurrentTechnique.Passes[i].End();
 
             }
-
-            particleEffect.End();
-
-
-            SetBackParticleRenderStates(device.RenderState);
-        }
-
-        void SetBackParticleRenderStates(RenderState renderState)
-        {
-            // restore the render states to default values to properly draw
-            // the rest of the scene
-            renderState.PointSpriteEnable = pse;
-            renderState.PointSizeMax = psm;
-        }
-
-        void SetParticleRenderStates(RenderState renderState)
-        {
-            // These fields hold the device values only between the set call and the restore call.
-            // They are overwritten on each draw.
-            pse = renderState.PointSpriteEnable;
-            psm = renderState.PointSizeMax;
-
-            renderState.PointSpriteEnable = true;
-            renderState.PointSizeMax = 256;
         }
 
         public void ChangeIsUpdating(bool IsUpdating)

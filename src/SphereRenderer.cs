@@ -43,14 +43,14 @@ namespace adrift
             IGraphicsDeviceService graphicsService = (IGraphicsDeviceService)_gameInstance.Services.GetService(typeof(IGraphicsDeviceService));
             // A graphics device must exist before Initialize, as the effect and, through
             // CreateShape, both buffers are built on it.
-            this.basicEffect = new BasicEffect(graphicsService.GraphicsDevice, null);
+            this.basicEffect = new BasicEffect(graphicsService.GraphicsDevice);
             this.CreateShape();
         }
 
         public void CreateShape()
         {
             IGraphicsDeviceService graphicsService = (IGraphicsDeviceService)_gameInstance.Services.GetService(typeof(IGraphicsDeviceService));
-            this.vertexDecl = new VertexDeclaration(graphicsService.GraphicsDevice, VertexPositionNormalTexture.VertexElements);
+            this.vertexDecl = VertexPositionNormalTexture.VertexDeclaration;
             // With 32 points, theta is about 0.19635 radians, or 11.25 degrees, per step.
             double theta = MathHelper.TwoPi / CIRCLE_NUM_POINTS;
             this._vertices = new VertexPositionNormalTexture[CIRCLE_NUM_POINTS + 1];
@@ -68,8 +68,8 @@ namespace adrift
                 Vector3 pos = new Vector3(x, y, 0);
                 _vertices[i] = new VertexPositionNormalTexture(pos, Vector3.Forward, new Vector2());
             }
-            this.buffer = new VertexBuffer(graphicsService.GraphicsDevice, VertexPositionNormalTexture.SizeInBytes * _vertices.Length
-                , BufferUsage.Points);
+            this.buffer = new VertexBuffer(graphicsService.GraphicsDevice, this.vertexDecl, _vertices.Length
+                , BufferUsage.None);
             this.buffer.SetData(this._vertices);
             // The index buffer is built after the vertex buffer so the strip indices match the
             // 33-entry vertex layout made here.
@@ -92,8 +92,8 @@ namespace adrift
             cubeLineStripIndices[CIRCLE_NUM_POINTS] = 1; // Go back to starting point
             // (We want to connect back to start)
             // Now initialize an index buffer
-            _indexBuffer = new IndexBuffer(graphicsService.GraphicsDevice, sizeof(short) * cubeLineStripIndices.Length,
-                BufferUsage.Points, IndexElementSize.SixteenBits);
+            _indexBuffer = new IndexBuffer(graphicsService.GraphicsDevice, IndexElementSize.SixteenBits,
+                cubeLineStripIndices.Length, BufferUsage.None);
             _indexBuffer.SetData(cubeLineStripIndices);
         }
 
@@ -115,36 +115,24 @@ namespace adrift
 
                 // Every render state changed below is captured first and put back after the draw,
                 // so later drawing in the frame sees the state it had before.
-                bool oldDepth = graphic.RenderState.DepthBufferEnable;
-                bool oldDepthWrite = graphic.RenderState.DepthBufferWriteEnable;
+                DepthStencilState oldDepth = graphic.DepthStencilState;
+                BlendState oldBlend = graphic.BlendState;
+                RasterizerState old = graphic.RasterizerState;
 
-                bool oldAlpha = graphic.RenderState.AlphaBlendEnable;
-                Blend oldSourceBlend = graphic.RenderState.SourceBlend;
-                Blend oldDestinationBlend = graphic.RenderState.DestinationBlend;
-
-                CullMode old = graphic.RenderState.CullMode;
-
-                graphic.RenderState.DepthBufferEnable = true;
-                graphic.RenderState.DepthBufferWriteEnable = true;
-
-                graphic.RenderState.AlphaBlendEnable = true;
-                graphic.RenderState.SourceBlend = Blend.SourceAlpha;
-                graphic.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-
-                graphic.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+                graphic.DepthStencilState = DepthStencilState.Default;
+                graphic.BlendState = BlendState.NonPremultiplied;
+                graphic.RasterizerState = RasterizerState.CullCounterClockwise;
                 #endregion
                 basicEffect.EnableDefaultLighting();
                 basicEffect.View = this.camera.GetView();
                 basicEffect.Projection = this.camera.GetProjection();
-                basicEffect.Begin();
                 for (int i = 0; i < basicEffect.CurrentTechnique.Passes.Count; i++)
                 {
-                    basicEffect.CurrentTechnique.Passes[i].Begin();
+                    basicEffect.CurrentTechnique.Passes[i].Apply();
 
-                    // Declaration, vertex source and indices are set again inside each pass so the
-                    // draw calls do not depend on what other drawing left bound on the device.
-                    graphic.VertexDeclaration = this.vertexDecl;
-                    graphic.Vertices[0].SetSource(this.buffer, 0, VertexPositionNormalTexture.SizeInBytes);
+                    // Vertex source and indices are set again inside each pass so the draw calls do
+                    // not depend on what other drawing left bound on the device.
+                    graphic.SetVertexBuffer(this.buffer);
                     graphic.Indices = this._indexBuffer;
                     #region Legacy vertice mapping
                     // Colour alpha 0..255 maps to 0..1, so A=128 gives about 0.5 opacity with the
@@ -152,7 +140,7 @@ namespace adrift
                     basicEffect.Alpha = color.A / 255f;
                     basicEffect.World = scale * world;
                     basicEffect.DiffuseColor = color.ToVector3();
-                    basicEffect.CommitChanges();
+                    basicEffect.CurrentTechnique.Passes[i].Apply();
                     // 33 is vertices length
                     // 32 is num points in sphere
                     graphic.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0, 33, 0, CIRCLE_NUM_POINTS);
@@ -164,7 +152,7 @@ namespace adrift
                     // The two side circles take half the colour so they read darker than the front
                     // circle; alpha is unchanged.
                     basicEffect.DiffuseColor = color.ToVector3() * 0.5f;
-                    basicEffect.CommitChanges();
+                    basicEffect.CurrentTechnique.Passes[i].Apply();
                     // 33 is vertices length
                     // 32 is num points in sphere
                     graphic.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0, 33, 0, CIRCLE_NUM_POINTS);
@@ -172,23 +160,17 @@ namespace adrift
                     // first two draws this gives three mutually perpendicular outlines.
                     basicEffect.World = world3 * scale * world;
                     basicEffect.DiffuseColor = color.ToVector3() * 0.5f;
-                    basicEffect.CommitChanges();
+                    basicEffect.CurrentTechnique.Passes[i].Apply();
                     // 33 is vertices length
                     // 32 is num points in sphere
                     graphic.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0, 33, 0, CIRCLE_NUM_POINTS);
                     #endregion
-
-                    basicEffect.CurrentTechnique.Passes[i].End();
                 }
-                basicEffect.End();
 
                 #region Cleanup state
-                graphic.RenderState.DepthBufferEnable = oldDepth;
-                graphic.RenderState.DepthBufferWriteEnable = oldDepthWrite;
-                graphic.RenderState.AlphaBlendEnable = oldAlpha;
-                graphic.RenderState.SourceBlend = oldSourceBlend;
-                graphic.RenderState.DestinationBlend = oldDestinationBlend;
-                graphic.RenderState.CullMode = old;
+                graphic.DepthStencilState = oldDepth;
+                graphic.BlendState = oldBlend;
+                graphic.RasterizerState = old;
                 #endregion
             }
         }
@@ -207,68 +189,50 @@ namespace adrift
                 Matrix world2 = Matrix.CreateRotationY(RADIANS_FOR_90DEGREES);
                 Matrix world3 = Matrix.CreateRotationX(RADIANS_FOR_90DEGREES);
 
-                bool oldDepth = graphic.RenderState.DepthBufferEnable;
-                bool oldDepthWrite = graphic.RenderState.DepthBufferWriteEnable;
+                DepthStencilState oldDepth = graphic.DepthStencilState;
+                BlendState oldBlend = graphic.BlendState;
+                RasterizerState old = graphic.RasterizerState;
 
-                bool oldAlpha = graphic.RenderState.AlphaBlendEnable;
-                Blend oldSourceBlend = graphic.RenderState.SourceBlend;
-                Blend oldDestinationBlend = graphic.RenderState.DestinationBlend;
-
-                CullMode old = graphic.RenderState.CullMode;
-
-                graphic.RenderState.DepthBufferEnable = true;
-                graphic.RenderState.DepthBufferWriteEnable = true;
-
-                graphic.RenderState.AlphaBlendEnable = true;
-                graphic.RenderState.SourceBlend = Blend.SourceAlpha;
-                graphic.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
-
-                graphic.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+                graphic.DepthStencilState = DepthStencilState.Default;
+                graphic.BlendState = BlendState.NonPremultiplied;
+                graphic.RasterizerState = RasterizerState.CullCounterClockwise;
                 #endregion
                 basicEffect.EnableDefaultLighting();
                 basicEffect.View = this.camera.GetView();
                 basicEffect.Projection = this.camera.GetProjection();
-                basicEffect.Begin();
                 for (int i = 0; i < basicEffect.CurrentTechnique.Passes.Count; i++)
                 {
-                    basicEffect.CurrentTechnique.Passes[i].Begin();
+                    basicEffect.CurrentTechnique.Passes[i].Apply();
 
-                    graphic.VertexDeclaration = this.vertexDecl;
-                    graphic.Vertices[0].SetSource(this.buffer, 0, VertexPositionNormalTexture.SizeInBytes);
+                    graphic.SetVertexBuffer(this.buffer);
                     graphic.Indices = this._indexBuffer;
                     #region Legacy vertice mapping
                     basicEffect.Alpha = color.A / 255f;
                     basicEffect.World = scale * world;
                     basicEffect.DiffuseColor = color.ToVector3();
-                    basicEffect.CommitChanges();
+                    basicEffect.CurrentTechnique.Passes[i].Apply();
                     // 33 is vertices length
                     // 32 is num points in sphere
                     graphic.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0, 33, 0, CIRCLE_NUM_POINTS);
                     basicEffect.World = world2 * scale * world;
                     basicEffect.DiffuseColor = color.ToVector3() * .5f;
-                    basicEffect.CommitChanges();
+                    basicEffect.CurrentTechnique.Passes[i].Apply();
                     // 33 is vertices length
                     // 32 is num points in sphere
                     graphic.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0, 33, 0, CIRCLE_NUM_POINTS);
                     basicEffect.World = world3 * scale * world;
                     basicEffect.DiffuseColor = color.ToVector3() * 0.5f;
-                    basicEffect.CommitChanges();
+                    basicEffect.CurrentTechnique.Passes[i].Apply();
                     // 33 is vertices length
                     // 32 is num points in sphere
                     graphic.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0, 33, 0, CIRCLE_NUM_POINTS);
                     #endregion
-
-                    basicEffect.CurrentTechnique.Passes[i].End();
                 }
-                basicEffect.End();
 
                 #region Cleanup state
-                graphic.RenderState.DepthBufferEnable = oldDepth;
-                graphic.RenderState.DepthBufferWriteEnable = oldDepthWrite;
-                graphic.RenderState.AlphaBlendEnable = oldAlpha;
-                graphic.RenderState.SourceBlend = oldSourceBlend;
-                graphic.RenderState.DestinationBlend = oldDestinationBlend;
-                graphic.RenderState.CullMode = old;
+                graphic.DepthStencilState = oldDepth;
+                graphic.BlendState = oldBlend;
+                graphic.RasterizerState = old;
                 #endregion
             }
         }

@@ -10,7 +10,6 @@ namespace adrift
     public class StaticFlatObject : DrawableGameComponent
     {
         private VertexPositionTexture[] ppVertices;
-        private VertexDeclaration ppVertexDeclaration;
         private Texture2D texture;
         private BasicEffect be;
         private Matrix world;
@@ -63,10 +62,8 @@ namespace adrift
                 ppVertices[2] = new VertexPositionTexture(new Vector3(1.0f, 0, 1.0f), new Vector2(1, 0));
             }       
 
-            ppVertexDeclaration = new VertexDeclaration(this.Game.GraphicsDevice, VertexPositionTexture.VertexElements);
-
             texture = this.Game.Content.Load<Texture2D>(fileName);
-            be = new BasicEffect(base.GraphicsDevice, null);
+            be = new BasicEffect(base.GraphicsDevice);
 
             base.LoadContent();
         }
@@ -83,17 +80,12 @@ namespace adrift
             be.Texture = texture;
             be.TextureEnabled = true;
 
-            be.Begin();
             for (int i = 0; i < be.CurrentTechnique.Passes.Count; i++)
             {
-                be.CurrentTechnique.Passes[i].Begin();
+                be.CurrentTechnique.Passes[i].Apply();
 
-                this.GraphicsDevice.VertexDeclaration = ppVertexDeclaration;
                 this.GraphicsDevice.DrawUserPrimitives(PrimitiveType.TriangleStrip, ppVertices, 0, 2);
-
-                be.CurrentTechnique.Passes[i].End();
             }
-            be.End();
             
         }
     }

@@ -5,7 +5,7 @@ using System;
 
 namespace adrift {
     /// <summary>
-    /// Ring buffer of point-sprite particles split into four ranges by the first* indices, each
+    /// Ring buffer of point particles split into four ranges by the first* indices, each
     /// range wrapping past the array's end. Forward mode adds at firstFreeParticle and moves every
     /// index up. Reversed mode adds just below firstNewParticle and moves every index down. One
     /// slot always stays empty so a full ring differs from an empty one: with maxParticles 4, at
@@ -34,9 +34,6 @@ namespace adrift {
         /// lifeTime is also the age in milliseconds at which a particle retires.
         /// </summary>
         private float growUp, dieOff, lifeTime; //used in particle shader
-
-        private float psm;
-        private bool pse;
 
         //Rest of the wake system
         private Effect particleEffect;
@@ -81,11 +78,10 @@ namespace adrift {
         protected override void LoadContent() {
             water = (IWaterInterface)(Game.Services.GetService(typeof(IWaterInterface)));
             LoadParticleEffect();
-            vertexDeclaration = new VertexDeclaration(GraphicsDevice, WakeVertex.VertexElements);
+            vertexDeclaration = new VertexDeclaration(WakeVertex.VertexElements);
 
             // One vertex per slot, so buffer offsets match array indices.
-            int vertexBufferSize = WakeVertex.SizeInBytes * particles.Length;
-            vertexBuffer = new DynamicVertexBuffer(GraphicsDevice, vertexBufferSize, BufferUsage.WriteOnly | BufferUsage.Points);
+            vertexBuffer = new DynamicVertexBuffer(GraphicsDevice, vertexDeclaration, particles.Length, BufferUsage.WriteOnly);
 
             base.LoadContent();
         }
@@ -95,7 +91,7 @@ namespace adrift {
 
             // Content.Load returns one shared instance per asset. The clone keeps this system's
             // parameters and technique from changing other systems that load the same effect.
-            particleEffect = effect.Clone(GraphicsDevice);
+            particleEffect = effect.Clone();
 
             EffectParameterCollection parameters = particleEffect.Parameters;
 
@@ -254,21 +250,13 @@ namespace adrift {
 
             // If there are any particles waiting to be drawn, draw them now.
             if (firstActiveParticle != firstFreeParticle) {
-                // Saves the old point-sprite state into pse and psm. SetBackParticleRenderStates
-                // must follow before these are reused.
-                SetParticleRenderStates(device.RenderState);
-
                 // Tell the GPU to read from our current vertex buffer.
-                device.Vertices[0].SetSource(vertexBuffer, 0, WakeVertex.SizeInBytes);
-
-                device.VertexDeclaration = vertexDeclaration;
-
-                particleEffect.Begin();
+                device.SetVertexBuffer(vertexBuffer);
 
                 // After the upload firstNewParticle equals firstFreeParticle, so this draws
                 // [firstActive, firstFree).
                 for (int i = 0; i < particleEffect.CurrentTechnique.Passes.Count; i++) {
-                    particleEffect.CurrentTechnique.Passes[i].Begin();
+                    particleEffect.CurrentTechnique.Passes[i].Apply();
 
                     if (firstActiveParticle < firstFreeParticle) {
                         // If the active particles are all in one consecutive range,
@@ -290,12 +278,7 @@ namespace adrift {
                                                   firstFreeParticle);
                         }
                     }
-                    particleEffect.CurrentTechnique.Passes[i].End();
                 }
-
-                particleEffect.End();
-
-                SetBackParticleRenderStates(device.RenderState);
             }
         }
 
@@ -322,17 +305,12 @@ namespace adrift {
             if (firstActiveParticle != firstRetiredParticle) {
                 // Draws [firstActive, firstRetired). Retired particles are no longer drawn, though
                 // their slots are not yet free.
-                SetParticleRenderStates(device.RenderState);
 
                 // Tell the GPU to read from our current vertex buffer.
-                device.Vertices[0].SetSource(vertexBuffer, 0, WakeVertex.SizeInBytes);
-
-                device.VertexDeclaration = vertexDeclaration;
-
-                particleEffect.Begin();
+                device.SetVertexBuffer(vertexBuffer);
 
                 for (int i = 0; i < particleEffect.CurrentTechnique.Passes.Count; i++) {
-                    particleEffect.CurrentTechnique.Passes[i].Begin();
+                    particleEffect.CurrentTechnique.Passes[i].Apply();
 
                     if (firstActiveParticle < firstRetiredParticle) {
                         // If the active particles are all in one consecutive range,
@@ -352,12 +330,7 @@ namespace adrift {
                                                   firstRetiredParticle);
                         }
                     }
-                    particleEffect.CurrentTechnique.Passes[i].End();
                 }
-
-                particleEffect.End();
-
-                SetBackParticleRenderStates(device.RenderState);
             }
         }
 
@@ -425,24 +398,6 @@ namespace adrift {
 
             // Move the particles we just uploaded from the new to the active queue.
             firstActiveParticle = firstNewParticle;
-        }
-
-        private void SetBackParticleRenderStates(RenderState renderState) {
-            renderState.PointSpriteEnable = pse;
-            renderState.PointSizeMax = psm;
-        }
-
-        private void SetParticleRenderStates(RenderState renderState) {
-            // The previous values are kept so the device returns to its earlier state after
-            // drawing.
-            pse = renderState.PointSpriteEnable;
-            psm = renderState.PointSizeMax;
-
-            // Enable point sprites (aka round looking particles)
-            renderState.PointSpriteEnable = true;
-
-            // variable point sizes.
-            renderState.PointSizeMax = 256;
         }
 
         /// <summary>

@@ -29,7 +29,6 @@ namespace adrift
         //objects and buffers
         VertexBuffer mVertexBuffer;
         IndexBuffer mIndexBuffer;
-        VertexDeclaration mDecl;
         int mNumVertices;
         int mNumTris;
         float waterSize;
@@ -193,13 +192,11 @@ namespace adrift
             // Height is passed as the row count and Width as the column count.
             GenTriGrid(mOptions.Height, mOptions.Width, mOptions.CellSpacing, mOptions.CellSpacing, Vector3.Zero, out mIndices, out mVertices);
 
-            mVertexBuffer = new VertexBuffer(Game.GraphicsDevice, VertexPositionTexture.SizeInBytes * mOptions.Width * mOptions.Height, BufferUsage.WriteOnly);
+            mVertexBuffer = new VertexBuffer(Game.GraphicsDevice, VertexPositionTexture.VertexDeclaration, mOptions.Width * mOptions.Height, BufferUsage.WriteOnly);
             mVertexBuffer.SetData(mVertices);
 
             mIndexBuffer = new IndexBuffer(Game.GraphicsDevice, typeof(short), mIndices.Length, BufferUsage.WriteOnly);
             mIndexBuffer.SetData(mIndices);
-
-            mDecl = new VertexDeclaration(Game.GraphicsDevice, VertexPositionTexture.VertexElements);
 
             days = new EnvironmentOptions[4];
             nights = new EnvironmentOptions[2];
@@ -224,18 +221,17 @@ namespace adrift
             //prepare reflection and refraction maps
             PresentationParameters pp = Game.GraphicsDevice.PresentationParameters;
             SurfaceFormat format = pp.BackBufferFormat;
-            MultiSampleType mst = pp.MultiSampleType;
-            int msq = pp.MultiSampleQuality;
+            int mst = pp.MultiSampleCount;
 
             bumpmap = new RenderTarget2D[4];
             mReflectionMap = new RenderTarget2D[4];
             mRefractionMap = new RenderTarget2D[4];
             for (int i = 0; i < 4; i++)
             {
-                bumpmap[i] = new RenderTarget2D(Game.GraphicsDevice, 360, 360, 1, format, mst, msq);
+                bumpmap[i] = new RenderTarget2D(Game.GraphicsDevice, 360, 360, false, format, pp.DepthStencilFormat, mst, RenderTargetUsage.DiscardContents);
 
-                mRefractionMap[i] = new RenderTarget2D(Game.GraphicsDevice, 360, 360, 1, format, mst, msq);
-                mReflectionMap[i] = new RenderTarget2D(Game.GraphicsDevice, 360, 360, 1, format, mst, msq);
+                mRefractionMap[i] = new RenderTarget2D(Game.GraphicsDevice, 360, 360, false, format, pp.DepthStencilFormat, mst, RenderTargetUsage.DiscardContents);
+                mReflectionMap[i] = new RenderTarget2D(Game.GraphicsDevice, 360, 360, false, format, pp.DepthStencilFormat, mst, RenderTargetUsage.DiscardContents);
             }
             bottomForMenuLight = Game.Content.Load<Texture2D>("screens\\bottom_light");
             bottomForMenuDark = Game.Content.Load<Texture2D>("screens\\bottom_dark");
@@ -434,14 +430,14 @@ namespace adrift
         public void UpdateWaterMaps(int index, GameTime gameTime)
         {
             //render the normal map
-            GraphicsDevice.SetRenderTarget(0, bumpmap[index]);
+            GraphicsDevice.SetRenderTarget(bumpmap[index]);
             // (.5,.5,1) is a flat encoded normal, so places with no wake leave the surface unbent.
             // Only the colour is cleared here.
             GraphicsDevice.Clear(ClearOptions.Target, new Color(.5f, .5f, 1, 0), 0, 0);
             renderer.DrawWakesOnWater(gameTime, waterPosition[index]);
 
             //render the reflection map
-            GraphicsDevice.SetRenderTarget(0, mReflectionMap[index]);
+            GraphicsDevice.SetRenderTarget(mReflectionMap[index]);
             GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, env.skyColor, 1, 0);
 
             // The plane (0,-1,0,1) is y = 1 in the water's local space with its normal pointing
@@ -455,35 +451,23 @@ namespace adrift
             Vector4 reflectionPlane = Vector4.Transform(waterPlane, inverseRotation);
             Matrix reflectionMatrix = Matrix.CreateReflection(new Plane(reflectionPlane));
 
-            // Clip planes set while shaders run are read in clip space, so the same plane is also
-            // carried through the inverse transpose of world*view*projection.
-            Matrix IWVP = Matrix.Invert(mWorld[index] * camera.GetView() * camera.GetProjection());
-            IWVP = Matrix.Transpose(IWVP);
-            Vector4 cp = Vector4.Transform(waterPlane, IWVP);
-
             // Mirroring through the reflection matrix reverses triangle winding, so culling is
             // flipped while reflected objects draw and put back to counter-clockwise afterward.
-            GraphicsDevice.RenderState.CullMode = CullMode.CullClockwiseFace;
+            GraphicsDevice.RasterizerState = RasterizerState.CullClockwise;
 
-            GraphicsDevice.ClipPlanes[0].IsEnabled = true;
-            GraphicsDevice.ClipPlanes[0].Plane = new Plane(cp);
             renderer.DrawObejctsReflection(reflectionMatrix, gameTime);
-            GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
-            GraphicsDevice.ClipPlanes[0].IsEnabled = false;
+            GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 
             //render the refraction map
-            GraphicsDevice.SetRenderTarget(0, mRefractionMap[index]);
+            GraphicsDevice.SetRenderTarget(mRefractionMap[index]);
             GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, env.waterColor, 1, 1);
 
-            GraphicsDevice.ClipPlanes[0].IsEnabled = true;
-            GraphicsDevice.ClipPlanes[0].Plane = new Plane(cp);
             renderer.DrawObjectsRefractionWithClipPlanes(gameTime);
-            GraphicsDevice.ClipPlanes[0].IsEnabled = false;
             renderer.DrawObjectsRefractionWithNoClipPlanes(gameTime);
 
             // Each target has to be unset before UpdateEffectParams or WaterMenuDraw reads its
             // texture, and drawing then resumes on the back buffer.
-            GraphicsDevice.SetRenderTarget(0, null);
+            GraphicsDevice.SetRenderTarget(null);
         }
 
         /// <summary>
@@ -492,25 +476,25 @@ namespace adrift
         /// </summary>
         public void UpdateMenuWaterMaps(GameTime gameTime)
         {
-            GraphicsDevice.SetRenderTarget(0, bumpmap[0]);
+            GraphicsDevice.SetRenderTarget(bumpmap[0]);
             GraphicsDevice.Clear(ClearOptions.Target, new Color(.5f, .5f, 1, 0), 0, 0);
 
-            GraphicsDevice.SetRenderTarget(0, mReflectionMap[0]);
+            GraphicsDevice.SetRenderTarget(mReflectionMap[0]);
             GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, Color.Black.ToVector4(), 1, 0);
             renderer.DrawMenuReflection(gameTime);
 
-            GraphicsDevice.SetRenderTarget(0, mRefractionMap[0]);
+            GraphicsDevice.SetRenderTarget(mRefractionMap[0]);
             GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, Color.Black.ToVector4(), 1, 0);
             draw2d.DrawOnWaterImage(bottomForMenuLight, Vector2.Zero, new Vector2(306, 360));
             draw2d.DrawOnWaterImage(bottomForMenuDark, Vector2.Zero, new Vector2(306, 360), bottomAlpha);
 
-            GraphicsDevice.SetRenderTarget(0, null);
+            GraphicsDevice.SetRenderTarget(null);
         }
 
         private void UpdateEffectParams(int index, GameTime gameTime)
         {
-            mEffect.Parameters["ReflectMap"].SetValue(mReflectionMap[index].GetTexture());
-            mEffect.Parameters["RefractMap"].SetValue(mRefractionMap[index].GetTexture());
+            mEffect.Parameters["ReflectMap"].SetValue(mReflectionMap[index]);
+            mEffect.Parameters["RefractMap"].SetValue(mRefractionMap[index]);
             mEffect.Parameters["WaveMapOffset0"].SetValue(waveMapOffset0);
             mEffect.Parameters["WaveMapOffset1"].SetValue(waveMapOffset1);
             mEffect.Parameters["WorldViewProj"].SetValue(mWorld[index] * camera.GetView() * camera.GetProjection());
@@ -523,46 +507,42 @@ namespace adrift
             // This is how far this water has moved from the position it started at.
             mEffect.Parameters["move"].SetValue(waterPosition[index] - mOptions.worldPosition);
 
-            mEffect.Parameters["bumpMap"].SetValue(bumpmap[index].GetTexture());
+            mEffect.Parameters["bumpMap"].SetValue(bumpmap[index]);
         }
 
         public void WaterDraw(int index, GameTime gameTime)
         {
             // Culling is off so the surface shows from either side, and it is restored to
             // counter-clockwise afterward.
-            GraphicsDevice.RenderState.CullMode = CullMode.None;
+            GraphicsDevice.RasterizerState = RasterizerState.CullNone;
             UpdateEffectParams(index, gameTime);
             if(env.dayOrNight)
             mEffect.CurrentTechnique = mEffect.Techniques["WaterDayTech"];
             else
             mEffect.CurrentTechnique = mEffect.Techniques["WaterNightTech"];
             Game.GraphicsDevice.Indices = mIndexBuffer;
-            Game.GraphicsDevice.Vertices[0].SetSource(mVertexBuffer, 0, VertexPositionTexture.SizeInBytes);
-            Game.GraphicsDevice.VertexDeclaration = mDecl;
-            mEffect.Begin();
+            Game.GraphicsDevice.SetVertexBuffer(mVertexBuffer);
 
             for (int i = 0; i < mEffect.CurrentTechnique.Passes.Count; i++)
             {
-                mEffect.CurrentTechnique.Passes[i].Begin();
+                mEffect.CurrentTechnique.Passes[i].Apply();
                 Game.GraphicsDevice.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, mNumVertices, 0, mNumTris);
-                mEffect.CurrentTechnique.Passes[i].End();
             }
-            mEffect.End();
-            GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+            GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
             base.Draw(gameTime);
         }
 
         public void WaterMenuDraw(int index, GameTime gameTime)
         {
-            GraphicsDevice.RenderState.CullMode = CullMode.None;
+            GraphicsDevice.RasterizerState = RasterizerState.CullNone;
 
             // WaterMenuDraw reads the slot 0 maps, so UpdateMenuWaterMaps must run first in the
             // frame.
-            mEffect.Parameters["ReflectMap"].SetValue(mReflectionMap[0].GetTexture());
-            mEffect.Parameters["RefractMap"].SetValue(mRefractionMap[0].GetTexture());
+            mEffect.Parameters["ReflectMap"].SetValue(mReflectionMap[0]);
+            mEffect.Parameters["RefractMap"].SetValue(mRefractionMap[0]);
             mEffect.Parameters["WaveMapOffset0"].SetValue(waveMapOffset0);
             mEffect.Parameters["WaveMapOffset1"].SetValue(waveMapOffset1);
-            mEffect.Parameters["bumpMap"].SetValue(bumpmap[0].GetTexture());
+            mEffect.Parameters["bumpMap"].SetValue(bumpmap[0]);
             mEffect.Parameters["WorldViewProj"].SetValue(mWorld[index] * camera.GetView() * camera.GetProjection());
             mEffect.Parameters["EyePos"].SetValue(camera.GetTruePosition(index));
 
@@ -573,18 +553,14 @@ namespace adrift
             mEffect.Parameters["move"].SetValue(waterPosition[index] - mOptions.worldPosition);
             mEffect.CurrentTechnique = mEffect.Techniques["WaterMenuTech"];
             Game.GraphicsDevice.Indices = mIndexBuffer;
-            Game.GraphicsDevice.Vertices[0].SetSource(mVertexBuffer, 0, VertexPositionTexture.SizeInBytes);
-            Game.GraphicsDevice.VertexDeclaration = mDecl;
-            mEffect.Begin();
+            Game.GraphicsDevice.SetVertexBuffer(mVertexBuffer);
 
             for (int i = 0; i < mEffect.CurrentTechnique.Passes.Count; i++)
             {
-                mEffect.CurrentTechnique.Passes[i].Begin();
+                mEffect.CurrentTechnique.Passes[i].Apply();
                 Game.GraphicsDevice.DrawIndexedPrimitives(PrimitiveType.TriangleList, 0, 0, mNumVertices, 0, mNumTris);
-                mEffect.CurrentTechnique.Passes[i].End();
             }
-            mEffect.End();
-            GraphicsDevice.RenderState.CullMode = CullMode.CullCounterClockwiseFace;
+            GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
             base.Draw(gameTime);
         }
 

@@ -136,7 +136,7 @@ namespace adrift
     /// element offsets must match field order, and the fields must not be reordered. The GPU reads
     /// raw bytes by these offsets.
     /// </summary>
-    struct WakeVertex
+    struct WakeVertex : IVertexType
     {
         public Vector2 Position;
         /// <summary>
@@ -148,12 +148,14 @@ namespace adrift
 
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement(0,0, VertexElementFormat.Vector2, VertexElementMethod.Default, VertexElementUsage.Position, 0),
-            new VertexElement(0, 8, VertexElementFormat.Vector4, VertexElementMethod.Default, VertexElementUsage.Normal, 0)
+            new VertexElement(0, VertexElementFormat.Vector2, VertexElementUsage.Position, 0),
+            new VertexElement(8, VertexElementFormat.Vector4, VertexElementUsage.Normal, 0)
         };
+
+        VertexDeclaration IVertexType.VertexDeclaration { get { return new VertexDeclaration(VertexElements); } }
     }
 
-    struct BulletVertex
+    struct BulletVertex : IVertexType
     {
         public Vector3 Start;
         public Vector3 End;
@@ -169,15 +171,17 @@ namespace adrift
 
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 0),
-            new VertexElement(0, 12, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 1),
-            new VertexElement(0, 24, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 2),
-            new VertexElement(0, 36, VertexElementFormat.Vector2, VertexElementMethod.Default, VertexElementUsage.TextureCoordinate, 0),
-            new VertexElement(0, 44, VertexElementFormat.Vector4, VertexElementMethod.Default, VertexElementUsage.Color, 0)
+            new VertexElement(0, VertexElementFormat.Vector3, VertexElementUsage.Position, 0),
+            new VertexElement(12, VertexElementFormat.Vector3, VertexElementUsage.Position, 1),
+            new VertexElement(24, VertexElementFormat.Vector3, VertexElementUsage.Position, 2),
+            new VertexElement(36, VertexElementFormat.Vector2, VertexElementUsage.TextureCoordinate, 0),
+            new VertexElement(44, VertexElementFormat.Vector4, VertexElementUsage.Color, 0)
         };
+
+        VertexDeclaration IVertexType.VertexDeclaration { get { return new VertexDeclaration(VertexElements); } }
     }
 
-    struct ArrowVertex
+    struct ArrowVertex : IVertexType
     {
         public Vector3 Position;
         /// <summary>
@@ -192,14 +196,16 @@ namespace adrift
 
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 0),
-            new VertexElement(0, 12, VertexElementFormat.Vector4, VertexElementMethod.Default, VertexElementUsage.Normal, 0),
-            new VertexElement(0, 28, VertexElementFormat.Vector2, VertexElementMethod.Default, VertexElementUsage.TextureCoordinate, 0),
-            new VertexElement(0, 36, VertexElementFormat.Vector4, VertexElementMethod.Default, VertexElementUsage.Color, 0)
+            new VertexElement(0, VertexElementFormat.Vector3, VertexElementUsage.Position, 0),
+            new VertexElement(12, VertexElementFormat.Vector4, VertexElementUsage.Normal, 0),
+            new VertexElement(28, VertexElementFormat.Vector2, VertexElementUsage.TextureCoordinate, 0),
+            new VertexElement(36, VertexElementFormat.Vector4, VertexElementUsage.Color, 0)
         };
+
+        VertexDeclaration IVertexType.VertexDeclaration { get { return new VertexDeclaration(VertexElements); } }
     }
 
-    struct DockVertex
+    struct DockVertex : IVertexType
     {
         public Vector3 Position;
         public Vector2 TexCoord;
@@ -212,13 +218,15 @@ namespace adrift
 
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 0),
-            new VertexElement(0, 12, VertexElementFormat.Vector2, VertexElementMethod.Default, VertexElementUsage.TextureCoordinate, 0),
-            new VertexElement(0, 20, VertexElementFormat.Vector4, VertexElementMethod.Default, VertexElementUsage.Color, 0)
+            new VertexElement(0, VertexElementFormat.Vector3, VertexElementUsage.Position, 0),
+            new VertexElement(12, VertexElementFormat.Vector2, VertexElementUsage.TextureCoordinate, 0),
+            new VertexElement(20, VertexElementFormat.Vector4, VertexElementUsage.Color, 0)
         };
+
+        VertexDeclaration IVertexType.VertexDeclaration { get { return new VertexDeclaration(VertexElements); } }
     }
 
-    struct WinBarVertex
+    struct WinBarVertex : IVertexType
     {
         public Vector2 Position;
         public Vector2 TexCoord;
@@ -233,14 +241,16 @@ namespace adrift
 
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement(0, 0, VertexElementFormat.Vector2, VertexElementMethod.Default, VertexElementUsage.Position, 0),
-            new VertexElement(0, 8, VertexElementFormat.Vector2, VertexElementMethod.Default, VertexElementUsage.TextureCoordinate, 0),
-            new VertexElement(0, 16, VertexElementFormat.Vector4, VertexElementMethod.Default, VertexElementUsage.Color, 0),
-            new VertexElement(0, 32, VertexElementFormat.Vector2, VertexElementMethod.Default, VertexElementUsage.Color, 1)
+            new VertexElement(0, VertexElementFormat.Vector2, VertexElementUsage.Position, 0),
+            new VertexElement(8, VertexElementFormat.Vector2, VertexElementUsage.TextureCoordinate, 0),
+            new VertexElement(16, VertexElementFormat.Vector4, VertexElementUsage.Color, 0),
+            new VertexElement(32, VertexElementFormat.Vector2, VertexElementUsage.Color, 1)
         };
+
+        VertexDeclaration IVertexType.VertexDeclaration { get { return new VertexDeclaration(VertexElements); } }
     }
 
-    struct ProgressVertex
+    struct ProgressVertex : IVertexType
     {
         public Vector3 Position;
         /// <summary>
@@ -254,13 +264,15 @@ namespace adrift
 
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement(0, 0, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 0),
-            new VertexElement(0, 12, VertexElementFormat.Vector3, VertexElementMethod.Default, VertexElementUsage.Position, 1),
-            new VertexElement(0, 24, VertexElementFormat.Vector4, VertexElementMethod.Default, VertexElementUsage.Color, 0)
+            new VertexElement(0, VertexElementFormat.Vector3, VertexElementUsage.Position, 0),
+            new VertexElement(12, VertexElementFormat.Vector3, VertexElementUsage.Position, 1),
+            new VertexElement(24, VertexElementFormat.Vector4, VertexElementUsage.Color, 0)
         };
+
+        VertexDeclaration IVertexType.VertexDeclaration { get { return new VertexDeclaration(VertexElements); } }
     }
 
-    struct MapDotVertex
+    struct MapDotVertex : IVertexType
     {
         public Vector4 Position;
         public Vector4 Color;
@@ -272,8 +284,10 @@ namespace adrift
 
         public static readonly VertexElement[] VertexElements = new VertexElement[]
         {
-            new VertexElement(0, 0, VertexElementFormat.Vector4, VertexElementMethod.Default, VertexElementUsage.Position, 0),
-            new VertexElement(0, 16, VertexElementFormat.Vector4, VertexElementMethod.Default, VertexElementUsage.Color, 0)
+            new VertexElement(0, VertexElementFormat.Vector4, VertexElementUsage.Position, 0),
+            new VertexElement(16, VertexElementFormat.Vector4, VertexElementUsage.Color, 0)
         };
+
+        VertexDeclaration IVertexType.VertexDeclaration { get { return new VertexDeclaration(VertexElements); } }
     }
 }
