@@ -110,11 +110,9 @@ namespace adrift
             graphicsDevice = aGraphics.GraphicsDevice;
 
             spriteBatch = new SpriteBatch(graphicsDevice);
-            // The loading animation thread starts before the managers are created, so it draws
-            // while their setup runs.
-            backgroundThread = new Thread(new ThreadStart(this.BackgroundWorkerThread));
-            backgroundThreadExit = new ManualResetEvent(false);
-            backgroundThread.Start();
+            // MonoGame runs GPU work on this thread alone, so the loading screen is drawn here
+            // before the managers are created, and again as each of them finishes loading.
+            BackgroundWorkerThread();
 
             // One completion flag per loading object; ExitLoadingThread indexes it by ObjectID,
             // which must be 0 to 3.
@@ -193,6 +191,9 @@ namespace adrift
         public void ExitLoadingThread (int ObjectID)
         {
             loadComplete[ObjectID] = true;
+            // Each finished part turns the circle by 0 to 0.3 radians.
+            loadingCircleAngle += 0.1f * (float)new Random().NextDouble() * 3.0f;
+            DrawLoadAnimation();
 
             bool response = true;
 
@@ -216,8 +217,7 @@ namespace adrift
         }
 
         /// <summary>
-        /// Runs off the main thread; it loads its own textures and draws straight to the device
-        /// until the exit event fires.
+        /// Loads the loading screen's textures and draws its first frame straight to the device.
         /// </summary>
         private void BackgroundWorkerThread()
         {
@@ -236,23 +236,7 @@ namespace adrift
             loadingHead = Content.Load<Texture2D>(@"screens\at_04");
             loadingHeadLocation = new Vector2(585, 365);
             
-            // Run until our termination event becomes signaled.
-            int rate = 100;
-            int waitBetweenUpdates = rate;
-
-            Random rand = new Random();
-
-            // WaitOne doubles as the frame delay: it returns true once signalled and ends the
-            // loop, otherwise it times out after the random wait.
-            while (!backgroundThreadExit.WaitOne(waitBetweenUpdates, false))
-            {
-                DrawLoadAnimation();
-                // Each frame turns the circle by 0 to 0.3 radians.
-                loadingCircleAngle += 0.1f * (float)rand.NextDouble() * 3.0f;
-                float temp = (float)rand.NextDouble() * 3.0f;
-                // Waits between 0 and 300 ms, so the spin looks uneven.
-                waitBetweenUpdates = (int)(rate * temp);
-            }
+            DrawLoadAnimation();
         }
 
         GameTime GetGameTime(ref long lastTime)

@@ -501,6 +501,7 @@ namespace adrift
 
             // The reset progress is saved only once the player picks a storage device.
             playerSaveDevice.AskForStorageDevice();
+            SaveGame();
         }
 
         /// <summary>
@@ -546,10 +547,13 @@ namespace adrift
         /// <param name="stream">file stream to read</param>
         public void DeserializePlayerProgress(Stream stream)
         {
-            // A stream that is not a MissionProgress gives null here, and GoToFirstLockedMission
-            // would then throw.
-            playersProgress = serializer.Deserialize(stream)
+            // XmlSerializer throws InvalidOperationException for a stream that is not a
+            // MissionProgress; PlayerSaveDevice turns that into a failed load.
+            MissionProgress loaded = serializer.Deserialize(stream)
                       as MissionProgress;
+            if (loaded == null)
+                throw new System.InvalidOperationException("The save holds no MissionProgress.");
+            playersProgress = loaded;
 
             // After loading, the selection moves to the first mission not yet beaten.
             GoToFirstLockedMission();
