@@ -85,7 +85,7 @@ namespace adrift
             aGraphics.PreferredBackBufferWidth = 1280;
             aGraphics.PreferredBackBufferHeight = 720;
 
-            aGraphics.PreferMultiSampling = true;
+            aGraphics.PreferMultiSampling = false;
             aGraphics.SynchronizeWithVerticalRetrace = false;
 
             // These parameters are never handed to the device, so they have no effect on it.

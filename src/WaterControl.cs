@@ -195,7 +195,7 @@ namespace adrift
             mVertexBuffer = new VertexBuffer(Game.GraphicsDevice, VertexPositionTexture.VertexDeclaration, mOptions.Width * mOptions.Height, BufferUsage.WriteOnly);
             mVertexBuffer.SetData(mVertices);
 
-            mIndexBuffer = new IndexBuffer(Game.GraphicsDevice, typeof(short), mIndices.Length, BufferUsage.WriteOnly);
+            mIndexBuffer = new IndexBuffer(Game.GraphicsDevice, IndexElementSize.SixteenBits, mIndices.Length, BufferUsage.WriteOnly);
             mIndexBuffer.SetData(mIndices);
 
             days = new EnvironmentOptions[4];

@@ -34,7 +34,6 @@ SIZES = [
     (r"screens\\m_h_", 480, 120),                  # screen titles
     (r"screens\\(htp_|m_controls|m_credits|m_mission|m_illos|m_loading_screen)", 512, 288),
     (r"textures\\instruction_screens", 512, 288),
-    (r"textures\\hud_", 256, 64),
     (r"screens\\", 256, 64),                       # labels, icons and other menu images
 ]
 
@@ -45,7 +44,7 @@ def read_sources():
     for path in sorted(SRC.glob("*.cs")):
         text = path.read_text(encoding="utf-8-sig")
         text = re.sub(r"/\*.*?\*/", "", text, flags=re.S)
-        texts[path.name] = re.sub(r'//[^\n"]*$|//.*$', "", text, flags=re.M)
+        texts[path.name] = re.sub(r"//.*$", "", text, flags=re.M)  # no literal here holds //
     return texts
 
 
@@ -72,6 +71,9 @@ def collect_names(texts):
                 continue
             built.add(m.start())
             loops = re.findall(r"for\s*\(\s*int\s+(\w+)\s*=\s*(\w+)\s*;\s*\w+\s*<\s*(\w+)\s*;", text[:m.start()])
+            if not loops or not re.search(r"\b" + loops[-1][0] + r"\b", m.group(3)):
+                print(f"WARNING: cannot tell the names built from {prefix!r} + {m.group(3)}")
+                continue
             var, lo, hi = loops[-1]
             lo, hi = (int(v) if v.isdigit() else int(re.search(r"\b" + v + r"\s*=\s*(\d+)\s*;", whole).group(1))
                       for v in (lo, hi))
@@ -90,15 +92,15 @@ def check_effects(texts):
         for arg in re.findall(r"Load<Effect>\(([^)]*)\)", text):
             m = re.match(LITERAL, arg.strip())
             if not m:  # a field holding the name, e.g. mOptions.waterEffectAsset
-                field = arg.strip().split(".")[-1]
-                m = re.search(r"\b" + field + r"\s*=\s*(?:" + LITERAL + ")", "\n".join(texts.values()))
-                m = re.match(LITERAL, m.group(0).split("=", 1)[1].strip())
+                whole = "\n".join(texts.values())
+                field = re.search(r"\b" + arg.strip().split(".")[-1] + r"\s*=\s*", whole)
+                m = re.compile(LITERAL).match(whole, field.end())
             loaded.add(unquote(m).split("\\")[-1])
         if "mesh.Effects" in text:
             loaded.add("model")
         known = set()
         for name in loaded:
-            params, techniques = EFFECTS[name][:2]
+            _, params, techniques = EFFECTS[name]
             known |= set(params) | set(techniques)
         for used in set(re.findall(r'(?:Parameters|Techniques|\bp|parameters)\["(\w+)"\]', text)) - known:
             print(f"WARNING: {file} uses {used!r}, which no effect that it loads declares")
@@ -179,128 +181,184 @@ def model(effect):
 
 # ---------------------------------------------------------------- MGFX (OpenGL) effects
 
-POSITION, COLOR, TEXCOORD, NORMAL = 0, 1, 2, 3
-# type: (class, rows, columns, GLSL swizzle); class 0 scalar, 1 vector, 2 matrix, 3 texture
+POSITION, COLOR, TEXCOORD = 0, 1, 2  # VertexElementUsage
+# parameter type: (class, rows, columns, GLSL swizzle); class 0 scalar, 1 vector, 2 matrix, 3 texture
 TYPES = {"float": (0, 1, 1, ".x"), "float2": (1, 1, 2, ".xy"), "float3": (1, 1, 3, ".xyz"),
-         "float4": (1, 1, 4, ""), "matrix": (2, 4, 4, None), "texture": (3, 0, 0, None)}
-WVP = "gl_Position = vec4(v_pos.xyz, 1.0) * {m};\n"
-ON_SCREEN = ("vec2 pixel = xOnScreenLocation + v_pos.xy * {size};\n"
-             "gl_Position = vec4(pixel / xScreenSize * 2.0 - 1.0, 0.0, 1.0);\n")
-BILLBOARD = WVP + "gl_Position.xy += (v_tex.xy - 0.5) * vec2(0.1, -0.1) * gl_Position.w;\n"
-NOTHING = "gl_Position = vec4(2.0, 2.0, 2.0, 1.0) + 0.0 * v_pos;\n"  # outside the view: draws nothing
+         "float4": (1, 1, 4, ""), "matrix": (2, 4, 4, ""), "texture": (3, 0, 0, "")}
+# Vertex shader bodies (a_* are the vertex attributes, v_tex / v_color the varyings).
+WVP = "gl_Position = vec4(a_pos.xyz, 1.0) * {m};\n"
+ON_SCREEN = ("vec2 pixel = xOnScreenLocation + a_pos.xy * {size};\n"
+             "gl_Position = vec4(pixel / xScreenSize * 2.0 - 1.0, 0.0, 1.0);\nv_tex = a_tex;\n")
+BILLBOARD = (WVP + "gl_Position.xy += (a_tex.xy - 0.5) * vec2(0.1, -0.1) * gl_Position.w;\n"
+             "v_tex = a_tex;\nv_color = a_col;\n")
+NOTHING = "gl_Position = vec4(2.0, 2.0, 2.0, 1.0) + 0.0 * a_pos;\n"  # outside the view
 WHITE = "vec4(1.0)"
+POINTS = {"a_pos": (POSITION, 0)}
+SCREEN = {"a_pos": (POSITION, 0), "a_tex": (TEXCOORD, 0)}
 
-
-def effect(attributes, params, techniques):
-    """attributes: {GLSL name: (usage, index)}; params: {name: type}; techniques: {name: (vs, ps)}
-    where vs is GLSL setting gl_Position (and the varyings v_tex / v_color) and ps a colour."""
-    return attributes, params, techniques
-
-
-POINTS = {"v_pos": (POSITION, 0)}
+# name: (vertex attributes {name: (usage, index)}, parameters {name: type, or (type, count) for
+# an array}, techniques {name: (vertex shader body, pixel colour)}); "model" is the models' effect.
 EFFECTS = {
-    "model": effect({"v_pos": (POSITION, 0)},
-                    dict(xWorld="matrix", xWorldViewProjection="matrix", xTargetColor="float4",
-                         xAmbient="float", xLightDirection="float3", xLightColor="float3", xBlendFactor="float"),
-                    {"Colored": (WVP.format(m="xWorldViewProjection"),
-                                 "vec4(mix(vec3(1.0), xTargetColor.rgb, xBlendFactor), 1.0)")}),
-    "pictureShader": effect({"v_pos": (POSITION, 0), "v_tex": (TEXCOORD, 0)},
-                            dict(xOnScreenLocation="float2", xImageSize="float2", xScreenSize="float2",
-                                 xTexture="texture", xAlpha="float", xColor="float4", xColorEnd="float4",
-                                 xPercentage="float", xPI="float"),
-                            {name: (ON_SCREEN.format(size="xImageSize") + "v_tex = v_tex_in;\n",
-                                    "texture2D(xTexture, v_tex.xy) * " + colour)
-                             for name, colour in [("TechNoChange", WHITE),
-                                                  ("TechAlphaChange", "vec4(1.0, 1.0, 1.0, xAlpha)"),
-                                                  ("TechColorChange", "xColor"),
-                                                  ("TechVolumeCircle", "vec4(mix(xColor, xColorEnd, xPercentage).rgb, xAlpha)"),
-                                                  ("TechHealthRound", WHITE),
-                                                  ("TechAlphaHorizontal", "vec4(1.0, 1.0, 1.0, xAlpha)")]}),
-    "numberShader": effect({"v_pos": (POSITION, 0), "v_tex": (TEXCOORD, 0)},
-                           dict(xOnScreenLocation="float2", xFontSize="float2", xNumDigits="float",
-                                xDigitsToDisplay=("float", 10), xFGColor="float4", xAlpha="float",
-                                xScreenSize="float2", xTexture="texture"),
-                           {name: (ON_SCREEN.format(size="vec2(xFontSize.x * xNumDigits, xFontSize.y)")
-                                   + "v_tex = v_tex_in;\n", "texture2D(xTexture, v_tex.xy) * " + colour)
-                            for name, colour in [("TechColorChange", "vec4(xFGColor.rgb, xAlpha)"),
-                                                 ("TechLoadVertical", "vec4(xFGColor.rgb, xAlpha)"),
-                                                 ("TechNoChange", "vec4(1.0, 1.0, 1.0, xAlpha)")]}),
-    "arrowEffect": effect({"v_pos": (POSITION, 0), "v_dir": (NORMAL, 0), "v_tex": (TEXCOORD, 0), "v_col": (COLOR, 0)},
-                          dict(xWorldViewProjection="matrix", xBillboardTexture="texture", xSprites="float",
-                               xCamPos="float3"),
-                          {"CylBillboard": (BILLBOARD.format(m="xWorldViewProjection")
-                                            + "v_tex = v_tex_in;\nv_color = v_col;\n",
-                                            "texture2D(xBillboardTexture, v_tex.xy) * v_color")}),
-    "dockBBEffect": effect({"v_pos": (POSITION, 0), "v_tex": (TEXCOORD, 0), "v_col": (COLOR, 0)},
-                           dict(xWorldViewProjection="matrix", xTexture="texture"),
-                           {"DockTech": (BILLBOARD.format(m="xWorldViewProjection")
-                                         + "v_tex = v_tex_in;\nv_color = v_col;\n",
-                                         "texture2D(xTexture, v_tex.xy) * v_color")}),
-    "water": effect({"v_pos": (POSITION, 0), "v_tex": (TEXCOORD, 0)},
-                    dict(WorldViewProj="matrix", EyePos="float3", move="float3", xTime="float", WaterSize="float",
-                         TexScale="float", WaterColor="float4", SunColor="float3", SunDirection="float3",
-                         SunPower="float", xWaveSpeeds="float3", xWaveHeights="float3", xWaveLengths="float3",
-                         xWaveDir0="float2", xWaveDir1="float2", xWaveDir2="float2", WaveMapOffset0="float2",
-                         WaveMapOffset1="float2", WaveMap0="texture", WaveMap1="texture", ReflectMap="texture",
-                         RefractMap="texture", bumpMap="texture"),
-                    {name: (WVP.format(m="WorldViewProj") + "v_tex = v_tex_in;\n",
-                            "texture2D(WaveMap0, v_tex.xy) * WaterColor")
-                     for name in ("WaterDayTech", "WaterNightTech", "WaterMenuTech")}),
-    "displayMapEffect": effect(POINTS, dict(xOnMapLocation="float2", xRelativeSize="float2",
-                                            xOnScreenOffset="float2", xParticleSize="float", xMapRadiusInPixels="float",
-                                            xZoomLevel="float", xSprites="float", xTexture="texture"),
-                               {"FullMapShowAll": (NOTHING, WHITE)}),
-    "ProgressBarEffect": effect(POINTS, dict(xWorldViewProjection="matrix", xProjectionM11="float",
-                                             xViewportHeight="float", xParticleSize="float", xCurrentUserIndex="float",
-                                             xAlphaStart="float", xPI="float", xSprites="float", xPlayers="texture"),
-                                {"Circle": (NOTHING, WHITE)}),
-    "wakeParticleEffect": effect(POINTS, dict(xTime="float", xWaterCenter="float2", xWaterSize="float",
-                                              xGrowUp="float", xDieOff="float", xLifeTime="float", xWakeMap="texture"),
-                                 {"Ripples": (NOTHING, WHITE), "Explosion": (NOTHING, WHITE)}),
-    "particleEffect": effect(POINTS, dict(xWorldViewProjection="matrix", xProjection="matrix",
-                                          xViewportHeight="float", xCurrentTime="float", xMinColor="float4",
-                                          xMaxColor="float4", xTexture="texture", xDuration="float",
-                                          xDurationRandomness="float", xGravity="float3", xEndVelocity="float",
-                                          xRotateSpeed="float2", xStartSize="float2", xEndSize="float2"),
-                             {"Particles": (NOTHING, WHITE), "WaterParticles": (NOTHING, WHITE)}),
+    "model": ({"a_pos": (POSITION, 0)},
+              dict(xWorld="matrix", xWorldViewProjection="matrix", xTargetColor="float4", xAmbient="float",
+                   xLightDirection="float3", xLightColor="float3", xBlendFactor="float"),
+              {"Colored": (WVP.format(m="xWorldViewProjection"),
+                           "vec4(mix(vec3(1.0), xTargetColor.rgb, xBlendFactor), 1.0)")}),
+    "pictureShader": (SCREEN,
+                      dict(xOnScreenLocation="float2", xImageSize="float2", xScreenSize="float2", xTexture="texture",
+                           xAlpha="float", xColor="float4", xColorEnd="float4", xPercentage="float", xPI="float"),
+                      {name: (ON_SCREEN.format(size="xImageSize"), "texture2D(xTexture, v_tex.xy) * " + colour)
+                       for name, colour in [("TechNoChange", WHITE), ("TechAlphaChange", "vec4(1.0, 1.0, 1.0, xAlpha)"),
+                                            ("TechColorChange", "xColor"),
+                                            ("TechVolumeCircle", "vec4(mix(xColor, xColorEnd, xPercentage).rgb, xAlpha)"),
+                                            ("TechHealthRound", WHITE),
+                                            ("TechAlphaHorizontal", "vec4(1.0, 1.0, 1.0, xAlpha)")]}),
+    "numberShader": (SCREEN,
+                     dict(xOnScreenLocation="float2", xFontSize="float2", xNumDigits="float",
+                          xDigitsToDisplay=("float", 10), xFGColor="float4", xAlpha="float", xScreenSize="float2",
+                          xTexture="texture"),
+                     {name: (ON_SCREEN.format(size="vec2(xFontSize.x * xNumDigits, xFontSize.y)"),
+                             "texture2D(xTexture, v_tex.xy) * " + colour)
+                      for name, colour in [("TechColorChange", "vec4(xFGColor.rgb, xAlpha)"),
+                                           ("TechLoadVertical", "vec4(xFGColor.rgb, xAlpha)"),
+                                           ("TechNoChange", "vec4(1.0, 1.0, 1.0, xAlpha)")]}),
+    "arrowEffect": ({"a_pos": (POSITION, 0), "a_tex": (TEXCOORD, 0), "a_col": (COLOR, 0)},
+                    dict(xWorldViewProjection="matrix", xBillboardTexture="texture", xSprites="float",
+                         xCamPos="float3"),
+                    {"CylBillboard": (BILLBOARD.format(m="xWorldViewProjection"),
+                                      "texture2D(xBillboardTexture, v_tex.xy) * v_color")}),
+    "dockBBEffect": ({"a_pos": (POSITION, 0), "a_tex": (TEXCOORD, 0), "a_col": (COLOR, 0)},
+                     dict(xWorldViewProjection="matrix", xTexture="texture"),
+                     {"DockTech": (BILLBOARD.format(m="xWorldViewProjection"),
+                                   "texture2D(xTexture, v_tex.xy) * v_color")}),
+    "water": (SCREEN,
+              dict(WorldViewProj="matrix", EyePos="float3", move="float3", xTime="float", WaterSize="float",
+                   TexScale="float", WaterColor="float4", SunColor="float3", SunDirection="float3", SunPower="float",
+                   xWaveSpeeds="float3", xWaveHeights="float3", xWaveLengths="float3", xWaveDir0="float2",
+                   xWaveDir1="float2", xWaveDir2="float2", WaveMapOffset0="float2", WaveMapOffset1="float2",
+                   WaveMap0="texture", WaveMap1="texture", ReflectMap="texture", RefractMap="texture",
+                   bumpMap="texture"),
+              {name: (WVP.format(m="WorldViewProj") + "v_tex = a_tex;\n", "texture2D(WaveMap0, v_tex.xy) * WaterColor")
+               for name in ("WaterDayTech", "WaterNightTech", "WaterMenuTech")}),
+    "displayMapEffect": (POINTS,
+                         dict(xOnMapLocation="float2", xRelativeSize="float2", xOnScreenOffset="float2",
+                              xParticleSize="float", xMapRadiusInPixels="float", xZoomLevel="float", xSprites="float",
+                              xTexture="texture"),
+                         {"FullMapShowAll": (NOTHING, WHITE)}),
+    "ProgressBarEffect": (POINTS,
+                          dict(xWorldViewProjection="matrix", xProjectionM11="float", xViewportHeight="float",
+                               xParticleSize="float", xCurrentUserIndex="float", xAlphaStart="float", xPI="float",
+                               xSprites="float", xPlayers="texture"),
+                          {"Circle": (NOTHING, WHITE)}),
+    "wakeParticleEffect": (POINTS,
+                           dict(xTime="float", xWaterCenter="float2", xWaterSize="float", xGrowUp="float",
+                                xDieOff="float", xLifeTime="float", xWakeMap="texture"),
+                           {"Ripples": (NOTHING, WHITE), "Explosion": (NOTHING, WHITE)}),
+    "particleEffect": (POINTS,
+                       dict(xWorldViewProjection="matrix", xProjection="matrix", xViewportHeight="float",
+                            xCurrentTime="float", xMinColor="float4", xMaxColor="float4", xTexture="texture",
+                            xDuration="float", xDurationRandomness="float", xGravity="float3", xEndVelocity="float",
+                            xRotateSpeed="float2", xStartSize="float2", xEndSize="float2"),
+                       {"Particles": (NOTHING, WHITE), "WaterParticles": (NOTHING, WHITE)}),
 }
-EFFECTS = {name: (e[1], e[2], e[0]) for name, e in EFFECTS.items()}  # (params, techniques, attributes)
 
 HEAD = "#ifdef GL_ES\nprecision highp float;\nprecision mediump int;\n#endif\n"
-VARYINGS = "varying vec4 v_tex;\nvarying vec4 v_color;\n"
+FIXUP = ("gl_Position.y = gl_Position.y * posFixup.y;\ngl_Position.xy += posFixup.zw * gl_Position.ww;\n"
+         "gl_Position.z = gl_Position.z * 2.0 - gl_Position.w;\n")
 
 
 def shader(vertex, code, params, attributes):
-    """One MGFX shader record, and the constant buffer (parameter indices, byte offsets) it reads."""
+    """A shader's GLSL, samplers, constant buffer [(parameter index, byte offset)] and its size in vec4s.
+    Parameters that the code names become defines on vs_/ps_uniforms_vec4 or samplers vs_/ps_sN,
+    as in MonoGame's own effects."""
     prefix = "vs" if vertex else "ps"
-    names = list(params)
-    defines, uniforms, samplers, row = "", [], b"", 0
-    for name in names:
-        if not re.search(r"\b" + name + r"\b", code) or isinstance(params[name], tuple):
+    defines, cbuffer, samplers, row = "", [], [], 0
+    for index, (name, kind) in enumerate(params.items()):
+        if isinstance(kind, tuple) or not re.search(r"\b" + name + r"\b", code):
             continue
-        cls, rows, cols, swizzle = TYPES[params[name]]
+        cls, rows, cols, swizzle = TYPES[kind]
         if cls == 3:
-            slot = len(samplers and samplers.split(b"\0\0\0")) if False else len(uniforms) and 0
-            slot = sum(1 for _ in re.finditer(r"uniform sampler2D", defines))
-            defines += f"uniform sampler2D {prefix}_s{slot};\n#define {name} {prefix}_s{slot}\n"
-            samplers += bytes([0, slot, slot, 0]) + string(f"{prefix}_s{slot}") + bytes([names.index(name)])
+            sampler = f"{prefix}_s{len(samplers)}"
+            defines += f"uniform sampler2D {sampler};\n#define {name} {sampler}\n"
+            samplers.append(bytes([0, len(samplers), len(samplers), 0]) + string(sampler) + bytes([index]))
             continue
-        uniforms.append((names.index(name), row * 16))
-        regs = [f"{prefix}_uniforms_vec4[{row + i}]" for i in range(cols if cls == 2 else 1)]
+        regs = [f"{prefix}_uniforms_vec4[{row + i}]" for i in range(4 if cls == 2 else 1)]
         defines += f"#define {name} " + (f"mat4({', '.join(regs)})" if cls == 2 else regs[0] + swizzle) + "\n"
+        cbuffer.append((index, row * 16))
         row += len(regs)
-    glsl = HEAD + (f"uniform vec4 {prefix}_uniforms_vec4[{row}];\n" if row else "") + defines + VARYINGS
+    glsl = HEAD + (f"uniform vec4 {prefix}_uniforms_vec4[{row}];\n" if row else "") + defines
+    glsl += "varying vec4 v_tex;\nvarying vec4 v_color;\n"
     if vertex:
         glsl += "uniform vec4 posFixup;\n" + "".join(f"attribute vec4 {a};\n" for a in attributes)
-        glsl += "#define v_tex_in v_tex\n" if False else ""
-        body = code.replace("v_tex_in", "v_tex_attr")
-        glsl += ("void main()\n{\nv_tex = vec4(0.0);\nv_color = vec4(1.0);\n"
-                 + body.replace("v_tex.xy) * vec2", "v_tex_attr.xy) * vec2")
-                 + "gl_Position.y = gl_Position.y * posFixup.y;\n"
-                   "gl_Position.xy += posFixup.zw * gl_Position.ww;\n"
-                   "gl_Position.z = gl_Position.z * 2.0 - gl_Position.w;\n}\n")
+        glsl += "void main()\n{\nv_tex = vec4(0.0);\nv_color = vec4(1.0);\n" + code + FIXUP + "}\n"
     else:
         glsl += f"void main()\n{{\ngl_FragColor = {code};\n}}\n"
-    record = (bytes([vertex]) + struct.pack("<i", len(glsl)) + glsl.encode() + bytes([samplers.count(b"_s") and
-              len(re.findall(r"uniform sampler2D", defines))]) + samplers)
-    return record, uniforms, glsl
+    return glsl, samplers, cbuffer, row
+
+
+def parameter(name, kind):
+    if isinstance(kind, tuple):  # an array of scalars
+        kind, count = kind
+        cls, rows, cols, _ = TYPES[kind]
+        return (bytes([cls, 3]) + string(name) + string("") + struct.pack("<i", 0) + bytes([rows, cols])
+                + struct.pack("<i", count) + b"".join(parameter("", kind) for _ in range(count)) + struct.pack("<i", 0))
+    cls, rows, cols, _ = TYPES[kind]
+    return (bytes([cls, 7 if cls == 3 else 3]) + string(name) + string("") + struct.pack("<i", 0)
+            + bytes([rows, cols]) + struct.pack("<ii", 0, 0) + bytes(4 * rows * cols))
+
+
+def mgfx(name):
+    """An MGFX file (version 10, OpenGL): each technique is one pass "P0" with no render states."""
+    attributes, params, techniques = EFFECTS[name]
+    cbuffers, shaders, index, passes = [], [], {}, b""
+    for technique, stages in techniques.items():
+        passes += string(technique) + struct.pack("<ii", 0, 1) + string("P0") + struct.pack("<i", 0)
+        for vertex, code in zip((True, False), stages):
+            glsl, samplers, cbuffer, rows = shader(vertex, code, params, attributes)
+            if glsl not in index:
+                index[glsl] = len(shaders)
+                record = bytes([vertex]) + struct.pack("<i", len(glsl)) + glsl.encode()
+                record += bytes([len(samplers)]) + b"".join(samplers)
+                if cbuffer:
+                    record += bytes([1, len(cbuffers)])
+                    cbuffers.append(string(("vs" if vertex else "ps") + "_uniforms_vec4")
+                                    + struct.pack("<hi", 16 * rows, len(cbuffer))
+                                    + b"".join(struct.pack("<iH", i, o) for i, o in cbuffer))
+                else:
+                    record += b"\0"
+                if vertex:
+                    record += bytes([len(attributes)]) + b"".join(string(a) + bytes(u) + struct.pack("<h", 0)
+                                                                  for a, u in attributes.items())
+                else:
+                    record += b"\0"
+                shaders.append(record)
+            passes += struct.pack("<i", index[glsl])
+        passes += b"\0\0\0"
+    body = (struct.pack("<i", len(cbuffers)) + b"".join(cbuffers) + struct.pack("<i", len(shaders)) + b"".join(shaders)
+            + struct.pack("<i", len(params)) + b"".join(parameter(n, k) for n, k in params.items())
+            + struct.pack("<i", len(techniques)) + passes)
+    return b"MGFX" + bytes([10, 0]) + struct.pack("<I", zlib.crc32(body)) + body + b"MGFX"
+
+
+def main():
+    texts = read_sources()
+    check_effects(texts)
+    for name in sorted(collect_names(texts)):
+        folder, base = name.split("\\")[0], name.split("\\")[-1]
+        if folder == "shaders":
+            effect = mgfx(base)
+            data = xnb(["EffectReader"], struct.pack("<i", len(effect)) + effect)
+        elif folder == "fonts":
+            data = font()
+        elif folder == "models":
+            data = model(mgfx("model"))
+        else:
+            data = xnb(["Texture2DReader"], texture_body(*texture_size(name)))
+        path = OUT / (name.replace("\\", "/") + ".xnb")
+        path.parent.mkdir(parents=True, exist_ok=True)
+        path.write_bytes(data)
+        print(path.relative_to(ROOT))
+
+
+if __name__ == "__main__":
+    main()

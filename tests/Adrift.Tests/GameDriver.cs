@@ -1,0 +1,81 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace adrift.Tests
+{
+    /// <summary>
+    /// Runs the real game a frame at a time, as Program does, and presses controller one's keys
+    /// through MonoGame's own keyboard state (the keys that stand in for the gamepad).
+    /// </summary>
+    public sealed class GameDriver : IDisposable
+    {
+        public readonly Game1 Game;
+
+        public GameDriver()
+        {
+            Game = new Game1();
+            Frames(2);
+        }
+
+        public void Dispose()
+        {
+            Game.Dispose();
+        }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count; i++)
+                Game.RunOneFrame();
+        }
+
+        /// <summary>
+        /// Holds the keys down for one frame, then lets them go for another.
+        /// </summary>
+        public void Press(params Keys[] keys)
+        {
+            List<Keys> down = (List<Keys>)typeof(Keyboard)
+                .GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            down.AddRange(keys);
+            Frames(1);
+            foreach (Keys key in keys)
+                down.Remove(key);
+            Frames(1);
+        }
+
+        public T Service<T>()
+        {
+            return (T)Game.Services.GetService(typeof(T));
+        }
+
+        public MenuManager Menu { get { return (MenuManager)Service<IMenuInterface>(); } }
+
+        /// <summary>
+        /// The screen that the menus show now.
+        /// </summary>
+        public MenuScreen Screen
+        {
+            get
+            {
+                return ((Stack<MenuScreen>)typeof(MenuManager)
+                    .GetField("activeScreens", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .GetValue(Menu)).Peek();
+            }
+        }
+
+        /// <summary>
+        /// From the start through both splash screens and press start to the main menu.
+        /// </summary>
+        public void ToMainMenu()
+        {
+            Press(Keys.Enter);
+            Frames(2);
+            Press(Keys.Enter);
+            Frames(2);
+        }
+    }
+}
