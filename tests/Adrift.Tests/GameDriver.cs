@@ -25,6 +25,16 @@ namespace adrift.Tests
         public void Dispose()
         {
             Game.Dispose();
+            // Disposing a Game closes OpenAL but leaves MonoGame's sound system marked as started
+            // and its pooled instances on the closed device, so the next Game in this process
+            // would play no sound: mark it unstarted and empty the pool.
+            Assembly mg = typeof(Game1).BaseType.Assembly;
+            Type effect = mg.GetType("Microsoft.Xna.Framework.Audio.SoundEffect");
+            FieldInfo state = effect.GetField("_systemState", BindingFlags.NonPublic | BindingFlags.Static);
+            state.SetValue(null, Enum.ToObject(state.FieldType, 0));
+            Type pool = mg.GetType("Microsoft.Xna.Framework.Audio.SoundEffectInstancePool");
+            foreach (string list in new[] { "_playingInstances", "_pooledInstances" })
+                ((System.Collections.IList)pool.GetField(list, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         }
 
         public void Frames(int count)
