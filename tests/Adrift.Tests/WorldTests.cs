@@ -55,33 +55,26 @@ namespace adrift.Tests
         }
 
         /// <summary>
-        /// Holds the key until the condition holds or the frames run out; returns the condition.
-        /// </summary>
-        static bool Hold(GameDriver game, Keys key, int frames, Func<bool> until)
-        {
-            KeysDown.Add(key);
-            try
-            {
-                for (int i = 0; i < frames && !until(); i++)
-                    game.Frames(1);
-            }
-            finally { KeysDown.Remove(key); }
-            game.Frames(1);
-            return until();
-        }
-
-        /// <summary>
         /// Game time in milliseconds, as the HUD last saw it.
         /// </summary>
         static float Now(GameDriver game) { return Field<float>(Hud(game), "currentTime"); }
 
         /// <summary>
-        /// Holds the key for that many milliseconds of game time.
+        /// Holds the key until the condition holds or that many milliseconds of game time have
+        /// passed; returns the condition.
         /// </summary>
-        static void HoldFor(GameDriver game, Keys key, float milliseconds)
+        static bool Hold(GameDriver game, Keys key, float milliseconds, Func<bool> until)
         {
             float end = Now(game) + milliseconds;
-            Hold(game, key, 1000, () => Now(game) > end);
+            KeysDown.Add(key);
+            try
+            {
+                while (Now(game) <= end && !until())
+                    game.Frames(1);
+            }
+            finally { KeysDown.Remove(key); }
+            game.Frames(1);
+            return until();
         }
 
         static void Place(Vessel boat, Vector2 position, float direction)
@@ -189,13 +182,13 @@ namespace adrift.Tests
 
                 int swType = swCrate.value;
                 Place(boat, swCrate.position - new Vector2(12, 0), 0);
-                Assert.True(Hold(game, Keys.Right, 20, () => !crates.Contains(swCrate)));
+                Assert.True(Hold(game, Keys.Right, 2000, () => !crates.Contains(swCrate)));
                 Assert.Equal(1, boat.swList[swType]);
                 Assert.True(hud.notes[0].active || hud.notes[1].active);
 
                 int orb = orbCrate.type.type == CType.nitro ? 1 : 2;
                 Place(boat, orbCrate.position - new Vector2(12, 0), 0);
-                Assert.True(Hold(game, Keys.Right, 20, () => !crates.Contains(orbCrate)));
+                Assert.True(Hold(game, Keys.Right, 2000, () => !crates.Contains(orbCrate)));
                 Assert.True(boat.orbActive[orb]);
                 Assert.True(hud.orbActive[orb]);
 
@@ -208,7 +201,7 @@ namespace adrift.Tests
 
                 // The flag is carried as a big crate.
                 ((ICrateInterface)crateControl).LooseFlagCrate(boat.position + new Vector2(12, 0));
-                Assert.True(Hold(game, Keys.Right, 20, () => boat.flagPresent));
+                Assert.True(Hold(game, Keys.Right, 2000, () => boat.flagPresent));
                 Assert.True(boat.bigCratePresent);
             }
         }
@@ -221,9 +214,10 @@ namespace adrift.Tests
                 Vessel boat = UserBoat(game);
                 DisplayUserHud hud = Hud(game);
 
+                // Away from the other boats, a money crate just ahead.
+                Place(boat, new Vector2(150, 800), 0);
                 game.Service<ICrateInterface>().LooseBigMoneyCrate(boat.position + new Vector2(12, 0), 1234);
-                Place(boat, boat.position, 0);
-                Assert.True(Hold(game, Keys.Right, 20, () => boat.moneyOnBoard > 0));
+                Assert.True(Hold(game, Keys.Right, 2000, () => boat.moneyOnBoard > 0));
                 Assert.Equal(1234, boat.moneyOnBoard);
                 DisplayNote note = hud.notes[0];
                 Assert.True(note.active);
@@ -253,14 +247,15 @@ namespace adrift.Tests
                     if (m.side == boat.side)
                         pilot = m;
 
+                // Away from the other boats, a money crate just ahead.
+                Place(boat, new Vector2(150, 800), 0);
                 game.Service<ICrateInterface>().LooseBigMoneyCrate(boat.position + new Vector2(12, 0), 500);
-                Place(boat, boat.position, 0);
-                Assert.True(Hold(game, Keys.Right, 20, () => boat.moneyOnBoard > 0));
+                Assert.True(Hold(game, Keys.Right, 2000, () => boat.moneyOnBoard > 0));
                 int shipMoney = pilot.moneyOnBoard;
 
                 // Sail onto the pilot ship's first board and stay there five seconds.
                 Place(boat, pilot.boards[0].spherePosition + new Vector2(0, 20), -MathHelper.PiOver2);
-                Assert.True(Hold(game, Keys.Down, 15, () => boat.boardStartTime != -1));
+                Assert.True(Hold(game, Keys.Down, 1500, () => boat.boardStartTime != -1));
                 DockingLocation docks = Field<DockingLocation>(vessels, "docks");
                 Assert.True(docks.docks[0][0].distance >= 0);
 
@@ -289,13 +284,13 @@ namespace adrift.Tests
 
                 // The left edge of the map is x = 0: sailing west into it for three seconds.
                 Place(boat, new Vector2(20, 550), MathHelper.Pi);
-                HoldFor(game, Keys.Left, 3000);
+                Hold(game, Keys.Left, 3000, () => false);
                 Assert.InRange(boat.position.X, 0f, 12f);
 
                 Island island = game.Service<IIslandInterface>().GetIslands()[0];
                 float start = island.position.X - 55;
                 Place(boat, new Vector2(start, island.position.Y), 0);
-                HoldFor(game, Keys.Right, 3000);
+                Hold(game, Keys.Right, 3000, () => false);
                 Assert.InRange(boat.position.X, start + 5, island.position.X - 20);
             }
         }
