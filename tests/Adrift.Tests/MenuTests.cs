@@ -243,7 +243,10 @@ namespace adrift.Tests
                 game.ToMainMenu();
                 Assert.Equal("Menu music", MediaPlayer.Queue.ActiveSong.Name);
 
-                // The click of story mode's button, seen before the next frame recycles it.
+                // The click of story mode's button, seen before the next frame recycles it, once
+                // the clicks of press start have ended.
+                for (int i = 0; i < 1000 && Count(sounds, "activeMenuCues") > 0; i++)
+                    game.Frames(1);
                 KeysDown.Add(Keys.Space);
                 game.Frames(1);
                 Assert.Equal(2, Count(sounds, "activeMenuCues"));

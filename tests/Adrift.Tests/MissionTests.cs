@@ -155,7 +155,7 @@ namespace adrift.Tests
                     Hold(game, 1, Keys.Up);
                 Assert.True(boat.speed > 0);
                 Assert.True(boat.position.Y > start.Y);
-                Assert.Equal(MathHelper.PiOver2, boat.direction, 1);
+                Assert.InRange(boat.direction, MathHelper.PiOver2 - 0.05f, MathHelper.PiOver2 + 0.05f);
                 start = boat.position;
                 Hold(game, 5, Keys.Left);
                 Assert.True(boat.direction > MathHelper.PiOver2 + 0.05f);
