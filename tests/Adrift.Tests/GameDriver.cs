@@ -57,6 +57,20 @@ namespace adrift.Tests
             Frames(1);
         }
 
+        /// <summary>
+        /// Holds the keys down for the given number of frames, then lets them go for another.
+        /// </summary>
+        public void Hold(int frames, params Keys[] keys)
+        {
+            List<Keys> down = (List<Keys>)typeof(Keyboard)
+                .GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            down.AddRange(keys);
+            Frames(frames);
+            foreach (Keys key in keys)
+                down.Remove(key);
+            Frames(1);
+        }
+
         public T Service<T>()
         {
             return (T)Game.Services.GetService(typeof(T));
