@@ -44,17 +44,32 @@ namespace adrift.Tests
         }
 
         /// <summary>
+        /// The keys that MonoGame's keyboard state holds down now.
+        /// </summary>
+        public static List<Keys> KeysDown
+        {
+            get
+            {
+                return (List<Keys>)typeof(Keyboard)
+                    .GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            }
+        }
+
+        /// <summary>
+        /// A field of the game's own, public or not.
+        /// </summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                .GetValue(owner);
+        }
+
+        /// <summary>
         /// Holds the keys down for one frame, then lets them go for another.
         /// </summary>
         public void Press(params Keys[] keys)
         {
-            List<Keys> down = (List<Keys>)typeof(Keyboard)
-                .GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            down.AddRange(keys);
-            Frames(1);
-            foreach (Keys key in keys)
-                down.Remove(key);
-            Frames(1);
+            Hold(1, keys);
         }
 
         /// <summary>
@@ -62,12 +77,10 @@ namespace adrift.Tests
         /// </summary>
         public void Hold(int frames, params Keys[] keys)
         {
-            List<Keys> down = (List<Keys>)typeof(Keyboard)
-                .GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            down.AddRange(keys);
+            KeysDown.AddRange(keys);
             Frames(frames);
             foreach (Keys key in keys)
-                down.Remove(key);
+                KeysDown.Remove(key);
             Frames(1);
         }
 

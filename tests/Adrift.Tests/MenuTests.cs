@@ -8,6 +8,7 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
+using static adrift.Tests.GameDriver;
 
 namespace adrift.Tests
 {
@@ -16,24 +17,9 @@ namespace adrift.Tests
     /// </summary>
     public class MenuTests
     {
-        static object Field(object owner, string name)
-        {
-            return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
-                .GetValue(owner);
-        }
-
         static int Count(object owner, string list)
         {
-            return ((ICollection)Field(owner, list)).Count;
-        }
-
-        static List<Keys> KeysDown
-        {
-            get
-            {
-                return (List<Keys>)typeof(Keyboard)
-                    .GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            }
+            return ((ICollection)Field<object>(owner, list)).Count;
         }
 
         static void Presses(GameDriver game, Keys key, int count)
@@ -110,18 +96,18 @@ namespace adrift.Tests
                     // No profile allowed to buy: the sign-in prompt takes the input; B closes it.
                     one.profile = null;
                     game.Press(Keys.Space);
-                    Assert.True((bool)Field(main, "loginToLiveActive"));
+                    Assert.True((bool)Field<object>(main, "loginToLiveActive"));
                     game.Press(Keys.Down);
                     Assert.Equal(-1, main.currentControl);
                     game.Press(Keys.Escape);
-                    Assert.False((bool)Field(main, "loginToLiveActive"));
+                    Assert.False((bool)Field<object>(main, "loginToLiveActive"));
                     Assert.Equal(3, main.currentControl);
                     Assert.Same(main, game.Screen);
 
                     // A in the prompt signs in; the profile read again opens the marketplace.
                     game.Press(Keys.Space);
                     game.Press(Keys.Space);
-                    Assert.False((bool)Field(main, "loginToLiveActive"));
+                    Assert.False((bool)Field<object>(main, "loginToLiveActive"));
                     Assert.NotNull(one.profile);
                     Assert.Equal(3, main.currentControl);
 
@@ -177,13 +163,13 @@ namespace adrift.Tests
                 game.Press(Keys.Down);
                 Assert.Equal(3, options.currentControl);
                 game.Press(Keys.Down);
-                float htp = ((Vector2)Field(options, "htpCurrentOffset")).Y;
+                float htp = ((Vector2)Field<object>(options, "htpCurrentOffset")).Y;
                 game.Frames(3);
-                Assert.True(((Vector2)Field(options, "htpCurrentOffset")).Y > htp);
+                Assert.True(((Vector2)Field<object>(options, "htpCurrentOffset")).Y > htp);
                 game.Press(Keys.Down);
-                float credits = ((Vector2)Field(options, "creditsCurrentOffset")).Y;
+                float credits = ((Vector2)Field<object>(options, "creditsCurrentOffset")).Y;
                 game.Frames(3);
-                Assert.True(((Vector2)Field(options, "creditsCurrentOffset")).Y > credits);
+                Assert.True(((Vector2)Field<object>(options, "creditsCurrentOffset")).Y > credits);
 
                 game.Press(Keys.Escape);
                 Assert.Same(main, game.Screen);
@@ -205,16 +191,16 @@ namespace adrift.Tests
                 Presses(game, Keys.Down, 3);
                 Assert.Equal(3, pause.currentControl);
                 game.Press(Keys.Down);
-                float htp = ((Vector2)Field(pause, "htpCurrentOffset")).Y;
+                float htp = ((Vector2)Field<object>(pause, "htpCurrentOffset")).Y;
                 game.Frames(2);
-                Assert.True(((Vector2)Field(pause, "htpCurrentOffset")).Y > htp);
+                Assert.True(((Vector2)Field<object>(pause, "htpCurrentOffset")).Y > htp);
 
                 Presses(game, Keys.Up, 4);
                 game.Press(Keys.Space);
                 Assert.True(state.isUpdating);
                 Assert.IsType<StoryMission>(game.Screen);
 
-                Mission mission = (Mission)Field(state, "mission");
+                Mission mission = (Mission)Field<object>(state, "mission");
                 float started = mission.missionStartTime;
                 game.Press(Keys.Enter);
                 Assert.Equal(0, game.Screen.currentControl);
@@ -222,7 +208,7 @@ namespace adrift.Tests
                 game.Press(Keys.Space);
                 Assert.True(state.isUpdating);
                 Assert.IsType<StoryMission>(game.Screen);
-                Assert.True(((Mission)Field(state, "mission")).missionStartTime > started);
+                Assert.True(((Mission)Field<object>(state, "mission")).missionStartTime > started);
 
                 game.Press(Keys.Enter);
                 Presses(game, Keys.Down, 2);
@@ -273,7 +259,7 @@ namespace adrift.Tests
                 Assert.True(gun);
 
                 sounds.PlayInterjectGlobal(InterjectTypes.wave, new GameTime(TimeSpan.FromHours(1), TimeSpan.Zero));
-                Assert.True((bool)Field(sounds, "interjectPlaying"));
+                Assert.True((bool)Field<object>(sounds, "interjectPlaying"));
             }
         }
 
@@ -299,18 +285,18 @@ namespace adrift.Tests
                 // One interjection at a time, and each type waits for its own cooldown.
                 GameTime hour = new GameTime(TimeSpan.FromHours(1), TimeSpan.Zero);
                 sounds.PlayInterjectGlobal(InterjectTypes.wave, hour);
-                Cue2D interject = (Cue2D)Field(sounds, "interject");
+                Cue2D interject = (Cue2D)Field<object>(sounds, "interject");
                 Cue wave = interject.Cue;
                 sounds.PlayInterjectGlobal(InterjectTypes.kill, hour);
                 Assert.Same(wave, interject.Cue);
-                for (int i = 0; i < 100 && (bool)Field(sounds, "interjectPlaying"); i++)
+                for (int i = 0; i < 100 && (bool)Field<object>(sounds, "interjectPlaying"); i++)
                     game.Frames(1);
-                Assert.False((bool)Field(sounds, "interjectPlaying"));
+                Assert.False((bool)Field<object>(sounds, "interjectPlaying"));
                 GameTime later = new GameTime(TimeSpan.FromHours(1) + TimeSpan.FromSeconds(1), TimeSpan.Zero);
                 sounds.PlayInterjectGlobal(InterjectTypes.wave, later);
-                Assert.False((bool)Field(sounds, "interjectPlaying"));
+                Assert.False((bool)Field<object>(sounds, "interjectPlaying"));
                 sounds.PlayInterjectGlobal(InterjectTypes.kill, later);
-                Assert.True((bool)Field(sounds, "interjectPlaying"));
+                Assert.True((bool)Field<object>(sounds, "interjectPlaying"));
                 Assert.NotSame(wave, interject.Cue);
 
                 // Volumes stay within 0..1.

@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using static adrift.Tests.GameDriver;
 
 namespace adrift.Tests
 {
@@ -15,24 +16,6 @@ namespace adrift.Tests
     /// </summary>
     public class MissionTests
     {
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        /// <summary>
-        /// Holds the keys down for the given number of frames, then lets them go.
-        /// </summary>
-        static void Hold(GameDriver game, int frames, params Keys[] keys)
-        {
-            List<Keys> down = (List<Keys>)typeof(Keyboard)
-                .GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            down.AddRange(keys);
-            game.Frames(frames);
-            foreach (Keys key in keys)
-                down.Remove(key);
-        }
-
         /// <summary>
         /// Main menu, A on story mode, A on start mission: the trial's mission, its help still up.
         /// </summary>
@@ -151,18 +134,20 @@ namespace adrift.Tests
                 // Up sails the boat up the map (+Y), left turns it to face -X.
                 Vector2 start = boat.position;
                 var clock = Stopwatch.StartNew();
+                KeysDown.Add(Keys.Up);
                 while (Math.Abs(boat.direction - MathHelper.PiOver2) > 0.05f && clock.ElapsedMilliseconds < 10000)
-                    Hold(game, 1, Keys.Up);
+                    game.Frames(1);
+                KeysDown.Remove(Keys.Up);
                 Assert.True(boat.speed > 0);
                 Assert.True(boat.position.Y > start.Y);
                 Assert.InRange(boat.direction, MathHelper.PiOver2 - 0.05f, MathHelper.PiOver2 + 0.05f);
                 start = boat.position;
-                Hold(game, 5, Keys.Left);
+                game.Hold(5, Keys.Left);
                 Assert.True(boat.direction > MathHelper.PiOver2 + 0.05f);
                 Assert.True(boat.position.X < start.X);
 
                 // The right stick fires the guns.
-                Hold(game, 10, Keys.W);
+                game.Hold(10, Keys.W);
                 Assert.True(player.bulletsShot > 0);
 
                 // No enemy left: more health on the players' side, a win.
@@ -307,7 +292,7 @@ namespace adrift.Tests
                 enemy.UpdateSpheres();
                 float health = enemy.health;
                 for (int i = 0; i < 60 && player.bulletsHit == 0; i++)
-                    Hold(game, 1, Keys.W);
+                    game.Hold(1, Keys.W);
 
                 Assert.True(player.bulletsHit > 0);
                 Assert.True(enemy.health < health);

@@ -3,6 +3,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using static adrift.Tests.GameDriver;
 
 namespace adrift.Tests
 {
@@ -12,11 +13,6 @@ namespace adrift.Tests
     /// </summary>
     public class PartyTests
     {
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         /// <summary>
         /// Main menu, party mode (second button in the full game, as in the trial's one), and
         /// controller two plugged in and joining. Controller two has no device here: the test

@@ -4,6 +4,7 @@ using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
+using static adrift.Tests.GameDriver;
 
 namespace adrift.Tests
 {
@@ -43,16 +44,6 @@ namespace adrift.Tests
         static Vessel UserBoat(GameDriver game) { return UserGroup(game).vessels[Vessels(game).localUsers[0].vessel]; }
 
         static DisplayUserHud Hud(GameDriver game) { return Field<DisplayUserHud[]>(game.Service<IDraw2DInterface>(), "huds")[0]; }
-
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
-        }
-
-        static List<Keys> KeysDown
-        {
-            get { return (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null); }
-        }
 
         /// <summary>
         /// Game time in milliseconds, as the HUD last saw it.
