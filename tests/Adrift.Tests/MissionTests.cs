@@ -142,12 +142,20 @@ namespace adrift.Tests
                 Assert.True(boat.position.Y > start.Y);
                 Assert.InRange(boat.direction, MathHelper.PiOver2 - 0.05f, MathHelper.PiOver2 + 0.05f);
                 start = boat.position;
-                game.Hold(5, Keys.Left);
+                KeysDown.Add(Keys.Left);
+                clock.Restart();
+                while ((boat.direction <= MathHelper.PiOver2 + 0.05f || boat.position.X >= start.X) && clock.ElapsedMilliseconds < 10000)
+                    game.Frames(1);
+                KeysDown.Remove(Keys.Left);
                 Assert.True(boat.direction > MathHelper.PiOver2 + 0.05f);
                 Assert.True(boat.position.X < start.X);
 
                 // The right stick fires the guns.
-                game.Hold(10, Keys.W);
+                KeysDown.Add(Keys.W);
+                clock.Restart();
+                while (player.bulletsShot == 0 && clock.ElapsedMilliseconds < 10000)
+                    game.Frames(1);
+                KeysDown.Remove(Keys.W);
                 Assert.True(player.bulletsShot > 0);
 
                 // No enemy left: more health on the players' side, a win.
