@@ -250,11 +250,12 @@ namespace adrift.Tests
                 DockingLocation docks = Field<DockingLocation>(vessels, "docks");
                 Assert.True(docks.docks[0][0].distance >= 0);
 
-                // Boarding takes five seconds of game time.
+                // Boarding takes five seconds of game time, the boat held still on the board.
                 float boarded = boat.boardStartTime;
                 while (Now(game) <= boarded + 5000)
                 {
                     Assert.Equal(0, user.money);
+                    boat.speed = 0;
                     game.Frames(1);
                 }
                 game.Frames(1);
