@@ -10,7 +10,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Storage;
 using System.IO;
 using System.Xml.Serialization;
-using System.Threading;
 
 namespace adrift
 {
@@ -46,8 +45,6 @@ namespace adrift
         Color white;
         Texture2D loadingHead;
         Vector2 loadingHeadLocation;
-        Thread backgroundThread;
-        EventWaitHandle backgroundThreadExit;
         GameTime loadStartTime;
         bool[] loadComplete;
         float[] timeWhenCompleted;
@@ -185,8 +182,8 @@ namespace adrift
         }
 
         /// <summary>
-        /// Marks one part as loaded; only when all four are done is the animation thread signalled
-        /// and joined before render states are set.
+        /// Marks one part as loaded and draws the loading screen again; only when all four are
+        /// done are render states set.
         /// </summary>
         public void ExitLoadingThread (int ObjectID)
         {
@@ -204,13 +201,6 @@ namespace adrift
 
             if (response)
             {
-                if (backgroundThread != null)
-                {
-                    backgroundThreadExit.Set();
-                    // Join waits for the last frame the thread draws, so the device is no longer
-                    // used by it when render states are set.
-                    backgroundThread.Join();
-                }
                 gmp.SetRenderStates();
             }
 
