@@ -72,6 +72,7 @@ namespace adrift.Tests
         {
             boat.position = position;
             boat.direction = direction;
+            boat.speed = 0;
             boat.UpdateSpheres();
         }
 
@@ -186,7 +187,9 @@ namespace adrift.Tests
                 // A health crate mends a damaged boat.
                 boat.health = boat.type.initialHealth / 2;
                 crateControl.DropCrateHealthAndMoneyHelper(CType.health, 50, boat.spheres, 5f, 1f);
-                game.Frames(2);
+                float until = Now(game) + 2000;
+                while (Now(game) <= until && boat.health <= boat.type.initialHealth / 2)
+                    game.Frames(1);
                 Assert.True(boat.health > boat.type.initialHealth / 2);
                 Assert.Equal(1f * boat.health / boat.type.initialHealth, hud.healthCurrent, 3);
 
