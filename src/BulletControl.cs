@@ -6,9 +6,10 @@ namespace adrift
 {
     /// <summary>
     /// Tracers of the shots fired by every gun. Where a shot hits and what damage it does is
-    /// settled by the shooter before AddBulletNew; a bullet only flies its given length, with a gun
-    /// flash at the muzzle and a chip where it ends: on the hull when it hit, on the water when
-    /// not. Shots are coloured by the faction that fired them.
+    /// settled by the shooter before AddBulletNew; a bullet flies at most its given length, with a
+    /// gun flash at the muzzle and a chip where it ends: on an island that it flies into, else on
+    /// the hull when it hit, on the water when not. Shots are coloured by the faction that fired
+    /// them.
     /// </summary>
     public class BulletControl : DrawableGameComponent, IBulletInterface
     {
@@ -40,6 +41,7 @@ namespace adrift
 
         private ISmokeInterface smoke;
         private ICameraInterface camera;
+        private IIslandInterface islands;
 
         private BasicEffect effect;
         private Texture2D[] textures;
@@ -60,6 +62,7 @@ namespace adrift
         {
             smoke = (ISmokeInterface)Game.Services.GetService(typeof(ISmokeInterface));
             camera = (ICameraInterface)Game.Services.GetService(typeof(ICameraInterface));
+            islands = (IIslandInterface)Game.Services.GetService(typeof(IIslandInterface));
 
             // Indexed by the gun type's bulletImageIndex.
             textures = new Texture2D[2];
@@ -134,13 +137,19 @@ namespace adrift
             while (i < noBullets)
             {
                 bullets[i].travelled += step;
-                if (bullets[i].travelled >= bullets[i].state.length)
+                Vector3 head = GetPosition(ref bullets[i], MathHelper.Min(bullets[i].travelled, bullets[i].state.length));
+                // A shot ends where its head flies into an island; the guns that stand on one fire
+                // out of it.
+                bool hitIsland = islands.CheckBulletCollision(head)
+                    && !islands.CheckBulletCollision(GetPosition(ref bullets[i], bullets[i].travelled - step));
+                if (hitIsland || bullets[i].travelled >= bullets[i].state.length)
                 {
-                    Vector3 end = GetPosition(ref bullets[i], bullets[i].state.length);
-                    if (bullets[i].hitFlash)
-                        smoke.AddChip(end);
+                    if (hitIsland)
+                        smoke.AddIslandChip(head);
+                    else if (bullets[i].hitFlash)
+                        smoke.AddChip(head);
                     else
-                        smoke.AddWaterChip(end);
+                        smoke.AddWaterChip(head);
 
                     // The last bullet takes the finished one's place.
                     bullets[i] = bullets[--noBullets];

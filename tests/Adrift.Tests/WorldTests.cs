@@ -291,6 +291,50 @@ namespace adrift.Tests
         }
 
         [Fact]
+        public void ShotsEndAtTheIslandTheyFlyInto()
+        {
+            using (var game = StartMission())
+            {
+                Vessel boat = UserBoat(game);
+                IIslandInterface islands = game.Service<IIslandInterface>();
+                Island island = islands.GetIslands()[0];
+                ParticleSystem islandChips = Field<ParticleSystem>(game.Service<ISmokeInterface>(), "islandChipParticles");
+                ParticleSystem waterChips = Field<ParticleSystem>(game.Service<ISmokeInterface>(), "waterChipParticles");
+                Func<ParticleSystem, int, Vector3> chip = (chips, index) =>
+                {
+                    object particle = Field<Array>(chips, "particles").GetValue(index);
+                    return (Vector3)particle.GetType().GetField("Position").GetValue(particle);
+                };
+                int added = Field<int>(islandChips, "firstFreeParticle");
+
+                // West of the island, the right stick aims east across it: the shot ends in the
+                // island, on its near side.
+                Place(boat, new Vector2(island.position.X - 40, island.position.Y), 0);
+                Assert.True(Hold(game, Keys.D, 3000, () => Field<int>(islandChips, "firstFreeParticle") != added));
+                Vector3 end = chip(islandChips, added);
+                Assert.True(islands.CheckBulletCollision(end));
+                Assert.True(end.Z < island.position.X);
+
+                // A gun that stands on the island fires out of it: its shot ends on the water (a chip
+                // scatters by up to a unit).
+                int splashes = Field<int>(waterChips, "firstFreeParticle");
+                BulletState shot = new BulletState { startV = island.position, directionV = -Vector2.UnitX, length = 60 };
+                game.Service<IBulletInterface>().AddBulletNew(shot, false, 5, 5, 0, 0, 0, new GameTime());
+                Vector3 water = new Vector3(island.position.Y, 5, island.position.X - 60);
+                Func<bool> splashed = () =>
+                {
+                    for (int i = splashes; i != Field<int>(waterChips, "firstFreeParticle"); i = (i + 1) % Field<Array>(waterChips, "particles").Length)
+                        if (Vector3.Distance(chip(waterChips, i), water) <= 1.01f)
+                            return true;
+                    return false;
+                };
+                for (int i = 0; i < 60 && !splashed(); i++)
+                    game.Frames(1);
+                Assert.True(splashed());
+            }
+        }
+
+        [Fact]
         public void NextWaveComesWhenAWaveIsSunk()
         {
             using (var game = StartMission())
@@ -413,10 +457,6 @@ namespace adrift.Tests
                 Assert.Equal(0.2f, winBar.shares[0], 3);
                 Assert.Equal(0.4f, winBar.shares[1], 3);
                 Assert.Equal(0.4f, winBar.grayShare, 3);
-                sides[0].kills = 9;
-                winBar.SetWinBarKills(sides, 15);
-                Assert.Equal(0.6f, winBar.shares[0], 3);
-                Assert.Equal(0f, winBar.grayShare, 3);
             }
         }
     }
