@@ -279,7 +279,7 @@ namespace adrift
 
             BlendState oldBlend = gd.BlendState;
             DepthStencilState oldDepth = gd.DepthStencilState;
-            gd.BlendState = BlendState.AlphaBlend;
+            gd.BlendState = BlendState.NonPremultiplied;
             gd.DepthStencilState = DepthStencilState.None;
 
             d2d.DrawHealth(healthImage, healthPosition, healthSize, healthCurrent);

@@ -28,11 +28,12 @@ namespace Microsoft.Xna.Framework.GamerServices
         }
 
         /// <summary>
-        /// Signs a local profile in at once for each player of the first paneCount who has none.
+        /// Signs a local profile in at once for each controller that has none: the stand-in cannot
+        /// tell which controller answered the guide's panes.
         /// </summary>
         public static void ShowSignIn(int paneCount, bool onlineOnly)
         {
-            for (int i = 0; i < paneCount; i++)
+            for (int i = 0; i < 4; i++)
                 if (Gamer.SignedInGamers[(PlayerIndex)i] == null)
                     Gamer.SignedInGamers.SignIn(new SignedInGamer((PlayerIndex)i));
         }

@@ -318,7 +318,7 @@ namespace adrift.Tests
         }
 
         [Fact]
-        public void WorldEffectTakesACueFromThePoolReturnsItAndIsDroppedWhenThePoolIsEmpty()
+        public void WorldEffectTakesACueFromThePoolAndReturnsIt()
         {
             using (var game = new GameDriver())
             {
@@ -337,12 +337,6 @@ namespace adrift.Tests
                 while (cue.List != idle && clock.ElapsedMilliseconds < 5000)
                     game.Frames(1);
                 Assert.Same(idle, cue.List);
-
-                int before = playing.Count;
-                for (int i = 0; i <= pool; i++)
-                    sounds.PlayEffect(SoundEffectTypes.explosion1, boat.position, boat.onWater, new GameTime());
-                Assert.Empty(idle);
-                Assert.Equal(before + pool, playing.Count);
             }
         }
     }

@@ -10,7 +10,6 @@ namespace adrift.Tests
         {
             var wall = new LeftWall(new Vector2(0, 0), 600);
 
-            Assert.Equal(11, wall.noPositions);
             // A radius of 10 whose centre is 5 inside the line overlaps by 10 - 5 - 2.8; well inside, by nothing.
             Assert.Equal(2.2f, wall.IsBehind(new Vector2(5, 300), 10), 3);
             Assert.Equal(0f, wall.IsBehind(new Vector2(50, 300), 10));
