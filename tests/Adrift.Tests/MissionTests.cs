@@ -294,19 +294,25 @@ namespace adrift.Tests
                 User player = game.Service<IUserInterface>().GetUsers()[0];
                 Vessel boat = vessels.vessels.Find(v => v.userIndex == 0);
 
-                // An enemy ship right ahead of the aim, up the map.
+                // An enemy ship right ahead of the aim, up the map, and the bow turned to it: a gun
+                // does not turn into the blocked arc behind it.
                 Vessel enemy = vessels.vessels.Find(v => v.side != 0 && v.type.bigOrSmall && !v.isIslandShoot);
                 enemy.position = boat.position + new Vector2(0, 30);
                 enemy.UpdateSpheres();
+                boat.direction = MathHelper.PiOver2;
+                boat.speed = 0;
                 float health = enemy.health;
-                for (int i = 0; i < 60 && player.bulletsHit == 0; i++)
-                    game.Hold(1, Keys.W);
+                KeysDown.Add(Keys.W);
+                for (int i = 0; i < 120 && player.bulletsHit == 0; i++)
+                    game.Frames(1);
+                KeysDown.Remove(Keys.W);
 
                 Assert.True(player.bulletsHit > 0);
                 Assert.True(enemy.health < health);
                 Assert.True(player.damageInflicted > 0);
 
-                // With every gun held, the shots in flight reach their length and end.
+                // The shot that hit flies yet: bullets move before the vessels fire. With every
+                // gun held, the shots in flight reach their length and end.
                 Assert.True(Field<int>(bullets, "noBullets") > 0);
                 vessels.ChangeIsUpdating(false);
                 ((SpecialWeaponControl)game.Service<ISpecialWeaponInterface>()).ChangeIsUpdating(false);
