@@ -131,7 +131,9 @@ namespace adrift.Tests
                 MissionProgress progress = game.Menu.GetCurrentProgress();
                 Vessel boat = vessels.vessels.Find(v => v.userIndex == 0);
 
-                // Up sails the boat up the map (+Y), left turns it to face -X.
+                // Up sails the boat up the map (+Y), left turns it to face -X. The boat spawns
+                // with a random heading; facing +X it has to turn, and get under way, to face up.
+                boat.direction = 0;
                 Vector2 start = boat.position;
                 var clock = Stopwatch.StartNew();
                 KeysDown.Add(Keys.Up);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -247,7 +248,11 @@ namespace adrift.Tests
                 Assert.True(Hold(game, Keys.Right, 2000, () => boat.moneyOnBoard > 0));
                 int shipMoney = pilot.moneyOnBoard;
 
-                // Sail onto the pilot ship's first board and stay there five seconds.
+                // Sail onto the pilot ship's first board and stay there five seconds. The ship
+                // spawns with a random heading; facing +X it has that board on its +Y side, so
+                // the boat comes to it over open water rather than into the hull.
+                pilot.direction = 0;
+                pilot.UpdateSpheres();
                 Place(boat, pilot.boards[0].spherePosition + new Vector2(0, 20), -MathHelper.PiOver2);
                 Assert.True(Hold(game, Keys.Down, 1500, () => boat.boardStartTime != -1));
                 DockingLocation docks = Field<DockingLocation>(vessels, "docks");
@@ -311,8 +316,10 @@ namespace adrift.Tests
                 // island, on its near side.
                 Place(boat, new Vector2(island.position.X - 40, island.position.Y), 0);
                 Assert.True(Hold(game, Keys.D, 3000, () => Field<int>(islandChips, "firstFreeParticle") != added));
+                // A chip scatters up to a unit across the water from where its shot ended.
                 Vector3 end = chip(islandChips, added);
-                Assert.True(islands.CheckBulletCollision(end));
+                Assert.Contains(island.spheres, part => part.Skip(1).Any(s =>
+                    Vector2.Distance(new Vector2(end.Z, end.X), s.spherePosition) <= s.radius + 1.01f));
                 Assert.True(end.Z < island.position.X);
 
                 // A gun that stands on the island fires out of it: its shot ends on the water (a chip
