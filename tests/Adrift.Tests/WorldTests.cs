@@ -185,7 +185,9 @@ namespace adrift.Tests
                 Assert.True(boat.orbActive[orb]);
                 Assert.True(hud.orbActive[orb]);
 
-                // A health crate mends a damaged boat.
+                // A health crate mends a damaged boat. It drops beside the boat unless a crate
+                // lies there, so the boat waits still, away from the rest of the trial drop.
+                Place(boat, new Vector2(150, 700), 0);
                 boat.health = boat.type.initialHealth / 2;
                 crateControl.DropCrateHealthAndMoneyHelper(CType.health, 50, boat.spheres, 5f, 1f);
                 float until = Now(game) + 2000;
