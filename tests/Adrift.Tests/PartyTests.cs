@@ -72,24 +72,26 @@ namespace adrift.Tests
                     Assert.Equal(new Rectangle(640, 0, 640, 720), cams.GetViewport(1).Bounds);
                     Assert.False(cams.isActive(2) || cams.isActive(3));
 
-                    // Each view is moved to its boat in the users' loop; a push from a team-mate's
-                    // boat later in the same frame can still move the boat by part of a unit.
-                    const float push = 0.5f;
+                    // Each view is moved to its boat in the users' loop. A team-mate's boat, pushed
+                    // off later in the same frame, moves a boat by half their overlap: at most one
+                    // inner sphere's radius (2) for two cabin fives, which can spawn overlapping.
+                    const float push = 2f;
                     Vessel one = VesselOf(game, 0), two = VesselOf(game, 1);
-                    Assert.True(Vector2.Distance(one.position, cams.GetOnMapPosition(0)) < push);
-                    Assert.True(Vector2.Distance(two.position, cams.GetOnMapPosition(1)) < push);
-                    Vector3 eyeTwo = cams.GetTruePosition(1);
+                    Assert.True(Vector2.Distance(one.position, cams.GetOnMapPosition(0)) <= push);
+                    Assert.True(Vector2.Distance(two.position, cams.GetOnMapPosition(1)) <= push);
 
-                    // Player one sails; its view goes along, player two's stays on its own boat.
+                    // Player one sails further than a view left behind could pass for a push; its
+                    // view goes along, player two's stays on its own boat.
                     Vector2 start = one.position;
                     game.Hold(30, Keys.Right);
-                    Assert.True(Vector2.Distance(start, one.position) > 1f);
-                    Vector2 onMap = cams.GetOnMapPosition(0);
-                    Assert.True(Vector2.Distance(one.position, onMap) < push);
-                    Assert.Equal(Matrix.CreateLookAt(cams.GetTruePosition(0),
-                        new Vector3(onMap.Y, 0, onMap.X), Vector3.Up), cams.userCams[0].view);
-                    Assert.True(Vector2.Distance(two.position, cams.GetOnMapPosition(1)) < push);
-                    Assert.True(Vector3.Distance(eyeTwo, cams.GetTruePosition(1)) < push);
+                    Assert.True(Vector2.Distance(start, one.position) > 2 * push);
+                    for (int user = 0; user < 2; user++)
+                    {
+                        Vector2 onMap = cams.GetOnMapPosition(user);
+                        Assert.True(Vector2.Distance(VesselOf(game, user).position, onMap) <= push);
+                        Assert.Equal(Matrix.CreateLookAt(cams.GetTruePosition(user),
+                            new Vector3(onMap.Y, 0, onMap.X), Vector3.Up), cams.userCams[user].view);
+                    }
                 }
             }
             finally
