@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -82,6 +83,33 @@ namespace adrift.Tests
             foreach (Keys key in keys)
                 KeysDown.Remove(key);
             Frames(1);
+        }
+
+        /// <summary>
+        /// Game time in milliseconds, as the last frame handed it to the game's components.
+        /// </summary>
+        public float Now()
+        {
+            return (float)((GameTime)typeof(Game1).BaseType.GetField("_gameTime", BindingFlags.NonPublic | BindingFlags.Instance)
+                .GetValue(Game)).TotalGameTime.TotalMilliseconds;
+        }
+
+        /// <summary>
+        /// Holds the key until the condition holds or that many milliseconds of game time have
+        /// passed, then lets it go for a frame; returns the condition.
+        /// </summary>
+        public bool Hold(Keys key, float milliseconds, Func<bool> until)
+        {
+            float end = Now() + milliseconds;
+            KeysDown.Add(key);
+            try
+            {
+                while (Now() <= end && !until())
+                    Frames(1);
+            }
+            finally { KeysDown.Remove(key); }
+            Frames(1);
+            return until();
         }
 
         public T Service<T>()

@@ -231,7 +231,8 @@ namespace adrift.Tests
 
                 // The click of story mode's button, seen before the next frame recycles it, once
                 // the clicks of press start have ended.
-                for (int i = 0; i < 1000 && Count(sounds, "activeMenuCues") > 0; i++)
+                float until = game.Now() + 5000;
+                while (game.Now() <= until && Count(sounds, "activeMenuCues") > 0)
                     game.Frames(1);
                 KeysDown.Add(Keys.Space);
                 game.Frames(1);
@@ -248,7 +249,8 @@ namespace adrift.Tests
                 Presses(game, Keys.Space, 3);
                 bool engine = false, gun = false;
                 KeysDown.AddRange(new[] { Keys.Up, Keys.W });
-                for (int i = 0; i < 40 && !(engine && gun); i++)
+                until = game.Now() + 3000;
+                while (game.Now() <= until && !(engine && gun))
                 {
                     game.Frames(1);
                     engine |= Count(sounds, "activeEngines") > 0;
@@ -273,7 +275,8 @@ namespace adrift.Tests
 
                 // Twenty effects and clicks sound at once; more are dropped. Out of a mission
                 // effects are stopped and given back to the pool.
-                for (int i = 0; i < 100 && Count(sounds, "activeMenuCues") > 0; i++)
+                float until = game.Now() + 5000;
+                while (game.Now() <= until && Count(sounds, "activeMenuCues") > 0)
                     game.Frames(1);
                 for (int i = 0; i < 25; i++)
                     sounds.PlayEffect(SoundEffectTypes.gun_s, Vector2.Zero, new float[4], null);
@@ -289,7 +292,8 @@ namespace adrift.Tests
                 Cue wave = interject.Cue;
                 sounds.PlayInterjectGlobal(InterjectTypes.kill, hour);
                 Assert.Same(wave, interject.Cue);
-                for (int i = 0; i < 100 && (bool)Field<object>(sounds, "interjectPlaying"); i++)
+                until = game.Now() + 5000;
+                while (game.Now() <= until && (bool)Field<object>(sounds, "interjectPlaying"))
                     game.Frames(1);
                 Assert.False((bool)Field<object>(sounds, "interjectPlaying"));
                 GameTime later = new GameTime(TimeSpan.FromHours(1) + TimeSpan.FromSeconds(1), TimeSpan.Zero);

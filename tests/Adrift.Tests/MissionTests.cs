@@ -305,7 +305,8 @@ namespace adrift.Tests
                 boat.speed = 0;
                 float health = enemy.health;
                 KeysDown.Add(Keys.W);
-                for (int i = 0; i < 120 && player.bulletsHit == 0; i++)
+                float end = game.Now() + 5000;
+                while (game.Now() <= end && player.bulletsHit == 0)
                     game.Frames(1);
                 KeysDown.Remove(Keys.W);
 

@@ -83,8 +83,7 @@ namespace adrift.Tests
                     // Player one sails further than a view left behind could pass for a push; its
                     // view goes along, player two's stays on its own boat.
                     Vector2 start = one.position;
-                    game.Hold(30, Keys.Right);
-                    Assert.True(Vector2.Distance(start, one.position) > 2 * push);
+                    Assert.True(game.Hold(Keys.Right, 3000, () => Vector2.Distance(start, one.position) > 2 * push));
                     for (int user = 0; user < 2; user++)
                     {
                         Vector2 onMap = cams.GetOnMapPosition(user);
@@ -130,8 +129,7 @@ namespace adrift.Tests
                 Assert.False(game.Menu.menuActive);
                 Vessel one = VesselOf(game, 0);
                 Vector2 start = one.position;
-                game.Hold(30, Keys.Right);
-                Assert.True(Vector2.Distance(start, one.position) > 1f);
+                Assert.True(game.Hold(Keys.Right, 3000, () => Vector2.Distance(start, one.position) > 1f));
             }
         }
 

@@ -46,29 +46,6 @@ namespace adrift.Tests
 
         static DisplayUserHud Hud(GameDriver game) { return Field<DisplayUserHud[]>(game.Service<IDraw2DInterface>(), "huds")[0]; }
 
-        /// <summary>
-        /// Game time in milliseconds, as the HUD last saw it.
-        /// </summary>
-        static float Now(GameDriver game) { return Field<float>(Hud(game), "currentTime"); }
-
-        /// <summary>
-        /// Holds the key until the condition holds or that many milliseconds of game time have
-        /// passed; returns the condition.
-        /// </summary>
-        static bool Hold(GameDriver game, Keys key, float milliseconds, Func<bool> until)
-        {
-            float end = Now(game) + milliseconds;
-            KeysDown.Add(key);
-            try
-            {
-                while (Now(game) <= end && !until())
-                    game.Frames(1);
-            }
-            finally { KeysDown.Remove(key); }
-            game.Frames(1);
-            return until();
-        }
-
         static void Place(Vessel boat, Vector2 position, float direction)
         {
             boat.position = position;
@@ -116,8 +93,11 @@ namespace adrift.Tests
                 DisplayUserHud hud = Hud(game);
                 LinkedList<SpecialWeapon> fired = ((SpecialWeaponControl)game.Service<ISpecialWeaponInterface>()).GetSpecialWeapons();
                 // The demo mission arms the player with two guided rockets (3) and two guided
-                // torpedoes (5).
+                // torpedoes (5). The trial drop by the spawn can reach the boat in its first
+                // frames and fill other slots: the boat leaves it with the demo's loadout.
                 Assert.Equal(3, boat.swCurrent);
+                Place(boat, new Vector2(150, 800), 0);
+                UserGroup(game).type.perBoatSpecialWeapons.CopyTo(boat.swList, 0);
 
                 game.Press(Keys.E);
                 Assert.Equal(5, boat.swCurrent);
@@ -138,7 +118,7 @@ namespace adrift.Tests
                 };
                 Assert.False(usersWeaponOut());
 
-                while (Now(game) < boat.swLoadStart + boat.swReloadTime)
+                while (game.Now() < boat.swLoadStart + boat.swReloadTime)
                     game.Frames(1);
                 game.Press(Keys.Z);
                 Assert.Equal(1, boat.swList[3]);
@@ -175,13 +155,13 @@ namespace adrift.Tests
 
                 int swType = swCrate.value;
                 Place(boat, swCrate.position - new Vector2(12, 0), 0);
-                Assert.True(Hold(game, Keys.Right, 2000, () => !crates.Contains(swCrate)));
+                Assert.True(game.Hold(Keys.Right, 2000, () => !crates.Contains(swCrate)));
                 Assert.Equal(1, boat.swList[swType]);
                 Assert.True(hud.notes[0].active || hud.notes[1].active);
 
                 int orb = orbCrate.type.type == CType.nitro ? 1 : 2;
                 Place(boat, orbCrate.position - new Vector2(12, 0), 0);
-                Assert.True(Hold(game, Keys.Right, 2000, () => !crates.Contains(orbCrate)));
+                Assert.True(game.Hold(Keys.Right, 2000, () => !crates.Contains(orbCrate)));
                 Assert.True(boat.orbActive[orb]);
                 Assert.True(hud.orbActive[orb]);
 
@@ -190,15 +170,15 @@ namespace adrift.Tests
                 Place(boat, new Vector2(150, 700), 0);
                 boat.health = boat.type.initialHealth / 2;
                 crateControl.DropCrateHealthAndMoneyHelper(CType.health, 50, boat.spheres, 5f, 1f);
-                float until = Now(game) + 2000;
-                while (Now(game) <= until && boat.health <= boat.type.initialHealth / 2)
+                float until = game.Now() + 2000;
+                while (game.Now() <= until && boat.health <= boat.type.initialHealth / 2)
                     game.Frames(1);
                 Assert.True(boat.health > boat.type.initialHealth / 2);
                 Assert.Equal(1f * boat.health / boat.type.initialHealth, hud.healthCurrent, 3);
 
                 // The flag is carried as a big crate.
                 ((ICrateInterface)crateControl).LooseFlagCrate(boat.position + new Vector2(12, 0));
-                Assert.True(Hold(game, Keys.Right, 2000, () => boat.flagPresent));
+                Assert.True(game.Hold(Keys.Right, 2000, () => boat.flagPresent));
                 Assert.True(boat.bigCratePresent);
             }
         }
@@ -214,7 +194,7 @@ namespace adrift.Tests
                 // Away from the other boats, a money crate just ahead.
                 Place(boat, new Vector2(150, 800), 0);
                 game.Service<ICrateInterface>().LooseBigMoneyCrate(boat.position + new Vector2(12, 0), 1234);
-                Assert.True(Hold(game, Keys.Right, 2000, () => boat.moneyOnBoard > 0));
+                Assert.True(game.Hold(Keys.Right, 2000, () => boat.moneyOnBoard > 0));
                 Assert.Equal(1234, boat.moneyOnBoard);
                 DisplayNote note = hud.notes[0];
                 Assert.True(note.active);
@@ -222,7 +202,7 @@ namespace adrift.Tests
 
                 // Notes show for three seconds of game time.
                 float shown = note.startTime;
-                while (Now(game) <= shown + 3000)
+                while (game.Now() <= shown + 3000)
                 {
                     Assert.True(note.active);
                     game.Frames(1);
@@ -247,7 +227,7 @@ namespace adrift.Tests
                 // Away from the other boats, a money crate just ahead.
                 Place(boat, new Vector2(150, 800), 0);
                 game.Service<ICrateInterface>().LooseBigMoneyCrate(boat.position + new Vector2(12, 0), 500);
-                Assert.True(Hold(game, Keys.Right, 2000, () => boat.moneyOnBoard > 0));
+                Assert.True(game.Hold(Keys.Right, 2000, () => boat.moneyOnBoard > 0));
                 int shipMoney = pilot.moneyOnBoard;
 
                 // Sail onto the pilot ship's first board and stay there five seconds. The ship
@@ -256,13 +236,13 @@ namespace adrift.Tests
                 pilot.direction = 0;
                 pilot.UpdateSpheres();
                 Place(boat, pilot.boards[0].spherePosition + new Vector2(0, 20), -MathHelper.PiOver2);
-                Assert.True(Hold(game, Keys.Down, 1500, () => boat.boardStartTime != -1));
+                Assert.True(game.Hold(Keys.Down, 1500, () => boat.boardStartTime != -1));
                 DockingLocation docks = Field<DockingLocation>(vessels, "docks");
                 Assert.True(docks.docks[0][0].distance >= 0);
 
                 // Boarding takes five seconds of game time, the boat held still on the board.
                 float boarded = boat.boardStartTime;
-                while (Now(game) <= boarded + 5000)
+                while (game.Now() <= boarded + 5000)
                 {
                     Assert.Equal(0, user.money);
                     boat.speed = 0;
@@ -286,13 +266,13 @@ namespace adrift.Tests
 
                 // The left edge of the map is x = 0: sailing west into it for three seconds.
                 Place(boat, new Vector2(20, 550), MathHelper.Pi);
-                Hold(game, Keys.Left, 3000, () => false);
+                game.Hold(Keys.Left, 3000, () => false);
                 Assert.InRange(boat.position.X, 0f, 12f);
 
                 Island island = game.Service<IIslandInterface>().GetIslands()[0];
                 float start = island.position.X - 55;
                 Place(boat, new Vector2(start, island.position.Y), 0);
-                Hold(game, Keys.Right, 3000, () => false);
+                game.Hold(Keys.Right, 3000, () => false);
                 Assert.InRange(boat.position.X, start + 5, island.position.X - 20);
             }
         }
@@ -317,7 +297,7 @@ namespace adrift.Tests
                 // West of the island, the right stick aims east across it: the shot ends in the
                 // island, on its near side.
                 Place(boat, new Vector2(island.position.X - 40, island.position.Y), 0);
-                Assert.True(Hold(game, Keys.D, 3000, () => Field<int>(islandChips, "firstFreeParticle") != added));
+                Assert.True(game.Hold(Keys.D, 3000, () => Field<int>(islandChips, "firstFreeParticle") != added));
                 // A chip scatters up to a unit across the water from where its shot ended.
                 Vector3 end = chip(islandChips, added);
                 Assert.Contains(island.spheres, part => part.Skip(1).Any(s =>
@@ -337,7 +317,8 @@ namespace adrift.Tests
                             return true;
                     return false;
                 };
-                for (int i = 0; i < 60 && !splashed(); i++)
+                float until = game.Now() + 1000;
+                while (game.Now() <= until && !splashed())
                     game.Frames(1);
                 Assert.True(splashed());
             }
