@@ -95,18 +95,23 @@ namespace adrift.Tests
         }
 
         /// <summary>
+        /// Runs frames until the condition holds or that many milliseconds of game time have passed.
+        /// </summary>
+        public void FramesUntil(float milliseconds, Func<bool> until)
+        {
+            float end = Now() + milliseconds;
+            while (Now() <= end && !until())
+                Frames(1);
+        }
+
+        /// <summary>
         /// Holds the key until the condition holds or that many milliseconds of game time have
         /// passed, then lets it go for a frame; returns the condition.
         /// </summary>
         public bool Hold(Keys key, float milliseconds, Func<bool> until)
         {
-            float end = Now() + milliseconds;
             KeysDown.Add(key);
-            try
-            {
-                while (Now() <= end && !until())
-                    Frames(1);
-            }
+            try { FramesUntil(milliseconds, until); }
             finally { KeysDown.Remove(key); }
             Frames(1);
             return until();

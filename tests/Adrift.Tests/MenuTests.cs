@@ -231,9 +231,7 @@ namespace adrift.Tests
 
                 // The click of story mode's button, seen before the next frame recycles it, once
                 // the clicks of press start have ended.
-                float until = game.Now() + 5000;
-                while (game.Now() <= until && Count(sounds, "activeMenuCues") > 0)
-                    game.Frames(1);
+                game.FramesUntil(5000, () => Count(sounds, "activeMenuCues") == 0);
                 KeysDown.Add(Keys.Space);
                 game.Frames(1);
                 Assert.Equal(2, Count(sounds, "activeMenuCues"));
@@ -249,7 +247,7 @@ namespace adrift.Tests
                 Presses(game, Keys.Space, 3);
                 bool engine = false, gun = false;
                 KeysDown.AddRange(new[] { Keys.Up, Keys.W });
-                until = game.Now() + 3000;
+                float until = game.Now() + 3000;
                 while (game.Now() <= until && !(engine && gun))
                 {
                     game.Frames(1);
@@ -275,9 +273,7 @@ namespace adrift.Tests
 
                 // Twenty effects and clicks sound at once; more are dropped. Out of a mission
                 // effects are stopped and given back to the pool.
-                float until = game.Now() + 5000;
-                while (game.Now() <= until && Count(sounds, "activeMenuCues") > 0)
-                    game.Frames(1);
+                game.FramesUntil(5000, () => Count(sounds, "activeMenuCues") == 0);
                 for (int i = 0; i < 25; i++)
                     sounds.PlayEffect(SoundEffectTypes.gun_s, Vector2.Zero, new float[4], null);
                 Assert.Equal(20, Count(sounds, "activeCues"));
@@ -292,9 +288,7 @@ namespace adrift.Tests
                 Cue wave = interject.Cue;
                 sounds.PlayInterjectGlobal(InterjectTypes.kill, hour);
                 Assert.Same(wave, interject.Cue);
-                until = game.Now() + 5000;
-                while (game.Now() <= until && (bool)Field<object>(sounds, "interjectPlaying"))
-                    game.Frames(1);
+                game.FramesUntil(5000, () => !(bool)Field<object>(sounds, "interjectPlaying"));
                 Assert.False((bool)Field<object>(sounds, "interjectPlaying"));
                 GameTime later = new GameTime(TimeSpan.FromHours(1) + TimeSpan.FromSeconds(1), TimeSpan.Zero);
                 sounds.PlayInterjectGlobal(InterjectTypes.wave, later);

@@ -305,9 +305,7 @@ namespace adrift.Tests
                 boat.speed = 0;
                 float health = enemy.health;
                 KeysDown.Add(Keys.W);
-                float end = game.Now() + 5000;
-                while (game.Now() <= end && player.bulletsHit == 0)
-                    game.Frames(1);
+                game.FramesUntil(5000, () => player.bulletsHit > 0);
                 KeysDown.Remove(Keys.W);
 
                 Assert.True(player.bulletsHit > 0);

@@ -170,9 +170,7 @@ namespace adrift.Tests
                 Place(boat, new Vector2(150, 700), 0);
                 boat.health = boat.type.initialHealth / 2;
                 crateControl.DropCrateHealthAndMoneyHelper(CType.health, 50, boat.spheres, 5f, 1f);
-                float until = game.Now() + 2000;
-                while (game.Now() <= until && boat.health <= boat.type.initialHealth / 2)
-                    game.Frames(1);
+                game.FramesUntil(2000, () => boat.health > boat.type.initialHealth / 2);
                 Assert.True(boat.health > boat.type.initialHealth / 2);
                 Assert.Equal(1f * boat.health / boat.type.initialHealth, hud.healthCurrent, 3);
 
@@ -317,9 +315,7 @@ namespace adrift.Tests
                             return true;
                     return false;
                 };
-                float until = game.Now() + 1000;
-                while (game.Now() <= until && !splashed())
-                    game.Frames(1);
+                game.FramesUntil(1000, splashed);
                 Assert.True(splashed());
             }
         }
