@@ -389,11 +389,11 @@ namespace adrift
                     attempt++;
 
                     // Up to 8 tries to find a spot clear of islands and live crates.
-                    reatempt = (islands.CheckCrateCollision(current.Value) || CheckCrateColision(current.Value)) && attempt < 8;
+                    reatempt = islands.CheckCrateCollision(current.Value) || CheckCrateColision(current.Value);
                 }
-                while (reatempt);
+                while (reatempt && attempt < 8);
                 // If all 8 tries collide, the crate is not dropped and stays in the pool.
-                if (!(attempt < 8))
+                if (reatempt)
                     return;
             }
             else

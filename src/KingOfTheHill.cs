@@ -43,13 +43,12 @@ namespace adrift
         }
 
         /// <summary>
-        /// Picks from the whole array, not just the added locations, so unfilled slots stay at
-        /// Vector2.Zero and can be chosen.
+        /// Picks from the added locations only, never an unfilled slot.
         /// </summary>
         public Vector2 PickNextLocation(Random r)
         {
-            int newLoc = r.Next(locations.Length);
-            while (newLoc == currentLocation && locations.Length > 1) newLoc = r.Next(locations.Length);
+            int newLoc = r.Next(addedLocations);
+            while (newLoc == currentLocation && addedLocations > 1) newLoc = r.Next(addedLocations);
             currentLocation = newLoc;
             return locations[currentLocation];
         }

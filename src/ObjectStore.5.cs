@@ -1759,7 +1759,7 @@ namespace adrift {
                         // Twenty-two empty elements are spread over the listed islands.
                         gdef.AddGroupElements(22, 0, VType.ID1_empty);
                         gdef.islandTurrets = true;
-                        gdef.islands = new int[14];
+                        gdef.islands = new int[13];
                         gdef.islands[0] = 0;
                         gdef.islands[1] = 1;
                         gdef.islands[2] = 2;
@@ -2242,8 +2242,8 @@ namespace adrift {
                         command = new Command(CommandType.takeOver);
                         command.target[0] = 0;
                         command.target[1] = 0;
-                        gdef.SetMultipliers(1.2f, 1.4f, 1.6f);
                         gdef = new GroupDefinition(new Vector2(850, 850), 50f, 1, 0, command);
+                        gdef.SetMultipliers(1.2f, 1.4f, 1.6f);
                         gdef.AddGroupElements(10, 0, VType.S2P_improvised);
                         currentMission.AddGroup(gdef);
                         command = new Command(CommandType.sitStill);
@@ -2363,7 +2363,7 @@ namespace adrift {
                         gdef = new GroupDefinition(new Vector2(0f, 0f), 0f, 1, 0, command);
                         gdef.AddGroupElements(18, 0, VType.ID2_pole);
                         gdef.islandTurrets = true;
-                        gdef.islands = new int[7];
+                        gdef.islands = new int[6];
                         gdef.islands[0] = 1;
                         gdef.islands[1] = 2;
                         gdef.islands[2] = 3;
@@ -2373,8 +2373,8 @@ namespace adrift {
                         currentMission.AddGroup(gdef);
                         command = new Command(CommandType.wanderVector);
                         command.wanderVector = new Vector2(400f, 200f);
-                        gdef.SetMultipliers(1.2f, 1.4f, 1.6f);
                         gdef = new GroupDefinition(new Vector2(400f, 200f), 50f, 1, 0, command);
+                        gdef.SetMultipliers(1.2f, 1.4f, 1.6f);
                         // The second counts of 3 in the three groups below pair with 7, 5 and 3
                         // boats.
                         gdef.AddGroupElements(7, 3, VType.M1P_barka);
@@ -2383,16 +2383,16 @@ namespace adrift {
                         currentMission.AddGroup(gdef);
                         command = new Command(CommandType.wanderVector);
                         command.wanderVector = new Vector2(500f, 200f);
-                        gdef.SetMultipliers(1.2f, 1.4f, 1.6f);
                         gdef = new GroupDefinition(new Vector2(500f, 200f), 50f, 1, 0, command);
+                        gdef.SetMultipliers(1.2f, 1.4f, 1.6f);
                         gdef.AddGroupElements(5, 3, VType.M2P_cabinFive);
                         gdef.SetPerBoatSpecialWeapon(SWType.sw_rpg, 2);
                         gdef.SetPerBoatSpecialWeapon(SWType.sw_rpg_guided, 2);
                         currentMission.AddGroup(gdef);
                         command = new Command(CommandType.wanderVector);
                         command.wanderVector = new Vector2(600f, 200f);
-                        gdef.SetMultipliers(1.2f, 1.4f, 1.6f);
                         gdef = new GroupDefinition(new Vector2(600f, 200f), 50f, 1, 0, command);
+                        gdef.SetMultipliers(1.2f, 1.4f, 1.6f);
                         gdef.AddGroupElements(3, 3, VType.M3P_redSpeed);
                         gdef.SetPerBoatSpecialWeapon(SWType.sw_torpedo, 2);
                         gdef.SetPerBoatSpecialWeapon(SWType.sw_torpedo_guided, 2);

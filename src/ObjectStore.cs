@@ -376,10 +376,8 @@ namespace adrift
         public object DeserializeObject(string name, Type type)
         {
             XmlSerializer serializer = new XmlSerializer(type); 
-            TextReader tr = new StreamReader("Content\\models\\xmls\\" + name + ".xml");
-            object o = serializer.Deserialize(tr);
-            tr.Close();
-            return o;
+            using (TextReader tr = new StreamReader("Content\\models\\xmls\\" + name + ".xml"))
+                return serializer.Deserialize(tr);
         }
 
         #endregion

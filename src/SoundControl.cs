@@ -545,6 +545,7 @@ namespace adrift {
             if (storyPLaying && !storyCue.Cue.IsStopped) {
                 storyPLaying = false;
                 storyCue.Cue.Stop(AudioStopOptions.Immediate);
+                storyCue.Cue.Dispose();
             }
             return;
         }

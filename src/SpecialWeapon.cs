@@ -282,8 +282,8 @@ namespace adrift
                             // The shortened length limits the following checks to hits nearer than
                             // the target.
                             bullet.length = bhd.length; //we used this to check other vesels
-                            bhd = CheckBlockingMothershipsForBulletCollision(vessels, bullet);
-                            if (bhd.hit) bullet.length = bhd.length;
+                            BulletHit blocker = CheckBlockingMothershipsForBulletCollision(vessels, bullet);
+                            if (blocker.hit) { bhd = blocker; bullet.length = bhd.length; }
                             else
                             {
                                 bhd.hitFlash = true;

@@ -425,7 +425,7 @@ namespace adrift
                         nearSounds[i].wonv = wonv;
                         i = nearSoundsNo;
                     }
-                    else if (boat.onWater[0] < nearSounds[i].owv)
+                    else if (h < nearSounds[i].owv)
                     {
                         for (int j = nearSoundsNo - 1; j > i; j--)
                         {

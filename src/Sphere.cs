@@ -16,10 +16,17 @@ namespace adrift
         [XmlIgnore] public LinkedListNode<Sphere> llnode;
         public float angle;
         public float distance;
-        public float radius;
         /// <summary>
-        /// Cached radius squared; every constructor and ReConstruct must refresh it whenever radius
-        /// changes.
+        /// Setting the radius, in code or by the XML serializer, refreshes radiusSq with it.
+        /// </summary>
+        public float radius
+        {
+            get { return radiusValue; }
+            set { radiusValue = value; radiusSq = value * value; }
+        }
+        private float radiusValue;
+        /// <summary>
+        /// Cached radius squared, kept in step by the radius setter.
         /// </summary>
         [XmlIgnore]public float radiusSq; //aby se to nemuselo furt pocitat na radius pouzito dal
 
@@ -178,6 +185,9 @@ namespace adrift
             if (a - radius > bsd.length) return false;
 
             float b = Vector2.Dot(bsd.directionV, fla);
+
+            // A sphere behind the start point is missed, unless the bullet starts inside it.
+            if (b < 0 && a > radius) return false;
 
             Vector2 flb = bsd.directionV * b;
 

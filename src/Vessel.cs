@@ -184,6 +184,7 @@ namespace adrift
             position = Vector2.Zero;
 
             direction = 0;
+            speed = 0;
             hitDirection = Vector2.Zero;
             hitSpeed = 0;
             hitRotation = 0;
@@ -862,8 +863,8 @@ namespace adrift
                     DistToClosest += isl.spheres[0][0].spherePosition;
                     Angle = MyMath.VectorAngle(DistToClosest - position);
                     // The angle aims at the island's edge along the side the course already misses
-                    // on.
-                    Angle = Angle - direction;
+                    // on, relative to the heading and wrapped to -pi..pi.
+                    Angle = MyMath.WrapAngle(Angle - direction);
 
                     MinDx = newMinDx;
                     return true;
@@ -889,10 +890,9 @@ namespace adrift
                 targetId = Target.vesselID;
             }
 
-            // The speed compares the bare offset wanderTarget with the boat's world position, not
-            // the point it steers to; full speed is used at 1800 squared units, about 42 units,
-            // and beyond.
-            float spd = currentMaxSpeed * MyMath.ClampMax((Vector2.DistanceSquared(wanderTarget, position) / 1800), 1);
+            // The speed falls with the distance to the point it steers to; full speed is used at
+            // 1800 squared units, about 42 units, and beyond.
+            float spd = currentMaxSpeed * MyMath.ClampMax((Vector2.DistanceSquared(wanderTarget + Target.spheres[wanderSI][0].spherePosition, position) / 1800), 1);
             float dir = TurnTo(wanderTarget + Target.spheres[wanderSI][0].spherePosition);
             return new DirectionSpeed(dir, spd);
         }
@@ -1278,10 +1278,13 @@ namespace adrift
                             bsd.length = hit.length;
                             // Friendly motherships in the line of fire stop the bullet; then the
                             // shot shows no flash and does no damage.
-                            hit = CheckBlockingMothershipsForBulletCollision(vessels, bsd);
+                            BulletHit blocker = CheckBlockingMothershipsForBulletCollision(vessels, bsd);
 
-                            if (hit.hit)
+                            if (blocker.hit)
+                            {
+                                hit = blocker;
                                 bsd.length = hit.length;
+                            }
                             else
                             {
                                 hit.hitFlash = true;
@@ -1807,15 +1810,15 @@ namespace adrift
                     maxDmg = 1;
                     if (orbActive[2])
                         maxDmg = 0.5f;
-                    health -= 20 * otherRelativeHitStrength * maxDmg;
+                    health -= 20 * MyMath.ClampMin(otherRelativeHitStrength, 0) * maxDmg;
                     lastBulletHit = other.userIndex;
                 }
                 if (orbActive[3])
                 {
                     maxDmg = 1;
-                    if (orbActive[2])
+                    if (other.orbActive[2])
                         maxDmg = 0.5f;
-                    damageInflicted += 20 * relativeHitStrength * maxDmg;
+                    damageInflicted += 20 * MyMath.ClampMin(relativeHitStrength, 0) * maxDmg;
                     smoke.AddExplosion(spheres[0][0].radius * relativeHitStrength * 0.3f, impact);
                 }
             }

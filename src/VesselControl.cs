@@ -593,6 +593,7 @@ namespace adrift
             int count = 0;
             for (int i = 0; i < myType.spheres.Count; i++ )
                 count += myType.spheres[i].Count;
+            count += myType.boards.Count;
 
             // we don' have enough spheres - return null as unit can't be created
             if (objectStore.InactiveSphereCount() < count)
@@ -1525,9 +1526,9 @@ namespace adrift
                 {
                     for (int k = 0; k < groups[i].type.elements[j].initialFinal; k++)
                     {
-                        // AddVessel may return null when pools run out, and the null is still
-                        // added to the group list.
-                        groups[i].vessels.Add(AddVessel(groups[i].type.elements[j].type, groups[i].type.initialHealthMultiplier, groups[i].type.side, groups[i].type.fraction, groups[i].type.spawnCenter, groups[i].type.spawnRadius, groups[i].type.perBoatSpecialWeapons , (float)gt.TotalGameTime.TotalMilliseconds));
+                        // AddVessel returns null when pools run out; nothing is added then.
+                        Vessel added = AddVessel(groups[i].type.elements[j].type, groups[i].type.initialHealthMultiplier, groups[i].type.side, groups[i].type.fraction, groups[i].type.spawnCenter, groups[i].type.spawnRadius, groups[i].type.perBoatSpecialWeapons , (float)gt.TotalGameTime.TotalMilliseconds);
+                        if (added != null) groups[i].vessels.Add(added);
                     }
                     groups[i].type.elements[j].currentExtra = 0;
                 }
@@ -1561,7 +1562,8 @@ namespace adrift
                 if(myIslands.Count > groups[i].type.islands[j2])
                     for (int k2 = 0; k2 < myIslands[groups[i].type.islands[j2]].type.shoots.Count; k2++ )
                     {
-                        groups[i].vessels.Add(AddIslandShoots(groups[i].type.elements[j].type, groups[i].type.side, groups[i].type.fraction, myIslands[groups[i].type.islands[j2]], myIslands[groups[i].type.islands[j2]].type.shoots[k2], groups[i].type.perBoatSpecialWeapons, (float)gt.TotalGameTime.TotalMilliseconds));
+                        Vessel added = AddIslandShoots(groups[i].type.elements[j].type, groups[i].type.side, groups[i].type.fraction, myIslands[groups[i].type.islands[j2]], myIslands[groups[i].type.islands[j2]].type.shoots[k2], groups[i].type.perBoatSpecialWeapons, (float)gt.TotalGameTime.TotalMilliseconds);
+                        if (added != null) groups[i].vessels.Add(added);
                         k++;
                         if (k == groups[i].type.elements[j].initialFinal)
                         {
@@ -1668,7 +1670,8 @@ namespace adrift
                             }
                             
 
-                        groups[i].vessels.Add(AddVessel(groups[i].type.elements[k].type, groups[i].type.initialHealthMultiplier, groups[i].type.side, groups[i].type.fraction, tempPos , tempRad , null , 0));
+                        Vessel added = AddVessel(groups[i].type.elements[k].type, groups[i].type.initialHealthMultiplier, groups[i].type.side, groups[i].type.fraction, tempPos , tempRad , null , 0);
+                        if (added != null) groups[i].vessels.Add(added);
                     }
                 }
             }
@@ -1846,7 +1849,7 @@ namespace adrift
                         nearSounds[j].wonv = maxIndex;
                         j = 4;
                     }
-                    else if (boat.onWater[0] < nearSounds[j].owv)
+                    else if (max < nearSounds[j].owv)
                     {
                         // Shifts the entries from slot j onward down by one and drops the fourth,
                         // so the four nearest moving boats stay sorted with the closest first.

@@ -173,10 +173,10 @@ namespace adrift {
         /// </summary>
         /// <param name="gt"></param>
         private void FreeRetiredParticles(GameTime gt) {
-            // Frees from the oldest retired slot and stops at the first one whose birth stamp is
-            // under gpuSafeTime old.
+            // Frees from the oldest retired slot and stops at the first one retired (at its birth
+            // stamp plus lifeTime) under gpuSafeTime ago.
             while (firstRetiredParticle != firstActiveParticle) {
-                if (gt.TotalGameTime.TotalMilliseconds < particles[firstRetiredParticle].Size.W + gpuSafeTime)
+                if (gt.TotalGameTime.TotalMilliseconds < particles[firstRetiredParticle].Size.W + lifeTime + gpuSafeTime)
                     return;
 
                 if (reveresed) {
@@ -202,7 +202,7 @@ namespace adrift {
                 if (firstFreeTemp < 0)
                     firstFreeTemp = particles.Length - 1;
 
-                if (gt.TotalGameTime.TotalMilliseconds < particles[firstFreeTemp].Size.W + gpuSafeTime)
+                if (gt.TotalGameTime.TotalMilliseconds < particles[firstFreeTemp].Size.W + lifeTime + gpuSafeTime)
                     return;
 
                 firstFreeParticle--;

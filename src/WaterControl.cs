@@ -485,8 +485,8 @@ namespace adrift
 
             GraphicsDevice.SetRenderTarget(mRefractionMap[0]);
             GraphicsDevice.Clear(ClearOptions.Target | ClearOptions.DepthBuffer, Color.Black.ToVector4(), 1, 0);
-            draw2d.DrawOnWaterImage(bottomForMenuLight, Vector2.Zero, new Vector2(306, 360));
-            draw2d.DrawOnWaterImage(bottomForMenuDark, Vector2.Zero, new Vector2(306, 360), bottomAlpha);
+            draw2d.DrawOnWaterImage(bottomForMenuLight, Vector2.Zero, new Vector2(360, 360));
+            draw2d.DrawOnWaterImage(bottomForMenuDark, Vector2.Zero, new Vector2(360, 360), bottomAlpha);
 
             GraphicsDevice.SetRenderTarget(null);
         }
