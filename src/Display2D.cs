@@ -112,8 +112,8 @@ namespace adrift
             myVertices[3] = new VertexPositionTexture(new Vector3(1.0f, 1.0f, 0.0f), new Vector2(1f, 0f));
 
             // Shared scratch buffer filled by the ConvertNumberToDisplay methods and handed to the
-            // number shader.
-            digitsToDisplay = new int[10];
+            // number shader: nine digits and two commas at most.
+            digitsToDisplay = new int[11];
 
             // Always four huds, whether or not a slot is playing, so every per-user call can index
             // them without a check.

@@ -114,7 +114,7 @@ namespace adrift
             winLoose[1] = menu.LoadImage(@"screens\m_h_loose");
             // Sizes come from the texture and are scaled by conversionRate, like the positions.
             wlSize = new Vector2(winLoose[0].Width, winLoose[0].Height) * conversionRate;
-            wlLocation = new Vector2(410f, 600f);
+            wlLocation = new Vector2(410f, 600f) * conversionRate;
             wlIndex = 1;//this is looser image
 
             sideNames[0] = menu.LoadImage(@"screens\tn_aden");//actually all same but for flexibility i do this
@@ -184,7 +184,7 @@ namespace adrift
             trophyLocations[2] = new Vector2(385, 255) * conversionRate;
             trophyLocations[3] = new Vector2(385, 205) * conversionRate;
             trophy = menu.LoadImage(@"screens\m_eom_trophy");
-            trophySize = new Vector2(trophy.Width, trophy.Height);
+            trophySize = new Vector2(trophy.Width, trophy.Height) * conversionRate;
         }
 
         public override void AdditionalDraw()
@@ -512,6 +512,8 @@ namespace adrift
                             else
                                 trophyDecision[i] = false;
                         }
+                        else
+                            trophyDecision[i] = false;
                 }
                 else
                 {

@@ -104,7 +104,7 @@ namespace adrift
             trophyLocations[1] = new Vector2(180, 270) * conversionRate + stoneLocation;
             trophyLocations[2] = new Vector2(260, 270) * conversionRate + stoneLocation;
             trophy = menu.LoadImage(@"screens\m_eom_trophy");
-            trophySize = new Vector2(trophy.Width, trophy.Height);
+            trophySize = new Vector2(trophy.Width, trophy.Height) * conversionRate;
 
             credits = new Texture2D[5];
             creditsLocation = new Vector2[5];
@@ -225,6 +225,7 @@ namespace adrift
             trophyAlpha[1] = 0.3f;
             trophyAlpha[2] = 0.3f;
             nextActionTime = 0.0f;
+            displayTotal = 0;
         }
         public override void AdditionalDraw()
         {
@@ -232,8 +233,7 @@ namespace adrift
                 draw2d.DrawImage(credits[i], creditsLocation[i] + creditsCurrentOffset, creditsSize[i]);
 
             draw2d.DrawImage(stash, stashLocation, stashSize, fadeInAlpha);
-            // Stage 1 adds to displayTotal but it is never zeroed here, so it carries over between
-            // visits.
+            // Stage 1 adds to displayTotal, which every showing starts again from 0.
             draw2d.DrawMenuNumberWithComma((int)displayTotal, moneyLocation, moneySize, numberTexture, fadeInAlpha);
 
             for (int i = 0; i < 3; i++)

@@ -142,11 +142,8 @@ namespace adrift
         public BLAH DeserializeBlah()
         {
             XmlSerializer deserializer = new XmlSerializer(typeof(BLAH));
-            TextReader textReader = new StreamReader(@"blah.xml");
-            object obj = deserializer.Deserialize(textReader);
-            textReader.Close();
-
-            return (BLAH)obj;
+            using (TextReader textReader = new StreamReader(@"blah.xml"))
+                return (BLAH)deserializer.Deserialize(textReader);
         }
 
 
@@ -160,11 +157,8 @@ namespace adrift
             {
 
                 XmlSerializer deserializer = new XmlSerializer(typeof(VideoConfig));
-                TextReader textReader = new StreamReader(@"Content\video_config.xml");
-                object obj = deserializer.Deserialize(textReader);
-                textReader.Close();
-
-                vc = (VideoConfig)obj;
+                using (TextReader textReader = new StreamReader(@"Content\video_config.xml"))
+                    vc = (VideoConfig)deserializer.Deserialize(textReader);
             }
             catch (FileNotFoundException) { }
             catch (DirectoryNotFoundException) { }

@@ -360,10 +360,10 @@ namespace adrift
 
         public void GoToFirstLockedMission()
         {
-            // Selects the first unbeaten mission, limited to index 14, so a player who has beaten
+            // Selects the first unbeaten mission, limited to index 15, so a player who has beaten
             // everything stays on the last beaten mission. For example, lastBeatMission -1 gives
-            // mission 0, and 14 gives 14.
-            if (playersProgress.lastBeatMission + 1 < 15)
+            // mission 0, 14 gives 15 and 15 gives 15.
+            if (playersProgress.lastBeatMission + 1 < 16)
                 playersProgress.currentMission = playersProgress.lastBeatMission + 1;
             else
                 playersProgress.currentMission = playersProgress.lastBeatMission;

@@ -105,8 +105,9 @@ namespace adrift
                     currentState = EditStates.gamePlay;
                     users.ChangeIsUpdateing(true);
                     // Returning to play restores the vessel's original draw flag, which edit mode
-                    // may have cleared.
-                    vessels[currentVessel].type.modelDraw = modelDrawOriginal;
+                    // may have cleared; with no vessel matched there is none to restore.
+                    if (currentVessel != -1)
+                        vessels[currentVessel].type.modelDraw = modelDrawOriginal;
                 }
                 else
                 {
@@ -553,6 +554,14 @@ namespace adrift
                         if (ks.IsKeyDown(Keys.X) && preks.IsKeyUp(Keys.X))
                         {
                             vessels[currentVessel].shoots.RemoveAt(sphere);
+                            // Sphere links to the removed mount are cleared, and links past it
+                            // move down with the mounts.
+                            foreach (List<Sphere> list in vessels[currentVessel].spheres)
+                                foreach (Sphere s in list)
+                                {
+                                    if (s.shoot1 == sphere) s.shoot1 = -1; else if (s.shoot1 > sphere) s.shoot1--;
+                                    if (s.shoot2 == sphere) s.shoot2 = -1; else if (s.shoot2 > sphere) s.shoot2--;
+                                }
                             if (sphere == vessels[currentVessel].shoots.Count)
                                 sphere = 0;
                         }
@@ -1527,7 +1536,7 @@ namespace adrift
                 }
 
                 
-                if (currentItem == EditItem.vessels)
+                if (currentItem == EditItem.vessels && currentVessel != -1)
                 {
                     //DISPLAY PROPERTIES MENU
                     if (currentOption == EditOption.displayProperties)

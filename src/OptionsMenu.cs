@@ -93,9 +93,8 @@ namespace adrift
         {
             circle = menu.LoadImage("particles\\textures\\progress2");
             circleSize = new Vector2(circle.Width, circle.Height) * conversionRate;
-            // circleSize is scaled by conversionRate twice, first with the image size and again
-            // together with the 0.5 factor.
-            circleSize *= 0.5f * conversionRate;
+            // The circle is drawn at half the image size.
+            circleSize *= 0.5f;
 
             volStone = menu.LoadImage("screens\\m_vol_stone");
             vsSize = new Vector2(volStone.Width, volStone.Height) * conversionRate;

@@ -510,14 +510,16 @@ namespace adrift
 									=Gamer.SignedInGamers[localUsers[i].controller];
 								
 								// No signed-in profile: the toggle is reverted and sign-in is
-								// shown. The pending flag retries the toggle until a profile
-								// appears.
+								// shown. The pending flag retries the toggle once the prompt has
+								// closed; a retry that still finds no profile (the prompt was
+								// cancelled) clears it instead of showing sign-in again.
 								if(localUsers[i].profile==null)
 								{
-									playerWantsIn[i-1]=true;
 									playerIsIn[i]=!playerIsIn[i];
 									localUsers[i].playing=playerIsIn[i];
-									Guide.ShowSignIn(4,false);
+									if(!playerWantsIn[i-1])
+										Guide.ShowSignIn(4,false);
+									playerWantsIn[i-1]=!playerWantsIn[i-1];
 								}
 								else
 								{

@@ -4,16 +4,18 @@ namespace adrift {
         /// The main entry point for the application.
         /// </summary>
         static void Main(string[] args) {
-            // Game1 is disposed when Run returns or throws. Any exception then ends the program
-            // without a message.
+            // Game1 is disposed when Run returns or throws. An exception then ends the program
+            // with its message on the error stream and a failure exit code.
             try { 
                 using (Game1 game = new Game1())
                 {
                     game.Run();
                 }
             }
-            catch
+            catch (System.Exception e)
             {
+                System.Console.Error.WriteLine(e);
+                System.Environment.ExitCode = 1;
             }
         }
     }

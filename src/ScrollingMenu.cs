@@ -37,10 +37,9 @@ namespace adrift
         {
             position.Y = 0.0f;
 
-            // These speeds are static, so the scaling multiplies them again every time any
-            // ScrollingMenu loads. A second load applies conversionRate.Y twice.
-            autoScrollSpeed *= conversionRate.Y;
-            userScrollSpeed *= conversionRate.Y;
+            // The speeds are set from their base rates, so loading again does not scale them twice.
+            autoScrollSpeed = 0.1f * conversionRate.Y;
+            userScrollSpeed = 1.0f * conversionRate.Y;
         }
 
         public override void AdditionalDraw()

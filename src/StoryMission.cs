@@ -146,7 +146,7 @@ namespace adrift
             playerNLocation[2] = new Vector2(50, 250) * conversionRate + stoneLocation;
 
             playerIM = menu.LoadImage("screens\\b_im");
-            playerIMSize = new Vector2(playerIM.Width, playerIM.Height);
+            playerIMSize = new Vector2(playerIM.Width, playerIM.Height) * conversionRate;
             playerIMLocation = new Vector2(85, 0) * conversionRate;
 
             inOut = new Texture2D[2];
@@ -305,13 +305,15 @@ namespace adrift
                         localUsers[i].profile = Gamer.SignedInGamers[localUsers[i].controller];
                         // With no signed-in profile, the join toggle is undone and the sign-in
                         // guide opens. playerWantsIn makes the join try again once the guide has
-                        // closed.
+                        // closed; a retry that still finds no profile (the guide was cancelled)
+                        // clears it instead of opening the guide again.
                         if (localUsers[i].profile == null)
                         {
-                            playerWantsIn[i - 1] = true;
                             playerIsIn[i - 1] = !playerIsIn[i - 1];
                             localUsers[i].playing = playerIsIn[i - 1];
-                            Guide.ShowSignIn(4, false);
+                            if (!playerWantsIn[i - 1])
+                                Guide.ShowSignIn(4, false);
+                            playerWantsIn[i - 1] = !playerWantsIn[i - 1];
                         }
                         else
                         {

@@ -215,7 +215,7 @@ EFFECTS = {
                                             ("TechAlphaHorizontal", "vec4(1.0, 1.0, 1.0, xAlpha)")]}),
     "numberShader": (SCREEN,
                      dict(xOnScreenLocation="float2", xFontSize="float2", xNumDigits="float",
-                          xDigitsToDisplay=("float", 10), xFGColor="float4", xAlpha="float", xScreenSize="float2",
+                          xDigitsToDisplay=("float", 11), xFGColor="float4", xAlpha="float", xScreenSize="float2",
                           xTexture="texture"),
                      {name: (ON_SCREEN.format(size="vec2(xFontSize.x * xNumDigits, xFontSize.y)"),
                              "texture2D(xTexture, v_tex.xy) * " + colour)
