@@ -120,6 +120,53 @@ namespace adrift.Tests
         }
 
         [Fact]
+        public void SignInCancelledOnAJoiningPadIsNotAskedAgain()
+        {
+            using (var game = new GameDriver())
+            {
+                game.ToMainMenu();
+                game.Press(Keys.Space);
+                StoryMission story = Assert.IsType<StoryMission>(game.Screen);
+                User two = game.Service<IUserInterface>().GetUsers()[1];
+                two.active = true;
+
+                // Pad two's A was answered with the sign-in guide, which closed with nobody signed in.
+                Field<SignedInGamer[]>(Gamer.SignedInGamers, "gamers")[(int)two.controller] = null;
+                Field<bool[]>(story, "playerWantsIn")[0] = true;
+                game.Frames(3);
+                Assert.False(Field<bool[]>(story, "playerWantsIn")[0]);
+                Assert.False(two.playing);
+                Assert.Null(Gamer.SignedInGamers[two.controller]);
+            }
+        }
+
+        /// <summary>
+        /// The groups of the later story missions: waves scaled for more players, and islands
+        /// that each get their turrets once.
+        /// </summary>
+        [Fact]
+        public void LateMissionsScaleTheirOwnGroupsAndListEachIslandOnce()
+        {
+            using (var game = new GameDriver())
+            {
+                var store = game.Service<IObjectStoreInterface>();
+                Func<int, VType, GroupDefinition> group = (mission, type) =>
+                    store.GetMission(mission).groups.Find(g => g.elements[0].type == type);
+                float[] scaled = { 1f, 1.2f, 1.4f, 1.6f }, none = { 1f, 1f, 1f, 1f };
+
+                Assert.Equal(scaled, group(14, VType.S2P_improvised).multipliers);
+                Assert.Equal(none, group(14, VType.L7N_FFG).multipliers);
+                foreach (VType wave in new[] { VType.M1P_barka, VType.M2P_cabinFive, VType.M3P_redSpeed })
+                    Assert.Equal(scaled, group(15, wave).multipliers);
+                GroupDefinition poles = group(15, VType.ID2_pole);
+                Assert.Equal(none, poles.multipliers);
+                Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, poles.islands);
+                int[] turrets = group(10, VType.ID1_empty).islands;
+                Assert.Equal(turrets.Length, new HashSet<int>(turrets).Count);
+            }
+        }
+
+        [Fact]
         public void MissionIsSailedFoughtWonAndLostThenContinuedAndRestarted()
         {
             using (var game = new GameDriver())

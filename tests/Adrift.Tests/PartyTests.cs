@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
@@ -195,6 +196,61 @@ namespace adrift.Tests
                     CameraControl cams = (CameraControl)game.Service<ICameraInterface>();
                     Assert.Equal(CameraType.whole, cams.GetCameraType(0));
                     Assert.False(cams.isActive(1));
+                }
+            }
+            finally
+            {
+                Guide.SimulateTrialMode = true;
+            }
+        }
+
+        [Fact]
+        public void SignInCancelledOnAJoiningPadIsNotAskedAgain()
+        {
+            using (var game = new GameDriver())
+            {
+                game.ToMainMenu();
+                game.Press(Keys.Down);
+                game.Press(Keys.Space);
+                PartyMode party = Assert.IsType<PartyMode>(game.Screen);
+                User two = game.Service<IUserInterface>().GetUsers()[1];
+                two.active = true;
+
+                // Pad two's A was answered with the sign-in guide, which closed with nobody signed in.
+                Field<SignedInGamer[]>(Gamer.SignedInGamers, "gamers")[(int)two.controller] = null;
+                Field<bool[]>(party, "playerWantsIn")[0] = true;
+                game.Frames(3);
+                Assert.False(Field<bool[]>(party, "playerWantsIn")[0]);
+                Assert.False(two.playing);
+                Assert.Null(Gamer.SignedInGamers[two.controller]);
+            }
+        }
+
+        [Fact]
+        public void DeathMatchEndGivesNoTrophyToASlotThatDidNotPlay()
+        {
+            Guide.SimulateTrialMode = false;
+            try
+            {
+                using (var game = new GameDriver())
+                {
+                    ToPartyModeWithPlayerTwo(game);
+                    game.Press(Keys.Up);    // death match
+                    game.Press(Keys.Space);
+                    game.Frames(3);
+                    Assert.Equal(-1, game.Service<IUserInterface>().GetUsers()[2].side);
+
+                    // Slot three won a trophy in an earlier match; it sits this one out.
+                    var screens = Field<Dictionary<ActionType, MenuScreen>>(game.Menu, "screens");
+                    bool[] trophies = Field<bool[]>(screens[ActionType.goToMissionEnd], "trophyDecision");
+                    trophies[2] = true;
+                    Mission mission = ((VesselControl)game.Service<IVesselInterface>()).mission;
+                    Assert.Equal(WinCondition.moreHealth, mission.winCondition);
+                    ((GameStateManager)game.Service<IGameStateInterface>()).MissionEnd(mission);
+                    game.Frames(2);
+                    Assert.IsType<EndOfMission>(game.Screen);
+                    Assert.True(trophies[0] && trophies[1]);
+                    Assert.False(trophies[2]);
                 }
             }
             finally

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -189,6 +190,10 @@ namespace adrift.Tests
                     game.Frames(2);
                     Assert.IsType<EndStoryMode>(game.Screen);
                     Assert.Equal(15, game.Menu.GetCurrentProgress().lastBeatMission);
+                    // The total is drawn with commas: nine digits take eleven places.
+                    typeof(EndStoryMode).GetField("displayTotal", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .SetValue(game.Screen, 123456789f);
+                    game.Frames(2);
                     game.Press(Keys.Space);
                     game.Frames(2);
                     Assert.IsType<MainMenu>(game.Screen);

@@ -272,6 +272,18 @@ namespace adrift.Tests
                 Place(boat, new Vector2(start, island.position.Y), 0);
                 game.Hold(Keys.Right, 3000, () => false);
                 Assert.InRange(boat.position.X, start + 5, island.position.X - 20);
+
+                // An island just off the bow with the heading near pi: the turn round it is the
+                // short one, whichever side of it the course passes.
+                Vector2 heading = new Vector2((float)Math.Cos(3), (float)Math.Sin(3)), port = new Vector2(-heading.Y, heading.X);
+                Sphere outline = island.spheres[0][0];
+                foreach (float offset in new[] { 0.5f, -0.5f })
+                {
+                    Place(boat, outline.spherePosition - heading * (outline.radius + 10) + port * offset, 3);
+                    float nearest = float.MaxValue, turn = 0;
+                    Assert.True(boat.CheckIslandAvoidance(island, heading, ref nearest, ref turn));
+                    Assert.InRange(turn * Math.Sign(offset), 0.1f, MathHelper.PiOver2);
+                }
             }
         }
 
@@ -350,6 +362,68 @@ namespace adrift.Tests
                 DisplayNote note = Hud(game).notes[0];
                 Assert.True(note.active);
                 Assert.Equal(2, note.digits[0]);
+            }
+        }
+
+        [Fact]
+        public void WaveThatThePoolCannotHoldSpawnsNoEmptyBoats()
+        {
+            using (var game = StartMission())
+            {
+                VesselControl vessels = Vessels(game);
+                int wave = vessels.groups.FindIndex(g => g.type.wave == 1);
+                Field<List<Vessel>>(vessels, "inactiveVessels").Clear();
+
+                vessels.InitialCreate(wave, new GameTime());
+                Assert.DoesNotContain(null, vessels.groups[wave].vessels);
+                game.Frames(2);
+            }
+        }
+
+        /// <summary>
+        /// A gun's hit lands on the sphere it hit: every inner sphere of the target carries the
+        /// target's first gun, and the outer ones carry none.
+        /// </summary>
+        [Fact]
+        public void GunHitsDamageTheGunOfTheSphereTheyHit()
+        {
+            using (var game = StartMission())
+            {
+                Vessel boat = UserBoat(game);
+                Vessel enemy = Vessels(game).vessels.Find(v => v.side != 0 && !v.type.bigOrSmall && !v.isIslandShoot && v.shoots.Count > 0);
+                var weapons = (SpecialWeaponControl)game.Service<ISpecialWeaponInterface>();
+                float now = game.Now();
+                Func<int, GameTime> at = step => new GameTime(TimeSpan.FromMilliseconds(now + step * 50), TimeSpan.FromMilliseconds(50));
+                Func<float, Vector2> ahead = direction => new Vector2((float)Math.Cos(direction), (float)Math.Sin(direction)) * 10;
+                Func<Vessel, Func<bool>> linkFirstGun = target =>
+                {
+                    foreach (List<Sphere> level in target.spheres)
+                        for (int j = 0; j < level.Count; j++)
+                        {
+                            level[j].shoot1 = j == 0 ? -1 : 0;
+                            level[j].shoot2 = -1;
+                        }
+                    float health = target.shoots[0].health;
+                    return () => target.shoots[0].health < health;
+                };
+
+                // An enemy boat's guns, with the player's boat ahead of it.
+                Place(boat, enemy.position + ahead(enemy.direction), boat.direction);
+                Func<bool> hit = linkFirstGun(boat);
+                for (int step = 1; step < 400 && !hit(); step++)
+                    enemy.UpdateAIShoot(new List<Vessel> { enemy, boat }, new LinkedList<SpecialWeapon>(), at(step));
+                Assert.True(hit());
+
+                // The player's jet ski, with the enemy boat ahead of it.
+                boat.swList[(int)SWType.sw_kawasaki] = 1;
+                boat.swCurrent = (int)SWType.sw_kawasaki;
+                weapons.AddSpecialWeapon(boat, 0, 0, at(400));
+                SpecialWeapon ski = weapons.GetSpecialWeapons().Last.Value;
+                Place(enemy, ski.position + ahead(ski.direction), enemy.direction);
+                hit = linkFirstGun(enemy);
+                for (int step = 401; step < 800 && !hit(); step++)
+                    ski.UpdateAIShoot(new List<Vessel> { enemy }, game.Service<IBulletInterface>(), at(step), game.Service<ISoundInterface>());
+                Assert.True(hit());
             }
         }
 
