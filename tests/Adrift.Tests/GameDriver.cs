@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -135,6 +136,21 @@ namespace adrift.Tests
                     .GetField("activeScreens", BindingFlags.NonPublic | BindingFlags.Instance)
                     .GetValue(Menu)).Peek();
             }
+        }
+
+        /// <summary>
+        /// Controller two plugged in on a screen that players join: its A was answered with the
+        /// sign-in guide, which closed with nobody signed in; the join that the press raised is
+        /// retried for three frames. Returns controller two's user.
+        /// </summary>
+        public User JoinPadTwoAfterCancelledSignIn(MenuScreen screen)
+        {
+            User two = Service<IUserInterface>().GetUsers()[1];
+            two.active = true;
+            Field<SignedInGamer[]>(Gamer.SignedInGamers, "gamers")[(int)two.controller] = null;
+            Field<bool[]>(screen, "playerWantsIn")[0] = true;
+            Frames(3);
+            return two;
         }
 
         /// <summary>

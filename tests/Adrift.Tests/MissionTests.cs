@@ -127,13 +127,7 @@ namespace adrift.Tests
                 game.ToMainMenu();
                 game.Press(Keys.Space);
                 StoryMission story = Assert.IsType<StoryMission>(game.Screen);
-                User two = game.Service<IUserInterface>().GetUsers()[1];
-                two.active = true;
-
-                // Pad two's A was answered with the sign-in guide, which closed with nobody signed in.
-                Field<SignedInGamer[]>(Gamer.SignedInGamers, "gamers")[(int)two.controller] = null;
-                Field<bool[]>(story, "playerWantsIn")[0] = true;
-                game.Frames(3);
+                User two = game.JoinPadTwoAfterCancelledSignIn(story);
                 Assert.False(Field<bool[]>(story, "playerWantsIn")[0]);
                 Assert.False(two.playing);
                 Assert.Null(Gamer.SignedInGamers[two.controller]);

@@ -213,13 +213,7 @@ namespace adrift.Tests
                 game.Press(Keys.Down);
                 game.Press(Keys.Space);
                 PartyMode party = Assert.IsType<PartyMode>(game.Screen);
-                User two = game.Service<IUserInterface>().GetUsers()[1];
-                two.active = true;
-
-                // Pad two's A was answered with the sign-in guide, which closed with nobody signed in.
-                Field<SignedInGamer[]>(Gamer.SignedInGamers, "gamers")[(int)two.controller] = null;
-                Field<bool[]>(party, "playerWantsIn")[0] = true;
-                game.Frames(3);
+                User two = game.JoinPadTwoAfterCancelledSignIn(party);
                 Assert.False(Field<bool[]>(party, "playerWantsIn")[0]);
                 Assert.False(two.playing);
                 Assert.Null(Gamer.SignedInGamers[two.controller]);
