@@ -41,7 +41,7 @@ namespace adrift
         public const float BiggestIslandSphere = 45;
 
         public const float SphereRadiusToExplosionSize = 0.7f;
-        public const float SphereRadiousToWakeImpactSize = 0.2f;
+        public const float SphereRadiusToWakeImpactSize = 0.2f;
 
         public const float BoatSmoke = 0.5f;
 
@@ -79,7 +79,7 @@ namespace adrift
 
         public const float IslandOnWater = 1.9f; //height of umishima tower in OM is greater than this height 
 
-        public const float BouyOnWater = 1.02f; //max thetown buoy floats above water
+        public const float BuoyOnWater = 1.02f; //max thetown buoy floats above water
 
         //Drop Zone config
         public const int DropZoneMoneyEmptyTime = 2000; //time to drop all zone money from empty
@@ -91,7 +91,7 @@ namespace adrift
         public const int DropZoneSize = 10; //size of the drop zone marker
 
         //Buoy Rotation
-        public const float BuoyRotationMultiplyer = 2.5f;
+        public const float BuoyRotationMultiplier = 2.5f;
         public const float MaxBuoyRotation = 0.4f;
 
         //crates may make a wake as they bob about
@@ -161,21 +161,21 @@ namespace adrift
 
         //docking config
         public const float DockDistanceShow = 1000; //radius
-        public const float DockSizeMulitlpier = 2.8f; //max zoom in on background when at dock
+        public const float DockSizeMultiplier = 2.8f; //max zoom in on background when at dock
 
         public const int RenderTargetSize = 360; //size of a fraction's render target image for emblem in texture3d render
 
-        public const int MulitiplayerMission = -100; //bots have lower intelligence in multiplayer
+        public const int MultiplayerMission = -100; //bots have lower intelligence in multiplayer
 
         //interjections
         public const float InterjectShortTimer = 1000 * 60; 
         public const float InterjectTypeTimer = 1000 * 60 * 2;
         public const float InterjectWaveTimer = 5 * 1000; //afte a successful interject botlead goes into guarded mode
 
-        public const float MiminumCaptureTargetHealth = 10; //minumum target health allowed when capturing a target for the final blow
+        public const float MinimumCaptureTargetHealth = 10; //minumum target health allowed when capturing a target for the final blow
 
         //MP
-        public const float UserInactiveAfterDEath = 5 * 1000; //5 seconds
+        public const float UserInactiveAfterDeath = 5 * 1000; //5 seconds
         public const float KOTHResetTimer = 1000 * 10;
 
         //MiniMap

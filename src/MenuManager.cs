@@ -199,7 +199,7 @@ namespace adrift
 
             multiplayerProgress = new MissionProgress();
             // Multiplayer uses -100 as its mission index, kept apart from story indices 0 to 15.
-            multiplayerProgress.currentMission = -100;
+            multiplayerProgress.currentMission = Config.MultiplayerMission;
             multiplayerProgress.multipliers.SetX(1.0f);
             multiplayerProgress.currentMoney = 0;
             multiplayerProgress.lastBeatMission = -1;
@@ -207,7 +207,7 @@ namespace adrift
 
             ILoadingMessage loadingMessage = (ILoadingMessage)Game.Services.GetService(typeof(ILoadingMessage));
             // Tells the loading thread to finish once menu content is ready.
-            loadingMessage.ExitLoadingThread(1);
+            loadingMessage.ExitLoadingThread(Config.LMMenuManager);
 
             base.LoadContent();
         }//end LoadContent()

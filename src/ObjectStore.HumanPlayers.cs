@@ -17,33 +17,33 @@ namespace adrift
         /// CentralLocation: user 0 to the left, user 1 to the right, user 2 along +Y and user 3
         /// along -Y. All four groups share the side, fraction and vessel mix.
         /// </summary>
-        public static void AddHumanPlayers(Mission mission, Boolean Multilayer, VType vesselType, int Initial, int Extra, Vector2 CentralLocation, float Distance, int side, int fraction)
+        public static void AddHumanPlayers(Mission mission, Boolean Multiplayer, VType vesselType, int Initial, int Extra, Vector2 CentralLocation, float Distance, int side, int fraction)
         {
             Command command = new Command(CommandType.sitStill);
             GroupDefinition gd = new GroupDefinition(CentralLocation - Vector2.UnitX * Distance, 30.0f, side, fraction, command);
             gd.AddGroupElements(Initial, Extra, vesselType);
             // The first argument ties this group to user slot 0, and each later block uses the
             // next slot. Reordering the blocks swaps which user starts where.
-            gd.SetDependOnUser(0, true, Multilayer);
+            gd.SetDependOnUser(0, true, Multiplayer);
             mission.AddGroup(gd);
 
             // A fresh Command is made for each group, so no two groups share one command instance.
             command = new Command(CommandType.sitStill);
             gd = new GroupDefinition(CentralLocation + Vector2.UnitX * Distance, 30.0f, side, fraction, command);
             gd.AddGroupElements(Initial, Extra, vesselType);
-            gd.SetDependOnUser(1, true, Multilayer);
+            gd.SetDependOnUser(1, true, Multiplayer);
             mission.AddGroup(gd);
 
             command = new Command(CommandType.sitStill);
             gd = new GroupDefinition(CentralLocation + Vector2.UnitY * Distance, 30.0f, side, fraction, command);
             gd.AddGroupElements(Initial, Extra, vesselType);
-            gd.SetDependOnUser(2, true, Multilayer);
+            gd.SetDependOnUser(2, true, Multiplayer);
             mission.AddGroup(gd);
 
             command = new Command(CommandType.sitStill);
             gd = new GroupDefinition(CentralLocation - Vector2.UnitY * Distance, 30.0f, side, fraction, command);
             gd.AddGroupElements(Initial, Extra, vesselType);
-            gd.SetDependOnUser(3, true, Multilayer);
+            gd.SetDependOnUser(3, true, Multiplayer);
             mission.AddGroup(gd);
         }
     }

@@ -12,7 +12,7 @@ namespace adrift {
         public Mission CreateMission(int type){
             Color faction0Color = Color.Blue;
             // Fully opaque pure green, written out per channel instead of using a named colour.
-            Color faction1Color = new Color((byte)0, (byte)255, (byte)0, (byte)255);
+            Color faction1Color = new Color(0, 255, 0, 255);
             Color faction2Color = Color.Red;
             Color factionIslandColor = Color.Yellow;
             Color factionNoFireColor = Color.DarkGray;
@@ -25,15 +25,15 @@ namespace adrift {
             // Path, so a later edit to `command` changes only the group being built next.
             switch (type)
             {
-                case 6380:    // Default Map
+                case Config.DemoMission:    // Default Map
                     {
                         currentMission = new Mission(Mtype.DemoMap, true);
                         currentMission.winCondition = WinCondition.moreHealth;
                         currentMission.AddDropZone(new Vector2(500f, 500f), 3, 100000, 5000);
                         currentMission.displayHelp = 0;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(2);
-                        currentMission.AddSide(1);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdGode);
+                        currentMission.AddSide(Config.SideIdJijigga);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionIslandColor.ToVector4());
                         currentMission.AddFaction(2, faction2Color.ToVector4(), 0.8f);
@@ -240,8 +240,8 @@ namespace adrift {
                         // timing values (60000, 6000).
                         currentMission.AddDropZone(new Vector2(500f, 500f), 3, 60000, 6000);
                         currentMission.displayHelp = 0;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(2);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdGode);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionIslandColor.ToVector4(), 0.5f);
                         command = new Command(CommandType.sitStill);
@@ -341,8 +341,8 @@ namespace adrift {
                         currentMission = new Mission(Mtype.AdenIsland, false);
                         currentMission.winCondition = WinCondition.moreHealth;
                         currentMission.displayHelp = 1;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(1);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdJijigga);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, faction2Color.ToVector4());
                         // Two colours are registered under faction index 1, first red and then
@@ -447,9 +447,9 @@ namespace adrift {
                         currentMission = new Mission(Mtype.Empty, true);
                         currentMission.winCondition = WinCondition.ownsTarget;
                         currentMission.displayHelp = 2;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(5);
-                        currentMission.AddSide(1);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdNavy);
+                        currentMission.AddSide(Config.SideIdJijigga);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         currentMission.AddFaction(2, faction2Color.ToVector4());
@@ -585,8 +585,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.Empty, true);
                         currentMission.winCondition = WinCondition.moreHealth;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(2);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdGode);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(0, faction1Color.ToVector4());
                         currentMission.AddFaction(1, factionIslandColor.ToVector4());
@@ -758,8 +758,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.AdenIsland, false);
                         currentMission.winCondition = WinCondition.moreHealth;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(2);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdGode);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionIslandColor.ToVector4());
                         command = new Command(CommandType.wanderVector);
@@ -883,8 +883,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.GodePort, false);
                         currentMission.winCondition = WinCondition.moreHealth;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(2);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdGode);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionIslandColor.ToVector4());
                         currentMission.AddFaction(1, faction2Color.ToVector4());
@@ -987,9 +987,9 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.Empty, true);
                         currentMission.winCondition = WinCondition.ownsTarget;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(5);
-                        currentMission.AddSide(2);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdNavy);
+                        currentMission.AddSide(Config.SideIdGode);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         currentMission.AddFaction(2, factionIslandColor.ToVector4());
@@ -1200,8 +1200,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.AdenIsland, true);
                         currentMission.winCondition = WinCondition.moreHealth;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(5);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdNavy);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         command = new Command(CommandType.sitStill);
@@ -1313,8 +1313,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.AdenIsland, true);
                         currentMission.winCondition = WinCondition.moreHealth;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(5);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdNavy);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         command = new Command(CommandType.sitStill);
@@ -1393,8 +1393,8 @@ namespace adrift {
                         // The only drop zone in the far north-east (930,70), next to the players'
                         // start at (900,100).
                         currentMission.AddDropZone(new Vector2(930f, 70f), 3, 50000, 20000);
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(5);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdNavy);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         command = new Command(CommandType.followCircularPath);
@@ -1678,8 +1678,8 @@ namespace adrift {
                         currentMission.winCondition = WinCondition.moreHealth;
                         // The only case that sets a timeout, 600000.
                         currentMission.timeOutTime = 600000;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(1);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdJijigga);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, faction2Color.ToVector4());
                         command = new Command(CommandType.sitStill);
@@ -1724,8 +1724,8 @@ namespace adrift {
                         // The drop zone at (500,800) is also where the three wave-0 guppy groups
                         // below gather.
                         currentMission.AddDropZone(new Vector2(500f, 800f), 3, 100000, 10000);
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(5);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdNavy);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         // Motherships
@@ -1835,8 +1835,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.PortKnox, true);
                         currentMission.winCondition = WinCondition.moreHealth;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(5);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdNavy);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         // Motherships
@@ -1950,8 +1950,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.Empty, true);
                         currentMission.winCondition = WinCondition.ownsTarget;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(5);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdNavy);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         command = new Command(CommandType.followCircularPath);
@@ -2098,8 +2098,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.Empty, true);
                         currentMission.winCondition = WinCondition.ownsTarget;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(5);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdNavy);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         // Combined with winningWave = 5 below, this case sets both end conditions.
@@ -2199,8 +2199,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.JijiggaPort, false);
                         currentMission.winCondition = WinCondition.moreHealth;
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(1);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdJijigga);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, faction2Color.ToVector4());
                         command = new Command(CommandType.sitStill);
@@ -2291,8 +2291,8 @@ namespace adrift {
                         currentMission.winCondition = WinCondition.moreHealth;
                         // Sides are added with 5 first and 0 second, the reverse of the order used
                         // elsewhere.
-                        currentMission.AddSide(5);
-                        currentMission.AddSide(0);
+                        currentMission.AddSide(Config.SideIdNavy);
+                        currentMission.AddSide(Config.SideIdKingAden);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionNoFireColor.ToVector4());
                         command = new Command(CommandType.followOpenPath);
@@ -2458,8 +2458,8 @@ namespace adrift {
                     {
                         currentMission = new Mission(Mtype.AdenIsland, true);
                         currentMission.winCondition = WinCondition.moreHealth;
-                        currentMission.AddSide(5);
-                        currentMission.AddSide(0);
+                        currentMission.AddSide(Config.SideIdNavy);
+                        currentMission.AddSide(Config.SideIdKingAden);
                         // The faction colours are swapped compared with the other cases, with grey
                         // first and blue second.
                         currentMission.AddFaction(0, factionNoFireColor.ToVector4());
@@ -2490,8 +2490,8 @@ namespace adrift {
                         // A drop zone with shorter timing values (30000, 8000) than the other
                         // money-win missions.
                         currentMission.AddDropZone(new Vector2(500, 400), 3, 30000, 8000);
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(2);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdGode);
                         currentMission.AddFaction(0, faction0Color.ToVector4());
                         currentMission.AddFaction(1, factionIslandColor.ToVector4());
                         // Initial units
@@ -2509,8 +2509,8 @@ namespace adrift {
                         // The editor case uses its own map type and win condition, and registers
                         // green and red through named colours instead of the shared locals.
                         currentMission = new Mission(Mtype.Editor, true);
-                        currentMission.AddSide(0);
-                        currentMission.AddSide(3);
+                        currentMission.AddSide(Config.SideIdKingAden);
+                        currentMission.AddSide(Config.SideIdQalaafe);
                         currentMission.winCondition = WinCondition.editor;
                         currentMission.AddFaction(0, Color.Green.ToVector4());
                         currentMission.AddFaction(1, Color.Red.ToVector4());

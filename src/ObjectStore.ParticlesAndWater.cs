@@ -43,11 +43,11 @@ namespace adrift
                     break;
                 case PSType.waterMist:
                     // Unlike the fixed counts used by the other presets, the two water presets
-                    // take their count from inactviceSpheresCount. Changing that store value
+                    // take their count from inactiveSpheresCount. Changing that store value
                     // changes how many mist and splash particles these presets allow.
                     ps = new ParticleSettings("particles\\textures\\water_splash_mist",
                         "particles\\textures\\water_splash_mist", -3, 3, 5, 10, 1.5f, 4, 20, 30, 1.5f, 2f, 0.75f, 1f,
-                        1.7f, 0f, inactviceSpheresCount, true, Blend.SourceAlpha, Blend.InverseSourceAlpha,
+                        1.7f, 0f, inactiveSpheresCount, true, Blend.SourceAlpha, Blend.InverseSourceAlpha,
                         new Color(118, 197, 177, 255), new Color(118, 197, 177, 255), new Vector3(0, -55, 0));
                     break;
                 case PSType.waterSplash:
@@ -55,7 +55,7 @@ namespace adrift
                     // other presets repeat one texture in both slots.
                     ps = new ParticleSettings("particles\\textures\\water_splash_day",
                         "particles\\textures\\water_splash_night", -3, 3, 5, 10, 1.5f, 4, 35, 45, 1.5f, 2f, 1f, 1f,
-                        1.7f, 0f, inactviceSpheresCount, true, Blend.SourceAlpha, Blend.InverseSourceAlpha,
+                        1.7f, 0f, inactiveSpheresCount, true, Blend.SourceAlpha, Blend.InverseSourceAlpha,
                         new Color(255, 255, 255, 255), new Color(255, 255, 255, 255), new Vector3(0, -55, 0));
                     break;
                 case PSType.projectileTrail:

@@ -34,7 +34,7 @@ namespace adrift
         /// Size of the preallocated Sphere pool. GetSphere returns null once all of them are
         /// checked out.
         /// </summary>
-        const int inactviceSpheresCount = 600;
+        const int inactiveSpheresCount = 600;
         /// <summary>
         /// Size of the preallocated ShootingPosition pool. GetShoots returns null once all of them
         /// are checked out.
@@ -62,8 +62,8 @@ namespace adrift
         /// Copied from the pool sizes on every Update, so they show how many pooled objects are
         /// currently free.
         /// </summary>
-        public float blah1;
-        public float blah2;
+        public float freeSphereCount;
+        public float freeShootsCount;
 
 
 
@@ -127,7 +127,7 @@ namespace adrift
             // are kept outside the list and are reached through the sentinel ids in GetMission.
             for (int i = 0; i < MissionCount; i++) missions.Add(CreateMission(i));
             multiplayerMission = new Mission(Mtype.AdenIsland, true);
-            demoMission = CreateMission(6380);
+            demoMission = CreateMission(Config.DemoMission);
 
 
 
@@ -145,7 +145,7 @@ namespace adrift
             // GetSphere/ReturnSphere and GetShoots/ReturnShoots, so no new objects are created
             // during play.
             inactiveSpheres = new LinkedList<Sphere>();
-            for (int i = 0; i < inactviceSpheresCount; i++) inactiveSpheres.AddLast(new Sphere());
+            for (int i = 0; i < inactiveSpheresCount; i++) inactiveSpheres.AddLast(new Sphere());
             inactiveShoots = new LinkedList<ShootingPosition>();
             for (int i = 0; i < inactiveShootsCount; i++) inactiveShoots.AddLast(new ShootingPosition());
 
@@ -153,20 +153,18 @@ namespace adrift
 
 
 
-            ILoadingMessage lm;
             // An ILoadingMessage service must already be registered, or this cast result is null
-            // and the next call throws.
-            lm = (ILoadingMessage)(Game.Services.GetService(typeof(ILoadingMessage)));
-            lm.ExitLoadingThread(0);
+            // and the call throws.
+            ((ILoadingMessage)Game.Services.GetService(typeof(ILoadingMessage))).ExitLoadingThread(Config.LMObjectStore);
             base.LoadContent();
         }
 
         public override void Update(GameTime gameTime)
         {
-            // Refreshed every frame so blah1 and blah2 always reflect the current free counts of
-            // the two pools.
-            blah2 = inactiveShoots.Count;
-            blah1 = inactiveSpheres.Count;
+            // Refreshed every frame so freeSphereCount and freeShootsCount always reflect the current
+            // free counts of the two pools.
+            freeShootsCount = inactiveShoots.Count;
+            freeSphereCount = inactiveSpheres.Count;
             base.Update(gameTime);
         }
 
@@ -223,18 +221,18 @@ namespace adrift
         public Sphere GetSphere()
         {
 
-            LinkedListNode<Sphere> cln;
+            LinkedListNode<Sphere> node;
             Sphere sp;
-            cln = inactiveSpheres.Last;
-            if (cln == null)//blad BRAK WOLNYCH Sphere
+            node = inactiveSpheres.Last;
+            if (node == null)//blad BRAK WOLNYCH Sphere
                 return null;
                 
 
-            sp = cln.Value;
+            sp = node.Value;
             // Set only once per sphere. After the first take, the node taken from the list is
             // always this same cached node.
             if (sp.llnode == null)
-                sp.llnode = cln;
+                sp.llnode = node;
             inactiveSpheres.RemoveLast();
             return sp;
         }
@@ -256,16 +254,16 @@ namespace adrift
         public ShootingPosition GetShoots()
         {
 
-            LinkedListNode<ShootingPosition> cln;
+            LinkedListNode<ShootingPosition> node;
             ShootingPosition sp;
-            cln = inactiveShoots.Last;
-            if (cln == null)//blad BRAK WOLNYCH ShootingPosition
+            node = inactiveShoots.Last;
+            if (node == null)//blad BRAK WOLNYCH ShootingPosition
                 return null;
 
 
-            sp = cln.Value;
+            sp = node.Value;
             if (sp.llnode == null)
-                sp.llnode = cln;
+                sp.llnode = node;
             inactiveShoots.RemoveLast();
             return sp;
         }
@@ -291,8 +289,8 @@ namespace adrift
         /// </summary>
         public Mission GetMission(int type)
         {
-            if (type == -100) return multiplayerMission;
-            else if (type == 6380) return demoMission;
+            if (type == Config.MultiplayerMission) return multiplayerMission;
+            else if (type == Config.DemoMission) return demoMission;
             else if (type < 0 || type >= MissionCount) return null;
             else return missions[type];
         }
@@ -313,11 +311,11 @@ namespace adrift
         /// existing file with that name. DeserializeObject reads from Content\models\xmls instead,
         /// so a saved file must be moved there before it can be loaded.
         /// </summary>
-        public void SerializeSpecialWeaponType(SpecialWeaponType boat)
+        public void SerializeSpecialWeaponType(SpecialWeaponType specialWeapon)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(SpecialWeaponType));
-            TextWriter textWriter = new StreamWriter(boat.type.ToString() + ".xml");
-            serializer.Serialize(textWriter, boat);
+            TextWriter textWriter = new StreamWriter(specialWeapon.type.ToString() + ".xml");
+            serializer.Serialize(textWriter, specialWeapon);
             textWriter.Close();
         }
 
@@ -360,7 +358,7 @@ namespace adrift
             serializer.Serialize(textWriter, gun);
             textWriter.Close();
         }
-        public void SerializeCreateType(CrateType crate)
+        public void SerializeCrateType(CrateType crate)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(CrateType));
             TextWriter textWriter = new StreamWriter(crate.type.ToString() + ".xml");

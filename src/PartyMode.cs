@@ -646,7 +646,7 @@ namespace adrift
 			
 			// Shows the mission stored under key -100 as the current one until a start replaces
 			// it.
-			currentMission=objectStore.GetMission(-100);
+			currentMission=objectStore.GetMission(Config.MultiplayerMission);
 			SetUpDisplayOptions();
 		}
 		
@@ -691,8 +691,8 @@ namespace adrift
 			Color blue=Color.Blue;
 			Color red=Color.Red;			
 			
-			m.AddSide(0);
-			m.AddSide(1);
+			m.AddSide(Config.SideIdKingAden);
+			m.AddSide(Config.SideIdJijigga);
 			
 			m.AddFaction(0,blue.ToVector4());
 			m.AddFaction(1,red.ToVector4());
@@ -1048,11 +1048,11 @@ namespace adrift
 			
 			// AddSide takes sides 0,3,1,2 in this order, but the factions and user groups below
 			// use indices 0..3. Keep the two orders matched.
-			m.AddSide(0); // user side 0
-			m.AddSide(3); // user side 1
-			m.AddSide(1); // user side 2
-			m.AddSide(2); // user side 3
-			m.AddSide(5); // neutral
+			m.AddSide(Config.SideIdKingAden); // user side 0
+			m.AddSide(Config.SideIdQalaafe); // user side 1
+			m.AddSide(Config.SideIdJijigga); // user side 2
+			m.AddSide(Config.SideIdGode); // user side 3
+			m.AddSide(Config.SideIdNavy); // neutral
 			
 			m.AddFaction(0,blue.ToVector4()); // user 0
 			m.AddFaction(1,green.ToVector4()); // user 1

@@ -171,7 +171,7 @@ namespace adrift {
 
             // Tells the loading screen that this component has finished loading.
             ILoadingMessage loadingMessage = (ILoadingMessage)Game.Services.GetService(typeof(ILoadingMessage));
-            loadingMessage.ExitLoadingThread(3);
+            loadingMessage.ExitLoadingThread(Config.LMSoundControl);
 
             base.LoadContent();
         }

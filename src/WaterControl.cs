@@ -246,7 +246,7 @@ namespace adrift
             InitializeEnvironment();
 
             ILoadingMessage loadingScreen = (ILoadingMessage)Game.Services.GetService(typeof(ILoadingMessage));
-            loadingScreen.ExitLoadingThread(2);
+            loadingScreen.ExitLoadingThread(Config.LMWaterControl);
 
             base.LoadContent();
         }
