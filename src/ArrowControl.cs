@@ -93,7 +93,7 @@ namespace adrift
             sounds = (ISoundInterface)Game.Services.GetService(typeof(ISoundInterface));
             users = (IUserInterface)Game.Services.GetService(typeof(IUserInterface));
 
-            // The list is read once here. Update and DrawBullets index it from 0 to 3, so it must
+            // The list is read once here. Update and DrawArrows index it from 0 to 3, so it must
             // hold at least four users.
             localUsers = users.GetUsers();
 
@@ -104,7 +104,7 @@ namespace adrift
             arrowEffect.CurrentTechnique = arrowEffect.Techniques["CylBillboard"];
 
             Texture2D arrowTexture = Game.Content.Load<Texture2D>(@"textures\arrow_pointer");
-            arrowEffect.Parameters["xBillboardTexture"].SetValue((Texture)arrowTexture);
+            arrowEffect.Parameters["xBillboardTexture"].SetValue(arrowTexture);
 
             // This value goes to the shader as an integer sprite count. The type values set by the
             // Add methods (1 to 8) select a sprite in the arrow texture.
@@ -133,21 +133,21 @@ namespace adrift
             else
             {
                 // The item list is emptied every updating frame. Callers must add the arrows again
-                // each frame before DrawBullets runs.
+                // each frame before DrawArrows runs.
                 this.noActiveItem = 0;
                 for (int i = 0; i < 4; i++)
                 {
                     if (localUsers[i].displayHelp)
                     {
                         float milis = totalMS - localUsers[i].displayHelpStart;
-                        if (milis > 6000f)
+                        if (milis > Config.ArrowTimer)
                             localUsers[i].displayHelp = false;
                         else
                         {
                             // The remaining fraction is doubled and capped at 1, so alpha stays at
                             // 1 for the first three seconds and then falls linearly to 0. For
                             // example, at 4500 ms, (1 - 0.75) * 2 = 0.5.
-                            milis /= 6000f;
+                            milis /= Config.ArrowTimer;
                             milis = 1.0f - milis;
                             milis *= 2.0f;
                             milis = System.Math.Min(milis, 1.0f);
@@ -160,7 +160,7 @@ namespace adrift
         }
 
         /// <summary>
-        /// DrawBullets of the arrows. The arrow is placed on the border of allowed view.
+        /// Draws the arrows. The arrow is placed on the border of allowed view.
         /// The direction will point at the item. For the icon on top of the arrow the item type is used.
         /// These are send to the shader:
         /// PosX, PosZ, PosY (kind off shifted up down to prevent clipping)
@@ -170,7 +170,7 @@ namespace adrift
         /// </summary>
         /// <param name="UserIndex"></param>
         /// <param name="transformMatrix"></param>
-        public void DrawBullets(int UserIndex, Matrix transformMatrix)
+        public void DrawArrows(int UserIndex, Matrix transformMatrix)
         {
             // Get the user's position on the map
             Vector2 onMapPosition = camera.GetOnMapPosition(UserIndex);
@@ -280,7 +280,7 @@ namespace adrift
                 this.arrowItems[this.noActiveItem].fraction = -1;
                 this.arrowItems[this.noActiveItem].color = this.white;
                 this.arrowItems[this.noActiveItem].userIndex = -1;
-                this.arrowItems[this.noActiveItem].type = 1;
+                this.arrowItems[this.noActiveItem].type = Config.APTDollar;
                 this.noActiveItem++;
             }
         }
@@ -298,7 +298,7 @@ namespace adrift
                 this.arrowItems[this.noActiveItem].fraction = -1;
                 this.arrowItems[this.noActiveItem].color = this.white;
                 this.arrowItems[this.noActiveItem].userIndex = -1;
-                this.arrowItems[this.noActiveItem].type = 2;
+                this.arrowItems[this.noActiveItem].type = Config.APTExclamation;
                 this.noActiveItem++;
             }
         }
@@ -319,7 +319,7 @@ namespace adrift
                 this.arrowItems[this.noActiveItem].fraction = fraction;
                 this.arrowItems[this.noActiveItem].color = color;
                 this.arrowItems[this.noActiveItem].userIndex = -1;
-                this.arrowItems[this.noActiveItem].type = 3;
+                this.arrowItems[this.noActiveItem].type = Config.APTAnchor;
                 this.noActiveItem++;
             }
         }
@@ -343,7 +343,7 @@ namespace adrift
                 this.arrowItems[this.noActiveItem].userIndex = userIndex;
                 // Player icons take types 4 to 7, one per user index, so userIndex must be between
                 // 0 and 3.
-                this.arrowItems[this.noActiveItem].type = 4 + userIndex;
+                this.arrowItems[this.noActiveItem].type = Config.APTPlayer + userIndex;
                 this.noActiveItem++;
             }
         }
@@ -365,7 +365,7 @@ namespace adrift
                 this.arrowItems[this.noActiveItem].fraction = fraction;
                 this.arrowItems[this.noActiveItem].color = color;
                 this.arrowItems[this.noActiveItem].userIndex = userIndex;
-                this.arrowItems[this.noActiveItem].type = 8;
+                this.arrowItems[this.noActiveItem].type = Config.APTFlag;
                 this.noActiveItem++;
             }
         }
@@ -382,7 +382,7 @@ namespace adrift
                 this.arrowItems[this.noActiveItem].fraction = -1;
                 this.arrowItems[this.noActiveItem].color = this.white;
                 this.arrowItems[this.noActiveItem].userIndex = -1;
-                this.arrowItems[this.noActiveItem].type = 8;
+                this.arrowItems[this.noActiveItem].type = Config.APTFlag;
                 this.noActiveItem++;
             }
         }

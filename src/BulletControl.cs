@@ -95,17 +95,17 @@ namespace adrift
         }
 
         /// <summary>
-        /// Starts a shot along bsd for bsd.length, its height going from height to endHeight. The
-        /// shot is dropped when maxBullets are already flying.
+        /// Starts a shot along bullet for bullet.length, its height going from height to endHeight.
+        /// The shot is dropped when maxBullets are already flying.
         /// </summary>
-        public void AddBulletNew(BulletState bsd, bool HitFlash, float height, float endHeight, int BulletImageIndex,
+        public void AddBulletNew(BulletState bullet, bool HitFlash, float height, float endHeight, int BulletImageIndex,
             int Side, int Fraction, GameTime gt)
         {
             if (noBullets >= maxBullets)
                 return;
 
             Bullet b;
-            b.state = bsd;
+            b.state = bullet;
             b.hitFlash = HitFlash;
             b.height = height;
             b.endHeight = endHeight;

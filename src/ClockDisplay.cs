@@ -34,7 +34,7 @@ namespace adrift
             sizeMultiplier = 1f;
     }
 
-    public void ChanchSizeMultiplier(float multiplier)
+    public void ChangeSizeMultiplier(float multiplier)
     {
       sizeMultiplier = multiplier;
       onScreenFontSize = fontSize;
@@ -53,7 +53,7 @@ namespace adrift
       show = true;
     }
 
-    private void CaluculateOnScreenPositionOld(float size)
+    private void CalculateOnScreenPositionOld(float size)
     {
       onScreenFontSize = fontSize;
       onScreenFontSize.X *= size * sizeMultiplier;
@@ -92,7 +92,7 @@ namespace adrift
         }
         else
           displayColor = clockColor;
-        int min = (int)(sec / 60);
+        int min = sec / 60;
         sec %= 60;
         // Minutes are capped at 99 because only two digits are shown.
         if (min > 99) min = 99;

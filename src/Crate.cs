@@ -154,7 +154,7 @@ namespace adrift
                 direction += rotationUpdate;
                 // The % operator keeps the sign, so the angle stays within (-2π, 2π), not within
                 // [0, 2π).
-                direction %= (float)System.Math.PI * 2;
+                direction %= MathHelper.TwoPi;
                 updateSpheres = true;
             }
 
@@ -299,31 +299,31 @@ namespace adrift
             impact.Y = impact.Y * (sphere.radius / (sphere.radius + other.spheres[k][l].radius));
             impact.Y = impact.Y + sphere.spherePosition.Y;
 
-            float localForce = 0;
-            float otherPower = this.CalculateHitPower(impact);
-            float localPower = other.CalculateHitPower(impact, k, l, ref localForce);
+            float otherHitRotation = 0;
+            float hitPower = this.CalculateHitPower(impact);
+            float otherHitPower = other.CalculateHitPower(impact, k, l, ref otherHitRotation);
 
-            float totalPower = otherPower + localPower;
+            float totalPower = hitPower + otherHitPower;
 
-            float weightFactor = this.CalulateWeightDistribution(other.type.weight);
+            float weightFactor = this.CalculateWeightDistribution(other.type.weight);
 
             // Overlap depth, with a lower limit of 0.01 so the bodies are always pushed apart a
             // little. The crate is moved by the ship's share of the weight and the ship by the
             // crate's share, so the heavier body moves less.
-            float minMovement = sphere.radius + other.spheres[k][l].radius - Vector2.Distance(sphere.spherePosition, other.spheres[k][l].spherePosition);
-            minMovement = MyMath.ClampMin(minMovement, .01f);
+            float overlapDepth = sphere.radius + other.spheres[k][l].radius - Vector2.Distance(sphere.spherePosition, other.spheres[k][l].spherePosition);
+            overlapDepth = MyMath.ClampMin(overlapDepth, .01f);
             Vector2 ThisMinMovement = sphere.spherePosition - impact;
             // If a center coincides with the impact point, the direction is undefined and the
             // collision is skipped entirely.
             if (ThisMinMovement.X == 0 && ThisMinMovement.Y == 0) return;
             ThisMinMovement.Normalize();
-            ThisMinMovement *= minMovement * (1f - weightFactor);
+            ThisMinMovement *= overlapDepth * (1f - weightFactor);
             Vector2 OtherMinMovement = other.spheres[k][l].spherePosition - impact;
             if (OtherMinMovement.X == 0 && OtherMinMovement.Y == 0) return;
             OtherMinMovement.Normalize();
-            OtherMinMovement *= minMovement * weightFactor;
+            OtherMinMovement *= overlapDepth * weightFactor;
 
-            SaveCollision(impact, other, totalPower * (1 - weightFactor), localPower * (1 - weightFactor), ThisMinMovement);
+            SaveCollision(impact, other, totalPower * (1 - weightFactor), otherHitPower * (1 - weightFactor), ThisMinMovement);
             other.SaveWallCollision(impact, this.sphere, totalPower * weightFactor, OtherMinMovement);
 
             AddImpactWake(impact, other, gm);
@@ -336,9 +336,9 @@ namespace adrift
         /// <returns></returns>
         public float CalculateHitPower(Vector2 impact)
         {
-            float otherIntersect = MyMath.VectorAngle(impact - sphere.spherePosition);
-            float localIntersect = MyMath.VectorAngle(hitDirection);
-            float localMultiplier = (float)System.Math.Cos(localIntersect - otherIntersect);
+            float directionToImpact = MyMath.VectorAngle(impact - sphere.spherePosition);
+            float hitDirectionAngle = MyMath.VectorAngle(hitDirection);
+            float localMultiplier = (float)System.Math.Cos(hitDirectionAngle - directionToImpact);
             // Only the part of the crate's motion heading toward the impact point counts. Motion
             // away from it gives 0.
             localMultiplier = MathHelper.Clamp(localMultiplier, 0, 1) * hitSpeed;
@@ -390,7 +390,7 @@ namespace adrift
         /// </summary>
         /// <param name="otherWeight"></param>
         /// <returns></returns>
-        public float CalulateWeightDistribution(float otherWeight)
+        public float CalculateWeightDistribution(float otherWeight)
         {
             // The crate's share of the total weight. For example, a crate weighing 1 against a
             // ship weighing 3 gives 0.25.

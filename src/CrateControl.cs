@@ -126,7 +126,7 @@ namespace adrift
             {
                 // An onWater value of 1.2 or more for this user means the crate is culled from
                 // that user's view.
-                if (current.Value.onWater[userIndex] < 1.2f)
+                if (current.Value.onWater[userIndex] < Config.OnWater)
                     DrawModel(current.Value.type.model, current.Value.type.modelScale,current.Value.position,
                         current.Value.type.waterY + current.Value.waterdY, current.Value.direction, current.Value.normalX, current.Value.normalZ, transformMatrix);    
             }
@@ -139,21 +139,21 @@ namespace adrift
                 Ambient = 1.0f;
             foreach (ModelMesh mesh in model.Meshes)
             {
-                foreach (Effect bep in mesh.Effects)
+                foreach (Effect effect in mesh.Effects)
                 {
                     // Position X and Y go to world Z and X, so the 2D map axes are swapped in 3D.
                     Matrix v = Matrix.CreateTranslation(position.Y, height, position.X);
 
-                    bep.Parameters["xAmbient"].SetValue(Ambient);
-                    bep.Parameters["xLightDirection"].SetValue(water.GetSunDirection());
-                    bep.Parameters["xLightColor"].SetValue(lightColor);
-                    bep.Parameters["xBlendFactor"].SetValue(0.0f);
+                    effect.Parameters["xAmbient"].SetValue(Ambient);
+                    effect.Parameters["xLightDirection"].SetValue(water.GetSunDirection());
+                    effect.Parameters["xLightColor"].SetValue(lightColor);
+                    effect.Parameters["xBlendFactor"].SetValue(0.0f);
 
                     // Rotate, then scale, then translate to the wave height, then apply the
                     // caller's transform.
                     Matrix local_world = Matrix.CreateFromYawPitchRoll(direction, normalX, normalZ) * Matrix.CreateScale(scale) * v * transform;
-                    bep.Parameters["xWorld"].SetValue(local_world);
-                    bep.Parameters["xWorldViewProjection"].SetValue(local_world * camera.GetView() * camera.GetProjection());
+                    effect.Parameters["xWorld"].SetValue(local_world);
+                    effect.Parameters["xWorldViewProjection"].SetValue(local_world * camera.GetView() * camera.GetProjection());
                     
                 }
                 mesh.Draw();
@@ -182,7 +182,7 @@ namespace adrift
             {
                 wakes.AddWake(crate.onWater, crate.type.wakeSize, crate.position, 1.0f, gt);
                 // Next wake comes 800 to 1200 ms later, so nearby crates do not pulse in step.
-                crate.nextWake = total + 1000 * (0.8f + (float)r.NextDouble() * 0.4f);
+                crate.nextWake = total + Config.CrateWakeTime * (0.8f + (float)r.NextDouble() * 0.4f);
             }
         }
         private void UpdateOnWater(Crate crate)
@@ -192,7 +192,7 @@ namespace adrift
             water.OnWater(crate.position, ref crate.onWater);
 
             for (int i = 0; i < 4; i++)
-                if (crate.onWater[i] < 1.2f)
+                if (crate.onWater[i] < Config.OnWater)
                     crate.isOnWater = true;
         }
         private void UpdateUserMap(Crate crate)
@@ -295,24 +295,24 @@ namespace adrift
             DropOrbCrate(boat);
         }
 
-        public void DropCrateHealthAndMoneyHelper(CType Type, int Ammount, List<List<Sphere>> spheres, float ChanceModifier, float SizeModifier)
+        public void DropCrateHealthAndMoneyHelper(CType Type, int Amount, List<List<Sphere>> spheres, float ChanceModifier, float SizeModifier)
         {
-            int currency = Ammount;
+            int remaining = Amount;
             // Each step removes 64 to 96 times SizeModifier from the amount, but only about 20
             // percent times ChanceModifier of the steps drop a crate. For example, 800 at size 10
             // is about one step, so it gives at most one crate.
-            while (currency > 0)
+            while (remaining > 0)
             {
                 int value = (int)(SizeModifier * 80 * (0.8f + (float)r.NextDouble() * 0.4f));
-                currency -= value;
-                if (r.NextDouble() < 0.2f * ChanceModifier)
+                remaining -= value;
+                if (r.NextDouble() < Config.DropCrateChance * ChanceModifier)
                 {
-                    int sphpos = (int)(r.NextDouble() * spheres.Count);
+                    int sphereGroup = (int)(r.NextDouble() * spheres.Count);
                     // Walks down from a random sphere group to a non-empty one; group 0 is assumed
                     // non-empty.
-                    while (spheres[sphpos].Count == 0)
-                        sphpos--;
-                    DropCrateToWater(Type, value, 0, spheres[sphpos][0].spherePosition, true);
+                    while (spheres[sphereGroup].Count == 0)
+                        sphereGroup--;
+                    DropCrateToWater(Type, value, 0, spheres[sphereGroup][0].spherePosition, true);
                 }        
             }
         }
@@ -326,10 +326,10 @@ namespace adrift
                 if(sw1 != -1) boat.swList[sw1]--;
                 int sw2 = FindNextSpecialWeapons(boat.swList);
                 if(sw2 != -1) boat.swList[sw2]--;
-                int sphpos = (int)(r.NextDouble() * boat.spheres.Count);
-                while (boat.spheres[sphpos].Count == 0)
-                    sphpos--;
-                DropCrateToWater(CType.special_weapon, sw1, sw2, boat.spheres[sphpos][0].spherePosition, true);
+                int sphereGroup = (int)(r.NextDouble() * boat.spheres.Count);
+                while (boat.spheres[sphereGroup].Count == 0)
+                    sphereGroup--;
+                DropCrateToWater(CType.special_weapon, sw1, sw2, boat.spheres[sphereGroup][0].spherePosition, true);
             }
         }
         private void DropOrbCrate(Vessel boat)
@@ -338,21 +338,21 @@ namespace adrift
             {
                 // Each non-empty sphere group has a 50 percent chance of an orb.
                 if (boat.spheres[i].Count > 0)
-                    if (r.NextDouble() < 0.5)
+                    if (r.NextDouble() < Config.DropOrbChance)
                     {
 
-                        CType CType = CType.bullet;
+                        CType orbType = CType.bullet;
                         // The factor 3.2 makes ram, case 3, rare: about 6 percent, against about
                         // 31 percent for each other type.
                         switch ((int)(r.NextDouble() * 3.2))
                         {
-                            case 0: CType = CType.bullet; break;
-                            case 1: CType = CType.nitro; break;
-                            case 2: CType = CType.shield; break;
-                            case 3: CType = CType.ram; break;
+                            case 0: orbType = CType.bullet; break;
+                            case 1: orbType = CType.nitro; break;
+                            case 2: orbType = CType.shield; break;
+                            case 3: orbType = CType.ram; break;
                         }
 
-                        DropCrateToWater(CType, 1, 0, boat.spheres[i][0].spherePosition, true);
+                        DropCrateToWater(orbType, 1, 0, boat.spheres[i][0].spherePosition, true);
                     }
             }
         }
@@ -377,7 +377,7 @@ namespace adrift
             current.Value.direction = (float)r.NextDouble() * MathHelper.TwoPi;
             if (RandomizePosition)
             {
-                bool reatempt = true;
+                bool retry = true;
                 do
                 {
                     float directionAngle = (float)r.NextDouble() * MathHelper.TwoPi;
@@ -389,11 +389,11 @@ namespace adrift
                     attempt++;
 
                     // Up to 8 tries to find a spot clear of islands and live crates.
-                    reatempt = islands.CheckCrateCollision(current.Value) || CheckCrateColision(current.Value);
+                    retry = islands.CheckCrateCollision(current.Value) || CheckCrateCollision(current.Value);
                 }
-                while (reatempt && attempt < 8);
+                while (retry && attempt < Config.DropCrateMaxLoopCount);
                 // If all 8 tries collide, the crate is not dropped and stays in the pool.
-                if (reatempt)
+                if (retry)
                     return;
             }
             else
@@ -413,7 +413,7 @@ namespace adrift
             inactiveCrates.Remove(current);
             crates.AddLast(current);
         }
-        private bool CheckCrateColision(Crate crate)
+        private bool CheckCrateCollision(Crate crate)
         {
             for (LinkedListNode<Crate> current = crates.First; current != null; current = current.Next)
             {
@@ -452,9 +452,9 @@ namespace adrift
         {
             DropCrateToWater(CType.money, Amount, 0, position, false);   
         }
-        public void LooseFlagCrate(Vector2 postion)
+        public void LooseFlagCrate(Vector2 position)
         {
-            DropCrateToWater(CType.flag, 1, 0, postion, false);
+            DropCrateToWater(CType.flag, 1, 0, position, false);
         }
         public void FlagCaptured()
         {
@@ -465,7 +465,7 @@ namespace adrift
 
         public Crate FindMoneyCrate(Vector2 position)
         {
-            Crate newCrate = null;
+            Crate nearestCrate = null;
             // Squared distance; money farther than about 1732 units is ignored and the method
             // returns null.
             float distance = 3000000;
@@ -479,12 +479,12 @@ namespace adrift
                     if (newDistance < distance)
                     {
                         distance = newDistance;
-                        newCrate = current.Value;
+                        nearestCrate = current.Value;
                     }
                 }
                 current = current.Next;
             }
-            return newCrate;
+            return nearestCrate;
         }
         public int GetMoneyLeftToPickup()
         {

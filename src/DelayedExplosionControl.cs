@@ -64,8 +64,8 @@ namespace adrift {
                 float currTime = (float)gt.TotalGameTime.TotalMilliseconds;
                 while (node != null) {
                     if (node.Value.time < currTime) {
-                        smoke.AddWaterExplosion(node.Value.radius * 0.7f, node.Value.position);
-                        wakes.AddExplosion(node.Value.onWater, node.Value.radius * 0.2f, node.Value.position, gt);
+                        smoke.AddWaterExplosion(node.Value.radius * Config.SphereRadiusToExplosionSize, node.Value.position);
+                        wakes.AddExplosion(node.Value.onWater, node.Value.radius * Config.SphereRadiusToWakeImpactSize, node.Value.position, gt);
                         sounds.PlayEffect(SoundEffectTypes.explosion1, node.Value.position, node.Value.onWater, gt);
                         
                         LinkedListNode<DelayedExplosion> tempNode = node.Next;
@@ -105,11 +105,11 @@ namespace adrift {
         }
 
         /// <summary>
-        /// gt is the absolute trigger time in milliseconds. OnWater must hold at least four values,
-        /// which are copied rather than referenced. When the pool is empty the explosion is
+        /// TriggerTime is the absolute trigger time in milliseconds. OnWater must hold at least four
+        /// values, which are copied rather than referenced. When the pool is empty the explosion is
         /// dropped.
         /// </summary>
-        public void AddDelayedExplosion(float Radius, Vector2 Position, float[] OnWater, float gt) {
+        public void AddDelayedExplosion(float Radius, Vector2 Position, float[] OnWater, float TriggerTime) {
             LinkedListNode<DelayedExplosion> node = inactiveExplosions.First;
             if (node == null) return;
 
@@ -117,7 +117,7 @@ namespace adrift {
             node.Value.position = Position;
             for (int i = 0; i < 4; i++)
                 node.Value.onWater[i] = OnWater[i];
-            node.Value.time = gt;
+            node.Value.time = TriggerTime;
             
             inactiveExplosions.RemoveFirst();
             delayedExplosions.AddLast(node);

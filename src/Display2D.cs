@@ -164,7 +164,7 @@ namespace adrift
             epPicAlpha = picEffect.Parameters["xAlpha"];
             epPicColor = picEffect.Parameters["xColor"];
             epPicRenderSize = picEffect.Parameters["xScreenSize"];
-            picEffect.Parameters["xPI"].SetValue(3.1415927f);
+            picEffect.Parameters["xPI"].SetValue(MathHelper.Pi);
             epPicColorEnd = picEffect.Parameters["xColorEnd"];
             epPicPercentage = picEffect.Parameters["xPercentage"];
             #endregion
@@ -405,7 +405,7 @@ namespace adrift
         /// Sets device to screen
         /// </summary>
         /// <param name="renderState"></param>
-        public void SetBackRenderStates(GraphicsDevice renderState)
+        public void SetBackRenderStates(GraphicsDevice device)
         {
         }
 
@@ -413,7 +413,7 @@ namespace adrift
         /// Sets device to region of screen
         /// </summary>
         /// <param name="renderState"></param>
-        public void SetRenderStates(GraphicsDevice renderState)
+        public void SetRenderStates(GraphicsDevice device)
         {
         }
 
@@ -471,24 +471,24 @@ namespace adrift
             winBar.SetWinBarHealth(sides);
         }
 
-        public void SetWinBarMoney(List<Side> sides, int GrayMatter)
+        public void SetWinBarMoney(List<Side> sides, int GrayAmount)
         {
-            winBar.SetWinBarMoney(sides, GrayMatter);
+            winBar.SetWinBarMoney(sides, GrayAmount);
         }
 
-        public void SetWinBarFlag(List<Side> sides, int GrayMatter)
+        public void SetWinBarFlag(List<Side> sides, int GrayAmount)
         {
-            winBar.SetWinBarFlag(sides, GrayMatter);
+            winBar.SetWinBarFlag(sides, GrayAmount);
         }
 
-        public void SetWinBarKOTH(List<Side> sides, int GrayMatter)
+        public void SetWinBarKOTH(List<Side> sides, int GrayAmount)
         {
-            winBar.SetWinBarKOTH(sides, GrayMatter);
+            winBar.SetWinBarKOTH(sides, GrayAmount);
         }
 
-        public void SetWinBarKills(List<Side> sides, int GrayMatter)
+        public void SetWinBarKills(List<Side> sides, int GrayAmount)
         {
-            winBar.SetWinBarKills(sides, GrayMatter);
+            winBar.SetWinBarKills(sides, GrayAmount);
         }
 
         public void ShowWaveCounter(int CurrentWave, GameTime gt)
@@ -552,12 +552,12 @@ namespace adrift
             huds[userIndex].TurnOffAllExtras();
         }
 
-        public void ChangeSpecialWeapon(int userIndex, int newSelection, int ammount, float StartTime, float ReloadTime, bool swAttached)
+        public void ChangeSpecialWeapon(int userIndex, int newSelection, int amount, float StartTime, float ReloadTime, bool swAttached)
         {
-            huds[userIndex].ChangeSpecialWeapon(newSelection, ammount, StartTime, ReloadTime, swAttached);
+            huds[userIndex].ChangeSpecialWeapon(newSelection, amount, StartTime, ReloadTime, swAttached);
         }
 
-        public void ExtendRealoadTime(int userIndex, float time)
+        public void ExtendReloadTime(int userIndex, float time)
         {
             huds[userIndex].ExtendReloadTime(time);
         }
@@ -599,7 +599,7 @@ namespace adrift
             displayHelpState = newState;
         }
 
-        public void RemoveDislpayHelp()
+        public void RemoveDisplayHelp()
         {
             displayHelpState = -1;
         }

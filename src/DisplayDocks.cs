@@ -104,11 +104,11 @@ namespace adrift
                     docks[UserIndex][i].location = Location;
                     // Alpha fades linearly with distance and is clamped to 0..1. For example, a
                     // distance of 250 gives 0.75, and 1000 or more gives 0.
-                    float vct = Distance / 1000.0f;
-                    vct = 1.0f - vct;
-                    if (vct < 0) vct = 0;
-                    if (vct > 1) vct = 1;
-                    vColor.W = vct;
+                    float alpha = Distance / 1000.0f;
+                    alpha = 1.0f - alpha;
+                    if (alpha < 0) alpha = 0;
+                    if (alpha > 1) alpha = 1;
+                    vColor.W = alpha;
                     docks[UserIndex][i].color = vColor;
                     return;
                 }
@@ -126,11 +126,11 @@ namespace adrift
                     docks[UserIndex][i].distance = Distance;
                     docks[UserIndex][i].radius = Radius;
                     docks[UserIndex][i].location = Location;
-                    float vct = Distance / 1000.0f;
-                    vct = 1.0f - vct;
-                    if (vct < 0) vct = 0;
-                    if (vct > 1) vct = 1;
-                    vColor.W = vct;
+                    float alpha = Distance / 1000.0f;
+                    alpha = 1.0f - alpha;
+                    if (alpha < 0) alpha = 0;
+                    if (alpha > 1) alpha = 1;
+                    vColor.W = alpha;
                     docks[UserIndex][i].color = vColor;
                     return;
                 }

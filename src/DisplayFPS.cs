@@ -19,7 +19,7 @@ namespace adrift
         /// </summary>
         SpriteBatch spriteBatch;
         KeyboardState preKeyboardState;
-        GamePadState pregps;
+        GamePadState preGamePadState;
         bool gather = false;
         bool show = false;
         
@@ -34,8 +34,8 @@ namespace adrift
         public float blah3 = 0;
         public float blah4 = 0;
 
-        string [] blah;
-        int blahInt;
+        string [] digitStrings;
+        int shownDigit;
 
         SpriteFont font;
 
@@ -61,18 +61,18 @@ namespace adrift
             font = Game.Content.Load<SpriteFont>(@"fonts\GameFont");
             base.LoadContent();
 
-            blah = new string[10];
-            blahInt = 0;
-            blah[0] = "0";
-            blah[1] = "1";
-            blah[2] = "2";
-            blah[3] = "3";
-            blah[4] = "4";
-            blah[5] = "5";
-            blah[6] = "6";
-            blah[7] = "7";
-            blah[8] = "8";
-            blah[9] = "9";
+            digitStrings = new string[10];
+            shownDigit = 0;
+            digitStrings[0] = "0";
+            digitStrings[1] = "1";
+            digitStrings[2] = "2";
+            digitStrings[3] = "3";
+            digitStrings[4] = "4";
+            digitStrings[5] = "5";
+            digitStrings[6] = "6";
+            digitStrings[7] = "7";
+            digitStrings[8] = "8";
+            digitStrings[9] = "9";
 
 
         }
@@ -119,9 +119,9 @@ namespace adrift
         /// </summary>
         public void Change()
         {
-            blahInt ++;
-            if (blahInt > 9)
-                blahInt = 0;
+            shownDigit ++;
+            if (shownDigit > 9)
+                shownDigit = 0;
         }
 
         private void DrawText()
@@ -135,7 +135,7 @@ namespace adrift
             SamplerState oldSamplerState = GraphicsDevice.SamplerStates[0];
             spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
-            spriteBatch.DrawString(font, blah[blahInt],
+            spriteBatch.DrawString(font, digitStrings[shownDigit],
                 new Vector2(100, 80), Color.Yellow);
 
             spriteBatch.End();

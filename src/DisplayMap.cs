@@ -116,7 +116,7 @@ namespace adrift
             epRelativeLocation = p["xOnScreenOffset"];
             epParticleSize = p["xParticleSize"];
             //? default values
-            p["xMapRadiusInPixels"].SetValue(71.0f);
+            p["xMapRadiusInPixels"].SetValue(Config.MapRadiusInPixels);
             p["xZoomLevel"].SetValue(0.4f);
             // particleSize is still zero at this point unless UpdateParticleSize has run. That
             // method also pushes the value to the effect later.
@@ -283,14 +283,14 @@ namespace adrift
         /// <param name="userIndex"></param>
         /// <param name="newPosition"></param>
         /// <param name="muliplier"></param>
-        public void UpdateMapOnScreenPositionAndSize(int userIndex, Vector2 newPosition, float muliplier)
+        public void UpdateMapOnScreenPositionAndSize(int userIndex, Vector2 newPosition, float multiplier)
         {
             // Maps pixels to the -1..1 range. For example, (640, 360) on 1280x720 gives (0, 0),
             // and (1280, 720) gives (1, 1).
             mapPosition[userIndex] = 2.0f * newPosition / screenSize - Vector2.One;
             // Converts a pixel size to clip-space units. A multiplier of 64 gives 0.1 horizontally
             // and about 0.178 vertically.
-            mapSize[userIndex] = new Vector2(2.0f * muliplier / screenSize.X, 2.0f * muliplier / screenSize.Y);
+            mapSize[userIndex] = new Vector2(2.0f * multiplier / screenSize.X, 2.0f * multiplier / screenSize.Y);
         }
         public void UpdateParticleSize(float PS)
         {

@@ -135,7 +135,7 @@ namespace adrift
             {
                 // The +0.1 makes exact powers of ten round up. For example, 100 gives ceil(2.0004)
                 // = 3 digits, and 9 gives 1 digit.
-                digitCount = (int)Math.Ceiling(Math.Log10((double)NumberToDisplay + 0.1));
+                digitCount = (int)Math.Ceiling(Math.Log10(NumberToDisplay + 0.1));
 
                 // Fills the digits from least significant at the end, so digits[0] holds the most
                 // significant digit.
@@ -155,27 +155,27 @@ namespace adrift
         /// <param name="length">Amount of notifications</param>
         public void SetPositionSize(Vector2 hudPosition, float multiplier, int i, int length)
         {
-            float hijos = 1.0f;
-            float dodatekY = -180f;
+            float noteScale = 1.0f;
+            float baseOffsetY = -180f;
             // A multiplier below 1 means a split-screen view, so notes are scaled to 0.7 and sit a
             // little lower.
             if (multiplier < 1) //we are playing 2 or more players
             {
-                hijos = 0.7f;
-                dodatekY = -160f;
+                noteScale = 0.7f;
+                baseOffsetY = -160f;
             }
 
-            position = hudPosition + new Vector2(-10, dodatekY * hijos) * multiplier;
+            position = hudPosition + new Vector2(-10, baseOffsetY * noteScale) * multiplier;
             // Each note index moves the note down 50 units. Index 1 has no offset, and index 0
             // sits above it.
-            position.Y += 50 * (i - 1) * multiplier * hijos;
+            position.Y += 50 * (i - 1) * multiplier * noteScale;
             position *= conversionRate;
 
             fontPosition = position;
-            Vector2 font = new Vector2(180, 20) * 0.5f * multiplier * conversionRate * hijos;
-            fontSize = new Vector2(60, 80) * 0.5f * multiplier * conversionRate * hijos;
-            currentSize = size * 0.5f * multiplier * conversionRate * hijos;
-            fontPosition += font;
+            Vector2 fontOffset = new Vector2(180, 20) * 0.5f * multiplier * conversionRate * noteScale;
+            fontSize = new Vector2(60, 80) * 0.5f * multiplier * conversionRate * noteScale;
+            currentSize = size * 0.5f * multiplier * conversionRate * noteScale;
+            fontPosition += fontOffset;
         }
     }
 }

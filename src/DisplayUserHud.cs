@@ -222,7 +222,7 @@ namespace adrift
             for (int i = 0; i < noteCount; i++)
                 notes[i].SetPositionSize(topCenter, m, i, noteCount);
 
-            clock.ChanchSizeMultiplier(m);
+            clock.ChangeSizeMultiplier(m);
         }
 
         public void Update(GameTime gameTime, int Kills)
@@ -431,7 +431,7 @@ namespace adrift
         /// Shows the selected special weapon (-1 for none), how many are left and its reload,
         /// which started at StartTime and takes ReloadTime (ms of game time).
         /// </summary>
-        public void ChangeSpecialWeapon(int newSelection, int ammount, float StartTime, float ReloadTime, bool swAttached)
+        public void ChangeSpecialWeapon(int newSelection, int amount, float StartTime, float ReloadTime, bool swAttached)
         {
             specialWeapon.swAttached = swAttached;
             if (newSelection < 0)
@@ -441,7 +441,7 @@ namespace adrift
             }
             specialWeapon.active = true;
             specialWeapon.imgIndex = newSelection;
-            specialWeapon.SetDigits(ammount);
+            specialWeapon.SetDigits(amount);
             specialWeapon.startTime = StartTime;
             specialWeapon.startReloadTime = StartTime;
             specialWeapon.reloadTime = ReloadTime;

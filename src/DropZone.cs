@@ -131,10 +131,10 @@ namespace adrift
                     if (dzCurrentSize == 0)
                     {
                         if (dzNextDrop < currenttime)
-                            DropMoneyCrate(currenttime, 2000);
+                            DropMoneyCrate(currenttime, Config.DropZoneMoneyEmptyTime);
                     }
                     else if (dzCurrentSize < dzSize && dzNextDrop < currenttime)
-                        DropMoneyCrate(currenttime, 4000);
+                        DropMoneyCrate(currenttime, Config.DropZoneMoneyFullTime);
                 }
             }
             else if (dzType == DropZoneType.flag)
@@ -164,18 +164,18 @@ namespace adrift
         {
             return (dzValue - dzDroppedValue < 1 && dzCurrentSize < 1);
         }
-        public void DropRandomCrate(float tgttm)
+        public void DropRandomCrate(float currentTime)
         {
             // Next attempt is 104 to 156 seconds away, i.e. 130000 ms scaled by a random 0.8 to
             // 1.2.
-            float tolerance = 130000 * (0.8f + ((float)r.NextDouble() * 0.4f));
+            float nextDropDelay = Config.DropZoneRandomCrateInterval * (0.8f + ((float)r.NextDouble() * 0.4f));
             LinkedListNode<Crate> temp = inactiveCrates.Last;
 
             // With an empty pool nothing spawns and the next try is still pushed back by the full
             // interval.
             if (temp == null)
             {
-                dzNextDrop = tgttm + tolerance; 
+                dzNextDrop = currentTime + nextDropDelay; 
                 return;
             }
 
@@ -198,14 +198,14 @@ namespace adrift
                 offsetIncrease += 5;
                 tries++;
             }
-            while ((islands.CheckCrateCollision(temp.Value) || CheckCrateColision(temp.Value)) && tries < 8);
+            while ((islands.CheckCrateCollision(temp.Value) || CheckCrateCollision(temp.Value)) && tries < Config.DropCrateMaxLoopCount);
             
             // If every spot collided the crate stays in the pool, already reconstructed, and the
             // zone waits a full interval.
-            if (tries >=8)
+            if (tries >= Config.DropCrateMaxLoopCount)
             {
                 
-                dzNextDrop = tgttm + tolerance;
+                dzNextDrop = currentTime + nextDropDelay;
                 return;
             }
                                    
@@ -239,7 +239,7 @@ namespace adrift
             inactiveCrates.RemoveLast();
             crates.AddLast(temp);
 
-            dzNextDrop = tgttm + tolerance;
+            dzNextDrop = currentTime + nextDropDelay;
         }
 
         /// <summary>
@@ -260,7 +260,7 @@ namespace adrift
                 case DropZoneType.orbs:
                     // Scaling by 3.2 makes ram rare: results 0 to 2 each cover 1.0 of the range
                     // and 3 only 0.2, so ram comes about 1 time in 16.
-                    switch ((int)(r.NextDouble() * 3.2f))
+                    switch ((int)(r.NextDouble() * Config.OrbTypeDropChance))
                     {
                         case 0: possibletype = CType.bullet; break;
                         case 1: possibletype = CType.nitro; break;
@@ -304,13 +304,13 @@ namespace adrift
         /// Places one money crate; timeToNext is the delay in milliseconds before the next attempt,
         /// used whether or not a crate was placed.
         /// </summary>
-        private void DropMoneyCrate(float tgttm, float timeToNext)
+        private void DropMoneyCrate(float currentTime, float timeToNext)
         {
             LinkedListNode<Crate> temp = inactiveCrates.Last;
 
             if (temp == null)
             {
-                dzNextDrop = tgttm + timeToNext;
+                dzNextDrop = currentTime + timeToNext;
                 return;
             }
 
@@ -336,12 +336,12 @@ namespace adrift
                 currentSize += 5;
                 tries++;
             }
-            while ((islands.CheckCrateCollision(temp.Value) || CheckCrateColision(temp.Value)) && tries < 8);
+            while ((islands.CheckCrateCollision(temp.Value) || CheckCrateCollision(temp.Value)) && tries < Config.DropCrateMaxLoopCount);
 
-            if (tries >= 8)
+            if (tries >= Config.DropCrateMaxLoopCount)
             {
 
-                dzNextDrop = tgttm + timeToNext;
+                dzNextDrop = currentTime + timeToNext;
                 return;
             }
 
@@ -357,7 +357,7 @@ namespace adrift
             smoke.AddWaterSplash(ct.sphere.radius, temp.Value.position);
             inactiveCrates.RemoveLast();
             crates.AddLast(temp);
-            dzNextDrop = tgttm + timeToNext;
+            dzNextDrop = currentTime + timeToNext;
             // Counts placed crates only; failed attempts do not use up dzSize.
             dzCurrentSize++;
         }
@@ -366,16 +366,16 @@ namespace adrift
         /// Checks the candidate against every crate in the live list, which is shared with other
         /// zones.
         /// </summary>
-        private bool CheckCrateColision(Crate crate)
+        private bool CheckCrateCollision(Crate crate)
         {
                         
-            LinkedListNode<Crate> tempc = crates.First;
-            while (tempc != null)
+            LinkedListNode<Crate> current = crates.First;
+            while (current != null)
             {
                 // The crate overlaps when the Intersects result is 1 or less.
-                if (tempc.Value.sphere.Intersects(crate.sphere) <= 1)
+                if (current.Value.sphere.Intersects(crate.sphere) <= 1)
                    return true;
-                tempc = tempc.Next;
+                current = current.Next;
             }
             return false;
         }
@@ -422,7 +422,7 @@ namespace adrift
                     // Alpha is 1 minus the elapsed fraction of 30000, so 15000 ms after start
                     // gives 0.5; below 0 the slot goes inactive.
                     float f = currentTime - startTime[i];
-                    f /= 30000;
+                    f /= Config.OrbLength;
                     f = 1 - f;
                     if (f > 1)
                         f = 1;

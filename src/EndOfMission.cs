@@ -60,7 +60,7 @@ namespace adrift
         Vector2 snPosition;
         Vector2 snSize;
         Vector2 snValuePosition;
-        Texture2D[] winLoose;
+        Texture2D[] winLose;
         Vector2 wlSize;
         Vector2 wlLocation;
         int wlIndex;//index for win loose index.  1 is loose, 0 is win
@@ -69,7 +69,7 @@ namespace adrift
         Texture2D[] caImages;//capture the area images, i do this because best way i saw atleast
         Vector2 caPosition;
         Vector2 caSize;
-        int caCurent;//for deteriming which one to show
+        int caCurrent;//for deteriming which one to show
         bool singlePlayerGoBackOne;
 
         MissionProgress playersProgress;
@@ -109,11 +109,11 @@ namespace adrift
 
         public override void AdditionalLoad(Microsoft.Xna.Framework.Game game)
         {
-            winLoose = new Texture2D[2];
-            winLoose[0] = menu.LoadImage(@"screens\m_h_win");
-            winLoose[1] = menu.LoadImage(@"screens\m_h_loose");
+            winLose = new Texture2D[2];
+            winLose[0] = menu.LoadImage(@"screens\m_h_win");
+            winLose[1] = menu.LoadImage(@"screens\m_h_loose");
             // Sizes come from the texture and are scaled by conversionRate, like the positions.
-            wlSize = new Vector2(winLoose[0].Width, winLoose[0].Height) * conversionRate;
+            wlSize = new Vector2(winLose[0].Width, winLose[0].Height) * conversionRate;
             wlLocation = new Vector2(410f, 600f) * conversionRate;
             wlIndex = 1;//this is looser image
 
@@ -205,7 +205,7 @@ namespace adrift
             if (!mission.multiplayer)
             {
                 //draw win screen
-                draw2d.DrawImage(winLoose[wlIndex], wlLocation, wlSize, fadeInAlpha);
+                draw2d.DrawImage(winLose[wlIndex], wlLocation, wlSize, fadeInAlpha);
 
                 float offsetLocation = 40f * conversionRate.Y;
 
@@ -234,8 +234,8 @@ namespace adrift
                 else //other information we must draw
                 {
                     // Negative means no capture image applies to this mission.
-                    if (caCurent >= 0)
-                        draw2d.DrawImage(caImages[caCurent], caPosition, caSize, fadeInAlpha);
+                    if (caCurrent >= 0)
+                        draw2d.DrawImage(caImages[caCurrent], caPosition, caSize, fadeInAlpha);
                 }
             }
 
@@ -368,13 +368,13 @@ namespace adrift
                 wlIndex = 1; //loose image
 
             //load names of winer and info
-            caCurent = -1;//for not drawing
-            // Only ownsTarget missions show a capture image. caCurent stays -1 otherwise, and the
+            caCurrent = -1;//for not drawing
+            // Only ownsTarget missions show a capture image. caCurrent stays -1 otherwise, and the
             // draw skips it.
             if (mission.winCondition == WinCondition.ownsTarget && wlIndex == 1)
-                caCurent = 0; //first, get selected
+                caCurrent = 0; //first, get selected
             if (mission.winCondition == WinCondition.ownsTarget && wlIndex == 0)
-                caCurent = 1; //second, get unselected
+                caCurrent = 1; //second, get unselected
 
             singlePlayerGoBackOne = false;
 
@@ -549,14 +549,14 @@ namespace adrift
     public struct NearSWSounds
     {
         public SpecialWeapon sw;
-        public float owv;
-        public int wonv;
+        public float onWaterValue;
+        public int listenerIndex;
 
-        public NearSWSounds(SpecialWeapon SW, float OnWaterValue, int Wonv )
+        public NearSWSounds(SpecialWeapon SW, float OnWaterValue, int ListenerIndex )
         {
             sw = SW;
-            owv = OnWaterValue;
-            wonv = Wonv;
+            onWaterValue = OnWaterValue;
+            listenerIndex = ListenerIndex;
         }
     }
 }

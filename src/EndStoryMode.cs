@@ -33,8 +33,8 @@ namespace adrift
         /// </summary>
         const float coinSoundFreq = 50.0f;
         static float playStoryPauseInMillisec = 2000.0f;
-        const float htpScrollSpeed = 50.0f;
-        float htpDistance = 40.0f;
+        const float creditsScrollSpeed = 50.0f;
+        float creditsSpacing = 40.0f;
 
         Texture2D trophy;
         Vector2 trophySize;
@@ -120,15 +120,15 @@ namespace adrift
                 if (i == 0)
                     creditsLocation[0] = new Vector2(660, 0) * conversionRate;
                 else
-                    creditsLocation[i] = creditsLocation[i - 1] - new Vector2(0, creditsSize[i].Y + htpDistance);
+                    creditsLocation[i] = creditsLocation[i - 1] - new Vector2(0, creditsSize[i].Y + creditsSpacing);
 
             }
             // Upper scroll limit, reached when the topmost image (index 4) is pushed down into
             // view.
-            creditsMaxOffset = Math.Abs(creditsLocation[4].Y) + htpDistance * 2;
-            // Lower scroll limit, chosen so the first image sits htpDistance*2 above the bottom of
+            creditsMaxOffset = Math.Abs(creditsLocation[4].Y) + creditsSpacing * 2;
+            // Lower scroll limit, chosen so the first image sits creditsSpacing*2 above the bottom of
             // the 720 screen.
-            creditsMinOffset = 720 - (creditsSize[0].Y + htpDistance * 2);
+            creditsMinOffset = 720 - (creditsSize[0].Y + creditsSpacing * 2);
             creditsCurrentOffset = new Vector2(0, creditsMinOffset);
 
             // Sets the location for slot 3 while cWi is temporarily 3, then sets the count back to
@@ -142,11 +142,11 @@ namespace adrift
         {
             // Scroll step in pixels for this frame, at 50 per second. The right stick doubles it
             // in either direction, and otherwise the current bounce direction applies.
-            float adv = htpScrollSpeed * (float)gameTime.ElapsedGameTime.TotalMilliseconds / 1000.0f;
-            Vector2 rightWoo = localUsers[0].GetRightStick();
-            if (rightWoo.Y > 0.5f)
+            float adv = creditsScrollSpeed * (float)gameTime.ElapsedGameTime.TotalMilliseconds / 1000.0f;
+            Vector2 rightStick = localUsers[0].GetRightStick();
+            if (rightStick.Y > 0.5f)
                 adv *= 2;
-            else if (rightWoo.Y < -0.5f)
+            else if (rightStick.Y < -0.5f)
                 adv *= -2;
             else
                 adv *= creditsDirection;

@@ -52,9 +52,9 @@ namespace adrift
             base.LoadContent();
         }
 
-        public void ChangeCurrentTexture(EnvType envText)
+        public void ChangeCurrentTexture(EnvType envType)
         {
-            currentTexture = (int)envText;
+            currentTexture = (int)envType;
         }
 
         /// <summary>

@@ -79,8 +79,8 @@ namespace adrift
         {
             aGraphics = new GraphicsDeviceManager(this); 
             aGraphics.IsFullScreen = true;
-            aGraphics.PreferredBackBufferWidth = 1280;
-            aGraphics.PreferredBackBufferHeight = 720;
+            aGraphics.PreferredBackBufferWidth = Config.ScreenResX;
+            aGraphics.PreferredBackBufferHeight = Config.ScreenResY;
 
             aGraphics.PreferMultiSampling = false;
             aGraphics.SynchronizeWithVerticalRetrace = false;
@@ -109,9 +109,9 @@ namespace adrift
             spriteBatch = new SpriteBatch(graphicsDevice);
             // MonoGame runs GPU work on this thread alone, so the loading screen is drawn here
             // before the managers are created, and again as each of them finishes loading.
-            BackgroundWorkerThread();
+            LoadLoadingScreen();
 
-            // One completion flag per loading object; ExitLoadingThread indexes it by ObjectID,
+            // One completion flag per loading object; ReportLoadComplete indexes it by ObjectID,
             // which must be 0 to 3.
             loadComplete = new bool[4];
             timeWhenCompleted = new float[4];
@@ -179,21 +179,21 @@ namespace adrift
         /// Marks one part as loaded and draws the loading screen again; only when all four are
         /// done are render states set.
         /// </summary>
-        public void ExitLoadingThread (int ObjectID)
+        public void ReportLoadComplete (int ObjectID)
         {
             loadComplete[ObjectID] = true;
             // Each finished part turns the circle by 0 to 0.3 radians.
             loadingCircleAngle += 0.1f * (float)new Random().NextDouble() * 3.0f;
             DrawLoadAnimation();
 
-            bool response = true;
+            bool allLoaded = true;
 
             
             for (int i =0; i < loadComplete.Length; i++)
                 if (!loadComplete[i])
-                    response = false;
+                    allLoaded = false;
 
-            if (response)
+            if (allLoaded)
             {
                 gmp.SetRenderStates();
             }
@@ -203,7 +203,7 @@ namespace adrift
         /// <summary>
         /// Loads the loading screen's textures and draws its first frame straight to the device.
         /// </summary>
-        private void BackgroundWorkerThread()
+        private void LoadLoadingScreen()
         {
             // Load animation content.
 
@@ -215,7 +215,7 @@ namespace adrift
 
             loadingCircleRotationCenter = new Vector2(loadingCircle.Width / 2f, loadingCircle.Height / 2f);
             loadingCircleAngle =0;
-            white = new Color(1f, 1f, 1f, 1);
+            white = Color.White;
 
             loadingHead = Content.Load<Texture2D>(@"screens\at_04");
             loadingHeadLocation = new Vector2(585, 365);

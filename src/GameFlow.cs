@@ -100,25 +100,25 @@ namespace adrift
             modelFileName = file;
             // A multiplier of 1 leaves every scaled value unchanged. Changing it would rescale
             // model, speed, CG, wake and length together, but not waterY, weight or wakeSize.
-            float forgetIt = 1.0f;
-            modelScale = ModelScale * forgetIt;
+            float globalScale = 1.0f;
+            modelScale = ModelScale * globalScale;
             modelDraw = ModelDraw;
-            acceleration = Acceleration * forgetIt;
-            resistance = Resistance * forgetIt;
-            maxSpeed = MaxSpeed * forgetIt;
+            acceleration = Acceleration * globalScale;
+            resistance = Resistance * globalScale;
+            maxSpeed = MaxSpeed * globalScale;
             twoPiTime = TwoPiTime;
 
             //CG
             weight = Weight;
-            minFromCG = MinCG * forgetIt;
-            maxFromCG = MaxCG * forgetIt;
+            minFromCG = MinCG * globalScale;
+            maxFromCG = MaxCG * globalScale;
             //bob and water effect
             waterY = WaterLevel;
             //wake
-            wakeDistance1 = WakeDistance1 * forgetIt;
-            wakeDistance2 = WakeDistance2 * forgetIt;
+            wakeDistance1 = WakeDistance1 * globalScale;
+            wakeDistance2 = WakeDistance2 * globalScale;
             bigOrSmall = BigOrSmall;
-            length = Length * forgetIt;
+            length = Length * globalScale;
             canCarryMoneyCrates = CanCarryMoneyCrates;
             wakeSize = WakeSize;
             initialHealth = InitialHealth;
@@ -324,9 +324,9 @@ namespace adrift
             sides[Side].factions.Add(new Faction(FC, X));
         }
 
-        public void AddFaction(int Side, Vector4 FC, float Health, float Speed, float BulletDamage, float RateOfFIre)
+        public void AddFaction(int Side, Vector4 FC, float Health, float Speed, float BulletDamage, float RateOfFire)
         {
-            sides[Side].factions.Add(new Faction(FC, Health, Speed, BulletDamage, RateOfFIre));
+            sides[Side].factions.Add(new Faction(FC, Health, Speed, BulletDamage, RateOfFire));
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace adrift
         SoundControl sounds;
         CameraControl aCamera;
         SphereRenderer sphereRenderer;
-        DelayedExplosionControl deleyedExplosions;
+        DelayedExplosionControl delayedExplosions;
         IUserInterface users;
         IMenuInterface menu;
 
@@ -133,7 +133,7 @@ namespace adrift
 
             sounds = new SoundControl(Game);
 
-            deleyedExplosions = new DelayedExplosionControl(Game);
+            delayedExplosions = new DelayedExplosionControl(Game);
             // Menu and user services come from components created outside this class. They must
             // already be registered before Initialize runs, or the casts yield null and GetUsers
             // throws.
@@ -221,7 +221,7 @@ namespace adrift
             draw2d.ChangeIsUpdating(isUpdating);
             islands.ChangeIsUpdating(isUpdating);
             progressBar.ChangeIsUpdating(isUpdating);
-            deleyedExplosions.ChangeIsUpdating(isUpdating);
+            delayedExplosions.ChangeIsUpdating(isUpdating);
         }
 
         public void ChangeIsDrawing(bool IsDrawing)
@@ -283,7 +283,7 @@ else
 
             bullets.LoadMission(mission);
 
-            deleyedExplosions.LoadMission();
+            delayedExplosions.LoadMission();
 
             // Collects the garbage left by the unloaded mission during loading, rather than in the
             // middle of gameplay.
@@ -360,7 +360,7 @@ else
                         vessels.DrawVessels(i, idt);
 
                         //arrows show ahead of the vessel, but behind physical things
-                        arrows.DrawBullets(i, idt);
+                        arrows.DrawArrows(i, idt);
 
                         //bullets are fired in direction the vessel was a few moments ago, so that they
                         //are in the right space later
@@ -401,7 +401,7 @@ else
 
         #region Draw Other Methods
 
-        public void DrawObejctsReflection(Matrix reflMatrix, GameTime gameTime)
+        public void DrawObjectsReflection(Matrix reflMatrix, GameTime gameTime)
         {
             int camIndex = aCamera.currentCamIndex;
 

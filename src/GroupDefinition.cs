@@ -110,9 +110,9 @@ namespace adrift
             return returnComm;
         }
 
-        public void SetPerBoatSpecialWeapon(SWType type, int ammount)
+        public void SetPerBoatSpecialWeapon(SWType type, int amount)
         {
-            perBoatSpecialWeapons[(int)type] = ammount;
+            perBoatSpecialWeapons[(int)type] = amount;
         }
     }
 

@@ -30,7 +30,7 @@ namespace adrift
         /// <summary>
         /// height and endHeight give the vertical start and end of the shot.
         /// </summary>
-        void AddBulletNew(BulletState bsd, Boolean HitFlash, float height, float endHeight, int BulletImageIndex,
+        void AddBulletNew(BulletState bullet, Boolean HitFlash, float height, float endHeight, int BulletImageIndex,
             int Side, int Fraction, GameTime gt);
     }
 }

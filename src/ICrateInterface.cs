@@ -12,7 +12,7 @@ namespace adrift
         Boolean CheckVesselCollision(Vessel boat, List<Vessel> MotherShips, GameTime gt);
         void DeadBoatDropCrates(Vessel boat);
         void TrialModeDropCrate(Vector2 position);
-        void LooseBigMoneyCrate(Vector2 postion, int Amount);
+        void LooseBigMoneyCrate(Vector2 position, int Amount);
         void LooseFlagCrate(Vector2 position);
         Crate FindMoneyCrate(Vector2 position);
         void FlagCaptured();

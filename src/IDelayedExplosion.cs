@@ -5,8 +5,8 @@ namespace adrift
     public interface IDelayedExplosion
     {
         /// <summary>
-        /// OnWater takes an array, and gt is a float time rather than a GameTime.
+        /// OnWater takes an array, and TriggerTime is a float time rather than a GameTime.
         /// </summary>
-        void AddDelayedExplosion(float Radius, Vector2 Position, float[] OnWater, float gt);
+        void AddDelayedExplosion(float Radius, Vector2 Position, float[] OnWater, float TriggerTime);
     }
 }

@@ -19,11 +19,11 @@ namespace adrift
         /// The win bar variants share a list of sides; which one is called should follow the
         /// mission's win condition, and only one bar is shown at a time until HideWinBar.
         /// </summary>
-        void SetWinBarKills(List<Side> sides, int GrayMatter);
+        void SetWinBarKills(List<Side> sides, int GrayAmount);
         void SetWinBarHealth(List<Side> sides);
-        void SetWinBarMoney(List<Side> sides, int GrayMatter);
-        void SetWinBarFlag(List<Side> sides, int GrayMatter);
-        void SetWinBarKOTH(List<Side> sides, int GrayMatter);
+        void SetWinBarMoney(List<Side> sides, int GrayAmount);
+        void SetWinBarFlag(List<Side> sides, int GrayAmount);
+        void SetWinBarKOTH(List<Side> sides, int GrayAmount);
         void HideWinBar();
 
         void ShowWaveCounter(int CurrentWave, GameTime gt);
@@ -49,8 +49,8 @@ namespace adrift
         /// Render state is set and restored in pairs, so callers should balance SetRenderStates
         /// with SetBackRenderStates.
         /// </summary>
-        void SetBackRenderStates(GraphicsDevice renderState);
-        void SetRenderStates(GraphicsDevice renderState);
+        void SetBackRenderStates(GraphicsDevice device);
+        void SetRenderStates(GraphicsDevice device);
 
         void UpdateUsersMap(List<Camera> uc);
         void UpdateUsersHud(int UserIndex, float Health);
@@ -74,10 +74,10 @@ namespace adrift
 
         void AddNoteFlag(int userIndex, float time);
 
-        void ChangeSpecialWeapon(int userIndex, int newSelection, int ammount, float StartTime, float ReloadTime, bool swAttached);
-        void ExtendRealoadTime(int userIndex, float time);
+        void ChangeSpecialWeapon(int userIndex, int newSelection, int amount, float StartTime, float ReloadTime, bool swAttached);
+        void ExtendReloadTime(int userIndex, float time);
 
         void SetDisplayHelpState(int newState);
-        void RemoveDislpayHelp();
+        void RemoveDisplayHelp();
     }
 }

@@ -5,6 +5,6 @@ namespace adrift
     /// </summary>
     public interface ILoadingMessage
     {
-        void ExitLoadingThread(int ObjectID);
+        void ReportLoadComplete(int ObjectID);
     }
 }

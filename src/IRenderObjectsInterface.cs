@@ -9,7 +9,7 @@ namespace adrift
     public interface IRenderObjectsInterface
     {
         void DrawWakesOnWater(GameTime gameTime, Vector3 waterCenter);
-        void DrawObejctsReflection(Matrix reflMatrix, GameTime gameTime);
+        void DrawObjectsReflection(Matrix reflMatrix, GameTime gameTime);
         void DrawObjectsRefractionWithClipPlanes(GameTime gameTime);
         void DrawObjectsRefractionWithNoClipPlanes(GameTime gameTime);
 

@@ -9,13 +9,10 @@ namespace adrift
     /// </summary>
     public interface ISoundInterface
     {
-        void PlayEffect(SoundEffectTypes Type, Vector2 emmiter, float[] onWater, GameTime gt);
+        void PlayEffect(SoundEffectTypes Type, Vector2 emitter, float[] onWater, GameTime gt);
         void PlayMusic(MusicTypes Type);
-        /// <summary>
-        /// PlayEngine and PlaySW use wonv, whose meaning the shown code does not give.
-        /// </summary>
-        void PlayEngine(Vessel emmiter, int wonv);
-        void PlaySW(SpecialWeapon Emmiter, int wonv);
+        void PlayEngine(Vessel emitter, int listenerIndex);
+        void PlaySW(SpecialWeapon Emitter, int listenerIndex);
         void PlayMenuEffect();
         void PlayCoinEffect();
         void PlayInterjectGlobal(InterjectTypes intType, GameTime gt);

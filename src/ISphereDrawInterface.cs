@@ -8,6 +8,6 @@ namespace adrift
     public interface ISphereDrawInterface
     {
         void Draw(Sphere bs, Color color);
-        void DrawShoot(ShootingPosition bs, Color color);
+        void DrawShoot(ShootingPosition shoot, Color color);
     }
 }

@@ -167,7 +167,7 @@ namespace adrift
                                 // An island counts as visible to a user if any of its bounding
                                 // spheres returns under 1.9; the OR keeps a hit from an earlier
                                 // sphere.
-                                islands[vi].onWater[ui] = islands[vi].onWater[ui] || onWater[ui] < 1.9f;
+                                islands[vi].onWater[ui] = islands[vi].onWater[ui] || onWater[ui] < Config.IslandOnWater;
                             }
                         }
                     }
@@ -267,10 +267,10 @@ namespace adrift
         /// Changes the isUpdating variable
         /// </summary>
         /// <param name="IsUdating">isUpdating's new value</param>
-        public void ChangeIsUpdating(bool IsUdating)
+        public void ChangeIsUpdating(bool IsUpdating)
         {
             // While false, Update leaves the per-user visibility flags as they were.
-            isUpdating = IsUdating;
+            isUpdating = IsUpdating;
         }
 
         /// <summary>
@@ -281,7 +281,7 @@ namespace adrift
         {
             // Removing from the end keeps the lower indices valid while RemoveAt shifts the list.
             for (int i = islands.Count - 1; i >= 0; i--)
-                RemoveIslands(i);
+                RemoveIsland(i);
 
             // Islands past the pool size, or beyond the free sphere stock, are silently dropped,
             // so the active list can be shorter than the map list.
@@ -291,8 +291,8 @@ namespace adrift
             // The call below resets the marker to 0 before any dots are added, and the call at the
             // end records how many dots are island dots. For example, three non-empty sphere lists
             // give 3.
-            int startParticle = 0;
-            userMap.SetLastIslandParticle(startParticle);
+            int islandParticleCount = 0;
+            userMap.SetLastIslandParticle(islandParticleCount);
 
 
             for (int i = 0; i < islands.Count; i++)
@@ -301,7 +301,7 @@ namespace adrift
                 {
                     if (islands[i].spheres[j].Count > 0)
                     {
-                        ++startParticle;
+                        ++islandParticleCount;
                         // The dot is drawn at half the bounding radius of the first sphere in the
                         // list.
                         userMap.AddDot(islands[i].spheres[j][0].spherePosition, islands[i].spheres[j][0].radius * .5f, islandColor);
@@ -309,7 +309,7 @@ namespace adrift
                 }
             }
 
-            userMap.SetLastIslandParticle(startParticle);
+            userMap.SetLastIslandParticle(islandParticleCount);
         }
 
         /// <summary>
@@ -320,7 +320,7 @@ namespace adrift
             // Walks backwards for the same index reason as LoadMap; every sphere is returned to
             // the store.
             for (int i = islands.Count - 1; i >= 0; i--)
-                RemoveIslands(i);
+                RemoveIsland(i);
         }
         /// <summary>
         /// Get all the islands in the game
@@ -579,28 +579,28 @@ namespace adrift
             // The contact point lies on the line between centres, split by the radius ratio. For
             // example, island radius 3, boat radius 1, centres 4 apart gives a point 3 from the
             // island centre.
-            Vector2 position1 = Vector2.Zero;
+            Vector2 contactPoint = Vector2.Zero;
             // Sphere positions are used as 2D here; only their X and Y take part.
-            position1.X = other.spheres[m][n].spherePosition.X - islands[i].spheres[k][j].spherePosition.X;
-            position1.X = position1.X * (islands[i].spheres[k][j].radius / (islands[i].spheres[k][j].radius + other.spheres[m][n].radius));
-            position1.X = position1.X + islands[i].spheres[k][j].spherePosition.X;
-            position1.Y = other.spheres[m][n].spherePosition.Y - islands[i].spheres[k][j].spherePosition.Y;
-            position1.Y = position1.Y * (islands[i].spheres[k][j].radius / (islands[i].spheres[k][j].radius + other.spheres[m][n].radius));
-            position1.Y = position1.Y + islands[i].spheres[k][j].spherePosition.Y;
+            contactPoint.X = other.spheres[m][n].spherePosition.X - islands[i].spheres[k][j].spherePosition.X;
+            contactPoint.X = contactPoint.X * (islands[i].spheres[k][j].radius / (islands[i].spheres[k][j].radius + other.spheres[m][n].radius));
+            contactPoint.X = contactPoint.X + islands[i].spheres[k][j].spherePosition.X;
+            contactPoint.Y = other.spheres[m][n].spherePosition.Y - islands[i].spheres[k][j].spherePosition.Y;
+            contactPoint.Y = contactPoint.Y * (islands[i].spheres[k][j].radius / (islands[i].spheres[k][j].radius + other.spheres[m][n].radius));
+            contactPoint.Y = contactPoint.Y + islands[i].spheres[k][j].spherePosition.Y;
 
-            float direction = 0;
+            float hitRotation = 0;
 
-            // direction is filled by CalculateHitPower through ref but is not used afterwards.
-            float hitPower = other.CalculateHitPower(position1, m, n, ref direction);
+            // hitRotation is filled by CalculateHitPower through ref but is not used afterwards.
+            float hitPower = other.CalculateHitPower(contactPoint, m, n, ref hitRotation);
 
 
             // The normal points from the contact point toward the boat sphere and is not
             // normalised.
-            Vector2 normal = other.spheres[m][n].spherePosition - position1;
-            other.SaveWallCollision(position1, islands[i].spheres[k][j], hitPower, normal );
+            Vector2 normal = other.spheres[m][n].spherePosition - contactPoint;
+            other.SaveWallCollision(contactPoint, islands[i].spheres[k][j], hitPower, normal );
 
             // other is passed both as the caller and as an argument.
-            other.AddImpactWake(position1, other, gm);
+            other.AddImpactWake(contactPoint, other, gm);
         }
 
         /// <summary>
@@ -608,41 +608,41 @@ namespace adrift
         /// </summary>
         private void CalcSWCollision(int i, int j, int k, SpecialWeapon other, GameTime gm)
         {
-            Vector2 position1 = Vector2.Zero;
-            position1.X = other.sphere.spherePosition.X - islands[i].spheres[k][j].spherePosition.X;
-            position1.X = position1.X * (islands[i].spheres[k][j].radius / (islands[i].spheres[k][j].radius + other.sphere.radius));
-            position1.X = position1.X + islands[i].spheres[k][j].spherePosition.X;
-            position1.Y = other.sphere.spherePosition.Y - islands[i].spheres[k][j].spherePosition.Y;
-            position1.Y = position1.Y * (islands[i].spheres[k][j].radius / (islands[i].spheres[k][j].radius + other.sphere.radius));
-            position1.Y = position1.Y + islands[i].spheres[k][j].spherePosition.Y;
+            Vector2 contactPoint = Vector2.Zero;
+            contactPoint.X = other.sphere.spherePosition.X - islands[i].spheres[k][j].spherePosition.X;
+            contactPoint.X = contactPoint.X * (islands[i].spheres[k][j].radius / (islands[i].spheres[k][j].radius + other.sphere.radius));
+            contactPoint.X = contactPoint.X + islands[i].spheres[k][j].spherePosition.X;
+            contactPoint.Y = other.sphere.spherePosition.Y - islands[i].spheres[k][j].spherePosition.Y;
+            contactPoint.Y = contactPoint.Y * (islands[i].spheres[k][j].radius / (islands[i].spheres[k][j].radius + other.sphere.radius));
+            contactPoint.Y = contactPoint.Y + islands[i].spheres[k][j].spherePosition.Y;
 
             // Unlike the boat version, this overload takes only the contact point.
-            float hitPower = other.CalculateHitPower(position1);
+            float hitPower = other.CalculateHitPower(contactPoint);
 
             // The normal points from the contact point toward the weapon sphere and is not
             // normalised.
-            Vector2 normal = other.sphere.spherePosition - position1;
+            Vector2 normal = other.sphere.spherePosition - contactPoint;
 
             
             // The island sphere is passed so the weapon can use its position and radius.
-            other.SaveWallCollision(position1, islands[i].spheres[k][j], hitPower, normal );
+            other.SaveWallCollision(contactPoint, islands[i].spheres[k][j], hitPower, normal );
 
             // The wake is added at the contact point.
-            other.AddIslandImpactWake(position1, gm);
+            other.AddIslandImpactWake(contactPoint, gm);
         }
 
         /// <summary>
         /// Adds an island to the list of active island.
         /// </summary>
-        /// <param name="type">Island to add to the list</param>
-        private void AddIsland(IslandPositionDirection type)
+        /// <param name="placement">Island to add to the list</param>
+        private void AddIsland(IslandPositionDirection placement)
         {
             //if there are no inactive islands just return
             if (inactiveIslands.Count == 0)
                 return;
 
             //create an IslandType object after comparing type string with the different island types
-            IslandType newType = objectStore.GetIslandType(type.type);
+            IslandType newType = objectStore.GetIslandType(placement.type);
 
             //return if there isn't enough spheres in the objcet Store
             if (objectStore.InactiveSphereCount() < newType.spheres.Count)
@@ -678,23 +678,23 @@ namespace adrift
 
              // For random placement the direction field is reused as the maximum scatter radius
              // around position, and the facing is then drawn at random.
-             if (type.randomPosition)
+             if (placement.randomPosition)
             {
                 float angle = (float)r.NextDouble() * MathHelper.TwoPi;
                 // The radius is uniform, so points gather toward the centre instead of spreading
                 // evenly over the disc.
-                float radius = (float)r.NextDouble() * type.direction;
+                float radius = (float)r.NextDouble() * placement.direction;
 
-                Vector2 circlePoistion = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
+                Vector2 circlePosition = new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle));
                 // Offset example: radius 10 at angle 0 moves the island 10 along X.
-                inactiveIslands[0].position = type.position + (circlePoistion * radius);
+                inactiveIslands[0].position = placement.position + (circlePosition * radius);
                 inactiveIslands[0].direction = (float)r.NextDouble() * MathHelper.TwoPi;
             }
             else
             {
                 // For fixed placement, direction is the facing in radians.
-                inactiveIslands[0].position = type.position;
-                inactiveIslands[0].direction = type.direction;
+                inactiveIslands[0].position = placement.position;
+                inactiveIslands[0].direction = placement.direction;
             }
 
             //update the island so the spheres in the island have the correct values
@@ -710,7 +710,7 @@ namespace adrift
         /// Removes an island from the list of active islands
         /// </summary>
         /// <param name="vi">index of island to remove</param>
-        private void RemoveIslands(int vi)
+        private void RemoveIsland(int vi)
         {
             //for each list of bound spheres in a island return each object to
             //the object poll and clear the list of spheres

@@ -207,7 +207,7 @@ namespace adrift
 
             ILoadingMessage loadingMessage = (ILoadingMessage)Game.Services.GetService(typeof(ILoadingMessage));
             // Tells the loading thread to finish once menu content is ready.
-            loadingMessage.ExitLoadingThread(Config.LMMenuManager);
+            loadingMessage.ReportLoadComplete(Config.LMMenuManager);
 
             base.LoadContent();
         }//end LoadContent()

@@ -6,14 +6,14 @@ namespace adrift
     public struct NearEngineSounds
     {
         public Vessel boat;
-        public float owv;
-        public int wonv;
+        public float onWaterValue;
+        public int listenerIndex;
 
-        public NearEngineSounds(Vessel Boat, float OnWaterValue, int Wonv)
+        public NearEngineSounds(Vessel Boat, float OnWaterValue, int ListenerIndex)
         {
             boat = Boat;
-            owv = OnWaterValue;
-            wonv = Wonv;
+            onWaterValue = OnWaterValue;
+            listenerIndex = ListenerIndex;
         }
     }
 }

@@ -1431,7 +1431,7 @@ namespace adrift
                         currentEffect.Parameters["xAmbient"].SetValue(ambient);
                         currentEffect.Parameters["xLightDirection"].SetValue(water.GetSunDirection());
                         currentEffect.Parameters["xLightColor"].SetValue(lightColor);
-                        currentEffect.Parameters["xBlendFactor"].SetValue(0.2f);
+                        currentEffect.Parameters["xBlendFactor"].SetValue(Config.SideBlendFactor);
                         if (side == -1)
                         {
                             // With no side, the blend factor is 0, so the faction tint is dropped
@@ -1443,10 +1443,10 @@ namespace adrift
                         // PiOver2. The editor's offset is applied first, in model space, then
                         // heading, then scale, then translation. For example, Rot.Y = 2 gives yaw
                         // π, a 180 degree flip, before the ship's direction is added.
-                        Matrix zz = Matrix.CreateFromYawPitchRoll(Rot.Y * MathHelper.PiOver2, Rot.X * MathHelper.PiOver2, Rot.Z * MathHelper.PiOver2) * Matrix.CreateRotationY(direction)
+                        Matrix world = Matrix.CreateFromYawPitchRoll(Rot.Y * MathHelper.PiOver2, Rot.X * MathHelper.PiOver2, Rot.Z * MathHelper.PiOver2) * Matrix.CreateRotationY(direction)
                         * Matrix.CreateScale(scale) * worldMatrix;
-                        currentEffect.Parameters["xWorld"].SetValue(zz);
-                        currentEffect.Parameters["xWorldViewProjection"].SetValue(zz * camera.GetView() * camera.GetProjection());
+                        currentEffect.Parameters["xWorld"].SetValue(world);
+                        currentEffect.Parameters["xWorldViewProjection"].SetValue(world * camera.GetView() * camera.GetProjection());
                         
                     }
                     mesh.Draw();
@@ -1478,10 +1478,10 @@ namespace adrift
 
                     // The extra transform is applied after translation, so it works in world
                     // space.
-                    Matrix zz = Matrix.CreateFromYawPitchRoll(Rot.Y * MathHelper.PiOver2, Rot.X * MathHelper.PiOver2, Rot.Z * MathHelper.PiOver2) * Matrix.CreateRotationY(direction)
+                    Matrix world = Matrix.CreateFromYawPitchRoll(Rot.Y * MathHelper.PiOver2, Rot.X * MathHelper.PiOver2, Rot.Z * MathHelper.PiOver2) * Matrix.CreateRotationY(direction)
                     * Matrix.CreateScale(scale) * worldMatrix * transform;
-                    currentEffect.Parameters["xWorld"].SetValue(zz);
-                    currentEffect.Parameters["xWorldViewProjection"].SetValue(zz * camera.GetView() * camera.GetProjection());
+                    currentEffect.Parameters["xWorld"].SetValue(world);
+                    currentEffect.Parameters["xWorldViewProjection"].SetValue(world * camera.GetView() * camera.GetProjection());
                     
                 }
                 mesh.Draw();

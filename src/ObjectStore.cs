@@ -155,7 +155,7 @@ namespace adrift
 
             // An ILoadingMessage service must already be registered, or this cast result is null
             // and the call throws.
-            ((ILoadingMessage)Game.Services.GetService(typeof(ILoadingMessage))).ExitLoadingThread(Config.LMObjectStore);
+            ((ILoadingMessage)Game.Services.GetService(typeof(ILoadingMessage))).ReportLoadComplete(Config.LMObjectStore);
             base.LoadContent();
         }
 

@@ -69,9 +69,9 @@ namespace adrift
             base.LoadContent();
         }
 
-        public void ChangeCurrentTexture(EnvType envText, bool DayOrNight) {
+        public void ChangeCurrentTexture(EnvType envType, bool DayOrNight) {
             // The EnvType value must fall between 0 and 2 to match the texture array.
-            currentTexture = (int)envText;
+            currentTexture = (int)envType;
             if (DayOrNight) currentTimeOfDay = 0; else currentTimeOfDay = 1;
         }
 

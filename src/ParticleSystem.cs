@@ -336,8 +336,8 @@ namespace adrift
             position.Z += scatter * (float)Math.Sin(scatterAngle);
 
             // The shader uses these for life, size, rotation and colour of each particle.
-            Color randomValues = new Color((byte)random.Next(255), (byte)random.Next(255),
-                (byte)random.Next(255), (byte)random.Next(255));
+            Color randomValues = new Color(random.Next(255), random.Next(255),
+                random.Next(255), random.Next(255));
 
             particles[firstFreeParticle].Position = position;
             particles[firstFreeParticle].Velocity = velocity;

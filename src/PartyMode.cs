@@ -1207,10 +1207,10 @@ namespace adrift
 		/// </summary>
 		public void SetUpDisplayOptions()
 		{
-			int me=mtCurrent;			
+			int mode=mtCurrent;			
 			
 			// 2 to 6 lock the yes/no choice of motherships
-			if(me>=2 && me<=6)
+			if(mode>=2 && mode<=6)
 			{
 				// Only the first entry into a locked mode saves ynCurrent and forces 0. Modes 5
 				// and 6 then force 1 and 0 after that, because the lock is already set when
@@ -1221,9 +1221,9 @@ namespace adrift
 					ynCurrent=0;
 					controls[5].userControl=-1;
 				}
-				else if(me==5)
+				else if(mode==5)
 					ynCurrent=1;
-				else if(me==6)
+				else if(mode==6)
 					ynCurrent=0;
 			}
 			else
@@ -1238,7 +1238,7 @@ namespace adrift
 			}			
 			
 			// 4 is horde, 5 is king of the hill, 6 is capture the flag
-			if(me==4)
+			if(mode==4)
 			{
 				// controls[1] is only released outside horde, so its lock shows that horde
 				// defaults were already applied. The real map, boat count, vessel and weapon
@@ -1261,7 +1261,7 @@ namespace adrift
 					swCurrent=4;
 				}
 			}
-			else if(me==5 || me==6)
+			else if(mode==5 || mode==6)
 			{
 				// Entering from horde restores map, vessel and weapons, but sets the boat count to
 				// 1 instead of restoring it. Boat count and motherships stay locked in these
@@ -1299,7 +1299,7 @@ namespace adrift
 			// Team modes show a team per player, other modes show in/out. On each switch the two
 			// views are mapped into each other: out becomes team 0, and an "in" player with team 0
 			// gets team 1. Going back, any team other than 0 counts as "in".
-			if(me==1 || me==3 || me==6) // team things
+			if(mode==1 || mode==3 || mode==6) // team things
 			{
 				if(inOutOrTeam)
 				{
@@ -1332,31 +1332,31 @@ namespace adrift
 		/// </summary>
 		public void SetUpMissionAndRun()
 		{
-			int me=mtCurrent;
+			int mode=mtCurrent;
 			
 			// Death and money modes share one Mission object, so the win condition and drop zone
 			// must be set again on every start.
-			if(me==0 || me==1)
+			if(mode==0 || mode==1)
 			{				
 				currentMission=deathMoneyMission;
 				currentMission.winCondition=WinCondition.moreHealth;
 				currentMission.RemoveDropZone();
 			}
-			else if(me==2 || me==3)
+			else if(mode==2 || mode==3)
 			{				
 				currentMission=deathMoneyMission;
 				currentMission.winCondition=WinCondition.moreMoney;
 				currentMission.AddDropZone(new Vector2(500,500),5,100000,6000);
 			}
-			else if(me==4)
+			else if(mode==4)
 			{
 				currentMission=hordeSmall;
 			}
-			else if(me==5)
+			else if(mode==5)
 			{
 				currentMission=kingOfTheHill;
 			}
-			else if(me==6)
+			else if(mode==6)
 			{
 				currentMission=captureTheFlag;
 			}
@@ -1387,7 +1387,7 @@ namespace adrift
 			// Modes 0 to 3 keep only the four user groups added by AddAllUsers. Anything after
 			// them (island defences, motherships) came from an earlier start and is removed first,
 			// so repeated starts don't stack groups.
-			if(me<4)
+			if(mode<4)
 			{
 				while(currentMission.groups.Count>4) currentMission.groups.RemoveAt(4);
 				
@@ -1502,7 +1502,7 @@ namespace adrift
 			
 			// King of the hill keeps five groups: the four users plus the tanker group added by
 			// CreateKingOfTheHill at index 4. Everything after that is removed.
-			if(me==5)
+			if(mode==5)
 			{
 				while(currentMission.groups.Count>5) currentMission.groups.RemoveAt(5);
 				
@@ -1579,7 +1579,7 @@ namespace adrift
 				}				
 			}
 			
-			if(me==6)
+			if(mode==6)
 			{
 				while(currentMission.groups.Count>4) currentMission.groups.RemoveAt(4);
 				

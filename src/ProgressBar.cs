@@ -97,7 +97,7 @@ namespace adrift
             colorStart = new Vector4(1.0f, 0, 0, 1);
             colorEnd = new Vector4(0, 1.0f, 0, 1);
 
-            white = new Vector4(1.0f, 1.0f, 1.0f, 1.0f);
+            white = Vector4.One;
             parameters["xAlphaStart"].SetValue(0.3f);
             parameters["xPI"].SetValue((float)Math.PI);
             parameters["xSprites"].SetValue(20);

@@ -36,7 +36,7 @@ namespace adrift {
         ICameraInterface camera;
         IDraw2DInterface draw2d;
 
-        bool storyPLaying = false, interjectPlaying = false;
+        bool storyPlaying = false, interjectPlaying = false;
 
         Song songMenu, songGame;
         bool playSong;
@@ -171,7 +171,7 @@ namespace adrift {
 
             // Tells the loading screen that this component has finished loading.
             ILoadingMessage loadingMessage = (ILoadingMessage)Game.Services.GetService(typeof(ILoadingMessage));
-            loadingMessage.ExitLoadingThread(Config.LMSoundControl);
+            loadingMessage.ReportLoadComplete(Config.LMSoundControl);
 
             base.LoadContent();
         }
@@ -234,8 +234,8 @@ namespace adrift {
             listener.Forward = Vector3.UnitX;
             listener.Velocity = Vector3.Zero;
 
-            if (storyPLaying && storyCue.Cue.IsStopped) {
-                storyPLaying = false;
+            if (storyPlaying && storyCue.Cue.IsStopped) {
+                storyPlaying = false;
                 storyCue.Cue.Dispose();
             }
 
@@ -290,18 +290,18 @@ namespace adrift {
                 } else {
                     if (isUpdating) {
                         // 300 acts as a start value above any onWater entry. The loop picks the
-                        // wonv index with the smallest value.
-                        float smallestY = 300;
-                        int wonv = 0;
+                        // listenerIndex with the smallest value.
+                        float smallestOnWater = 300;
+                        int listenerIndex = 0;
                         for (int i = 0; i < 4; i++)
-                            if (cueNodeVessel.Value.emmiter.onWater[i] < smallestY) {
-                                smallestY = cueNodeVessel.Value.emmiter.onWater[i];
-                                wonv = i;
+                            if (cueNodeVessel.Value.emitter.onWater[i] < smallestOnWater) {
+                                smallestOnWater = cueNodeVessel.Value.emitter.onWater[i];
+                                listenerIndex = i;
                             }
-                        cueNodeVessel.Value.wonv = wonv;
+                        cueNodeVessel.Value.listenerIndex = listenerIndex;
                         // An engine cue is stopped when its vessel is dead, at rest, or when even
                         // its smallest onWater value is above 0.6.
-                        if (cueNodeVessel.Value.emmiter.health <= 0 || cueNodeVessel.Value.emmiter.speed == 0 || smallestY > 0.6f)
+                        if (cueNodeVessel.Value.emitter.health <= 0 || cueNodeVessel.Value.emitter.speed == 0 || smallestOnWater > Config.EngineOnWater)
                             cueNodeVessel.Value.Cue.Stop(AudioStopOptions.Immediate);
                         else
                             Apply2DEngine(cueNodeVessel.Value);
@@ -322,15 +322,15 @@ namespace adrift {
                     cueNodeSW = nextNodeSW;
                 } else {
                     if (isUpdating) {
-                        float smallestY = 300;
-                        int wonv = 0;
+                        float smallestOnWater = 300;
+                        int listenerIndex = 0;
                         for (int i = 0; i < 4; i++)
-                            if (cueNodeSW.Value.emmiter.onWater[i] < smallestY) {
-                                smallestY = cueNodeSW.Value.emmiter.onWater[i];
-                                wonv = i;
+                            if (cueNodeSW.Value.emitter.onWater[i] < smallestOnWater) {
+                                smallestOnWater = cueNodeSW.Value.emitter.onWater[i];
+                                listenerIndex = i;
                             }
-                        cueNodeSW.Value.wonv = wonv;
-                        if (cueNodeSW.Value.emmiter.health <= 0 || cueNodeSW.Value.emmiter.speed == 0 || smallestY > 0.6f)
+                        cueNodeSW.Value.listenerIndex = listenerIndex;
+                        if (cueNodeSW.Value.emitter.health <= 0 || cueNodeSW.Value.emitter.speed == 0 || smallestOnWater > Config.EngineOnWater)
                             cueNodeSW.Value.Cue.Stop(AudioStopOptions.Immediate);
                         else
                             Apply2DSW(cueNodeSW.Value);
@@ -344,22 +344,22 @@ namespace adrift {
         }
 
         /// <summary>
-        /// Positional one-shot. wonv is the index of the smallest of the four onWater values, and
-        /// an unknown type falls back to "gun_s".
+        /// Positional one-shot. listenerIndex is the index of the smallest of the four onWater values,
+        /// and an unknown type falls back to "gun_s".
         /// </summary>
-        public void PlayEffect(SoundEffectTypes Type, Vector2 emmiter, float[] onWater, GameTime gt) {
+        public void PlayEffect(SoundEffectTypes Type, Vector2 emitter, float[] onWater, GameTime gt) {
             switch (Type) { 
                 case SoundEffectTypes.gun_m:
-                    Play2DCue("gun_m", emmiter, FindSmallestOnWater(onWater)); break;
+                    Play2DCue("gun_m", emitter, FindSmallestOnWater(onWater)); break;
                 case SoundEffectTypes.gun_l:
-                    Play2DCue("gun_l", emmiter, FindSmallestOnWater(onWater)); break;
+                    Play2DCue("gun_l", emitter, FindSmallestOnWater(onWater)); break;
                 case SoundEffectTypes.gun_xl:
-                    Play2DCue("gun_xl", emmiter, FindSmallestOnWater(onWater)); break;
+                    Play2DCue("gun_xl", emitter, FindSmallestOnWater(onWater)); break;
                 case SoundEffectTypes.explosion1:
-                    Play2DCue("explosion1", emmiter, FindSmallestOnWater(onWater)); break;
+                    Play2DCue("explosion1", emitter, FindSmallestOnWater(onWater)); break;
                 case SoundEffectTypes.gun_s:
                 default:
-                    Play2DCue("gun_s", emmiter, FindSmallestOnWater(onWater)); break;
+                    Play2DCue("gun_s", emitter, FindSmallestOnWater(onWater)); break;
             }
         }
 
@@ -382,43 +382,43 @@ namespace adrift {
         /// Only one engine cue per vesselID can play at a time. A repeated call for a vessel
         /// already sounding does nothing.
         /// </summary>
-        public void PlayEngine(Vessel Emmiter, int wonv) {
+        public void PlayEngine(Vessel Emitter, int listenerIndex) {
             for (LinkedListNode<Cue2DVessel> cueNode = activeEngines.First; cueNode != null; cueNode = cueNode.Next)
-                if (Emmiter.vesselID == cueNode.Value.emmiter.vesselID)
+                if (Emitter.vesselID == cueNode.Value.emitter.vesselID)
                     return;
 
-            switch (Emmiter.type.engineNoise) { 
+            switch (Emitter.type.engineNoise) { 
                 case SoundEffectTypes.engine_m:
-                    Play2DEngine("engine_m", Emmiter, wonv); break;
+                    Play2DEngine("engine_m", Emitter, listenerIndex); break;
                 case SoundEffectTypes.engine_l:
-                    Play2DEngine("engine_l", Emmiter, wonv); break;
+                    Play2DEngine("engine_l", Emitter, listenerIndex); break;
                 case SoundEffectTypes.engine_xl:
-                    Play2DEngine("engine_xl", Emmiter, wonv); break;
+                    Play2DEngine("engine_xl", Emitter, listenerIndex); break;
                 case SoundEffectTypes.engine_jetski:
-                    Play2DEngine("engine_jetski", Emmiter, wonv); break;
+                    Play2DEngine("engine_jetski", Emitter, listenerIndex); break;
                 case SoundEffectTypes.engine_s:
                 default:
-                    Play2DEngine("engine_s", Emmiter, wonv); break;
+                    Play2DEngine("engine_s", Emitter, listenerIndex); break;
             }
         }
 
         /// <summary>
         /// Only the listed noises start a cue. Any other engineNoise plays nothing.
         /// </summary>
-        public void PlaySW(SpecialWeapon Emmiter, int wonv) {
+        public void PlaySW(SpecialWeapon Emitter, int listenerIndex) {
             foreach (Cue2DSW cue in activeSW)
-                if (Emmiter.specialWeaponID == cue.emmiter.specialWeaponID)
+                if (Emitter.specialWeaponID == cue.emitter.specialWeaponID)
                     return;
 
-            switch (Emmiter.type.engineNoise) { 
+            switch (Emitter.type.engineNoise) { 
                 case SoundEffectTypes.engine_s:
-                    Play2DSW("engine_s", Emmiter, wonv); break;
+                    Play2DSW("engine_s", Emitter, listenerIndex); break;
                 case SoundEffectTypes.rpg:
-                    Play2DSW("engine_rpg", Emmiter, wonv); break;
+                    Play2DSW("engine_rpg", Emitter, listenerIndex); break;
                 case SoundEffectTypes.torpedo:
-                    Play2DSW("engine_torpedo", Emmiter, wonv); break;
+                    Play2DSW("engine_torpedo", Emitter, listenerIndex); break;
                 case SoundEffectTypes.engine_jetski:
-                    Play2DSW("engine_jetski", Emmiter, wonv); break;
+                    Play2DSW("engine_jetski", Emitter, listenerIndex); break;
             }
         }
 
@@ -476,7 +476,7 @@ namespace adrift {
 
                 draw2d.AddNoteInterject(personNo, (float)gt.TotalGameTime.TotalMilliseconds);
 
-                // Placed 10 units off the listener and computed against wonv 0, so it is heard as
+                // Placed 10 units off the listener and computed against listenerIndex 0, so it is heard as
                 // a fixed voice near the camera rather than at a map position.
                 interject.Cue = soundBank.GetCue(cueName);
                 interject.position = new Vector2(listener.Position.Z, listener.Position.X + 10);
@@ -515,16 +515,14 @@ namespace adrift {
         }
 
         int GetInterjectPerson(int interjectNo) {
-            int personNo = r.Next(3);
-            return personNo;
+            return r.Next(3);
         }
 
         /// <summary>
         /// Random factor in [0.7, 1.3), used to scatter the cooldowns.
         /// </summary>
         float GetInterjectTimeMultiplier() {
-            float mul = 0.7f + (float)r.NextDouble() * 0.6f;
-            return mul;
+            return 0.7f + (float)r.NextDouble() * 0.6f;
         }
 
         /// <summary>
@@ -542,8 +540,8 @@ namespace adrift {
         }
 
         public void StopMissionStory() {
-            if (storyPLaying && !storyCue.Cue.IsStopped) {
-                storyPLaying = false;
+            if (storyPlaying && !storyCue.Cue.IsStopped) {
+                storyPlaying = false;
                 storyCue.Cue.Stop(AudioStopOptions.Immediate);
                 storyCue.Cue.Dispose();
             }
@@ -622,7 +620,7 @@ namespace adrift {
         /// "shop", otherwise mission 0 plays "m1".
         /// </summary>
         public void Play2DMissionStory(int missionNo) {
-            if (storyPLaying) return;
+            if (storyPlaying) return;
 
             if (missionNo < 0)
                 storyCue.Cue = soundBank.GetCue("shop");
@@ -632,17 +630,17 @@ namespace adrift {
             Apply2D(storyCue);
 
             storyCue.Cue.Play();
-            storyPLaying = true;
+            storyPlaying = true;
         }
 
-        public void Play2DCue(string cueName, Vector2 emitter, int wonv) {
+        public void Play2DCue(string cueName, Vector2 emitter, int listenerIndex) {
             LinkedListNode<Cue2D> cueNode = inactiveCues.Last;
             if (cueNode == null)
                 return;
 
             cueNode.Value.Cue = soundBank.GetCue(cueName);
             cueNode.Value.position = emitter;
-            cueNode.Value.wonv = wonv;
+            cueNode.Value.listenerIndex = listenerIndex;
             Apply2D(cueNode.Value);
 
             cueNode.Value.Cue.Play();
@@ -651,14 +649,14 @@ namespace adrift {
             activeCues.AddLast(cueNode);
         }
 
-        public void Play2DEngine(string cueName, Vessel emitter, int wonv) {
+        public void Play2DEngine(string cueName, Vessel emitter, int listenerIndex) {
             LinkedListNode<Cue2DVessel> cueNode = inactiveEngines.Last;
             if (cueNode == null)
                 return;
 
             cueNode.Value.Cue = soundBank.GetCue(cueName);
-            cueNode.Value.emmiter = emitter;
-            cueNode.Value.wonv = wonv;
+            cueNode.Value.emitter = emitter;
+            cueNode.Value.listenerIndex = listenerIndex;
             Apply2DEngine(cueNode.Value);
 
             cueNode.Value.Cue.Play();
@@ -667,14 +665,14 @@ namespace adrift {
             activeEngines.AddLast(cueNode);
         }
 
-        public void Play2DSW(string cueName, SpecialWeapon emitter, int wonv) {
+        public void Play2DSW(string cueName, SpecialWeapon emitter, int listenerIndex) {
             LinkedListNode<Cue2DSW> cueNode = inactiveSW.Last;
             if (cueNode == null)
                 return;
 
             cueNode.Value.Cue = soundBank.GetCue(cueName);
-            cueNode.Value.emmiter = emitter;
-            cueNode.Value.wonv = wonv;
+            cueNode.Value.emitter = emitter;
+            cueNode.Value.listenerIndex = listenerIndex;
             Apply2DSW(cueNode.Value);
 
             cueNode.Value.Cue.Play();
@@ -686,7 +684,7 @@ namespace adrift {
         private void Apply2D(Cue2D cue2D) {
             // The map offset (x, y) becomes the world offset (y, 0, x), which matches the
             // listener's X/Z swap.
-            Vector2 onMap = cue2D.position - camera.GetOnMapPosition(cue2D.wonv);
+            Vector2 onMap = cue2D.position - camera.GetOnMapPosition(cue2D.listenerIndex);
             emitter.Position = listener.Position + new Vector3(onMap.Y, 0, onMap.X);
 
             emitter.Forward = Vector3.UnitX;
@@ -698,7 +696,7 @@ namespace adrift {
         }
 
         private void Apply2DEngine(Cue2DVessel cue2D) {
-            Vector2 onMap = cue2D.emmiter.position - camera.GetOnMapPosition(cue2D.wonv);
+            Vector2 onMap = cue2D.emitter.position - camera.GetOnMapPosition(cue2D.listenerIndex);
             emitter.Position = listener.Position + new Vector3(onMap.Y, 0, onMap.X);
             
             emitter.Forward = Vector3.UnitX;
@@ -708,7 +706,7 @@ namespace adrift {
             // Pitch and volume scale with the ratio speed/maxSpeed, for example 5/10 gives 50, and
             // at seVolume 0.7 the volume becomes 35. A maxSpeed of 0 would make the result
             // non-finite.
-            float amount = 100 * (cue2D.emmiter.speed / cue2D.emmiter.type.maxSpeed);
+            float amount = 100 * (cue2D.emitter.speed / cue2D.emitter.type.maxSpeed);
             cue2D.Cue.SetVariable("pitch", amount);
             cue2D.Cue.SetVariable("volume", amount * seVolume);
 
@@ -716,14 +714,14 @@ namespace adrift {
         }
 
         private void Apply2DSW(Cue2DSW cue2D) {
-            Vector2 onMap = cue2D.emmiter.position - camera.GetOnMapPosition(cue2D.wonv);
+            Vector2 onMap = cue2D.emitter.position - camera.GetOnMapPosition(cue2D.listenerIndex);
             emitter.Position = listener.Position + new Vector3(onMap.Y, 0, onMap.X);
 
             emitter.Forward = Vector3.UnitX;
             emitter.Up = Vector3.Up;
             emitter.Velocity = Vector3.Zero;
 
-            float amount = 100 * (cue2D.emmiter.speed / cue2D.emmiter.type.maxSpeed);
+            float amount = 100 * (cue2D.emitter.speed / cue2D.emitter.type.maxSpeed);
             cue2D.Cue.SetVariable("pitch", amount);
             cue2D.Cue.SetVariable("volume", amount * seVolume);
 

@@ -269,34 +269,34 @@ namespace adrift
                     if (shoots.nextRound < (float)gt.TotalGameTime.TotalMilliseconds)
                     {
                         BulletState bullet = shoots.GetBullet(direction, 1, gt);
-                        BulletHit bhd = new BulletHit();
-                        bhd.hit = false;
-                        bhd.hitFlash = false;
+                        BulletHit hit = new BulletHit();
+                        hit.hit = false;
+                        hit.hitFlash = false;
                         float bulletDamage = shoots.gunType.bulletDamage;
                         // The chosen target is checked first. On a hit, friendly big vessels
                         // closer along the shot can still block it. On a miss, every eligible
                         // vessel is checked.
-                        bhd = Vessel.CheckBulletVesselCollision(vessel, bullet);
-                        if (bhd.hit)
+                        hit = Vessel.CheckBulletVesselCollision(vessel, bullet);
+                        if (hit.hit)
                         {
                             // The shortened length limits the following checks to hits nearer than
                             // the target.
-                            bullet.length = bhd.length; //we used this to check other vesels
+                            bullet.length = hit.length; //we used this to check other vesels
                             BulletHit blocker = CheckBlockingMothershipsForBulletCollision(vessels, bullet);
-                            if (blocker.hit) { bhd = blocker; bullet.length = bhd.length; }
+                            if (blocker.hit) { hit = blocker; bullet.length = hit.length; }
                             else
                             {
-                                bhd.hitFlash = true;
-                                returnDamage = vessel.SaveBulletCollision(userIndex, bhd.sphereI, bhd.sphereJ, bulletDamage);
+                                hit.hitFlash = true;
+                                returnDamage = vessel.SaveBulletCollision(userIndex, hit.sphereI, hit.sphereJ, bulletDamage);
                             }
                         }
                         else
                         {
-                            bhd = CheckAllObejctsForBulletCollision(userIndex, vessels, bullet, bulletDamage);
-                            if (bhd.hit) 
+                            hit = CheckAllObjectsForBulletCollision(userIndex, vessels, bullet, bulletDamage);
+                            if (hit.hit) 
                             { 
-                                bullet.length = bhd.length;
-                                returnDamage = bhd.damage;
+                                bullet.length = hit.length;
+                                returnDamage = hit.damage;
                             }
                         }
                         // Tracers and sound are only produced while on water, but damage is
@@ -305,7 +305,7 @@ namespace adrift
                         {
                             float gunHeight = type.waterY + waterdY + shoots.height + shoots.gunType.gunHeight + shoots.gunType.muzzleHeight;
                             float muzzleEyeHeight = gunHeight;
-                            bullets.AddBulletNew(bullet, bhd.hitFlash, gunHeight, muzzleEyeHeight, shoots.gunType.bulletImageIndex, side, fraction, gt);
+                            bullets.AddBulletNew(bullet, hit.hitFlash, gunHeight, muzzleEyeHeight, shoots.gunType.bulletImageIndex, side, fraction, gt);
                             sounds.PlayEffect(shoots.gunType.gunSound, shoots.spherePosition, onWater, gt);
                         }
                     }
@@ -313,57 +313,57 @@ namespace adrift
             return returnDamage;
         }
 
-        private BulletHit CheckBlockingMothershipsForBulletCollision(List<Vessel> vessels, BulletState bsd)
+        private BulletHit CheckBlockingMothershipsForBulletCollision(List<Vessel> vessels, BulletState bullet)
         { //bulletsd.length contains the previous distance !!
-            BulletHit bhd;
-            bhd = new BulletHit();
-            bhd.hit = false;
-            bhd.length = bsd.length;
+            BulletHit hit;
+            hit = new BulletHit();
+            hit.hit = false;
+            hit.length = bullet.length;
             for (int j = 0; j < vessels.Count; j++)
                 if (vessels[j].type.bigOrSmall && vessels[j].side == side)
                 {
-                    BulletHit bhd2 = Vessel.CheckBulletVesselCollision(vessels[j], bsd);
+                    BulletHit vesselHit = Vessel.CheckBulletVesselCollision(vessels[j], bullet);
                     // Only a hit nearer than the best so far counts, so the closest blocker wins.
-                    if (bhd2.hit && bhd2.length < bhd.length)
+                    if (vesselHit.hit && vesselHit.length < hit.length)
                     {
-                        bhd.hit = true;
-                        bhd.length = bhd2.length;
-                        bsd.length = bhd2.length;
+                        hit.hit = true;
+                        hit.length = vesselHit.length;
+                        bullet.length = vesselHit.length;
                     }
                 }
-            return bhd;
+            return hit;
         }
 
-        private BulletHit CheckAllObejctsForBulletCollision(int UserIndex, List<Vessel> vessels, BulletState bsd, float BulletDamage)
+        private BulletHit CheckAllObjectsForBulletCollision(int UserIndex, List<Vessel> vessels, BulletState bullet, float BulletDamage)
         { //bulletsd.length contains the previous distance !!
-            BulletHit bhd;
-            bhd = new BulletHit();
-            bhd.hit = false;
-            bhd.hitFlash = false;
-            bhd.length = bsd.length;
-            bhd.damage = 0;
+            BulletHit hit;
+            hit = new BulletHit();
+            hit.hit = false;
+            hit.hitFlash = false;
+            hit.length = bullet.length;
+            hit.damage = 0;
             Vessel targetVessel = null;
             for (int i = 0; i < vessels.Count; i++)
                 if (vessels[i].side != side || vessels[i].type.bigOrSmall)
                 {
-                    BulletHit bhd2 = Vessel.CheckBulletVesselCollision(vessels[i], bsd);
-                    if (bhd2.hit && bhd2.length < bhd.length)
+                    BulletHit vesselHit = Vessel.CheckBulletVesselCollision(vessels[i], bullet);
+                    if (vesselHit.hit && vesselHit.length < hit.length)
                     {
-                        bhd.hit = true;
-                        bhd.length = bhd2.length;
-                        bsd.length = bhd2.length;
+                        hit.hit = true;
+                        hit.length = vesselHit.length;
+                        bullet.length = vesselHit.length;
                         targetVessel = vessels[i];
-                        bhd.sphereI = bhd2.sphereI;
-                        bhd.sphereJ = bhd2.sphereJ;
+                        hit.sphereI = vesselHit.sphereI;
+                        hit.sphereJ = vesselHit.sphereJ;
                     }
                 }
             // Damage and the hit flash only happen when the nearest hit is an enemy.
-            if (bhd.hit && side != targetVessel.side)
+            if (hit.hit && side != targetVessel.side)
             {
-                bhd.damage = targetVessel.SaveBulletCollision(UserIndex, bhd.sphereI, bhd.sphereJ, BulletDamage);
-                bhd.hitFlash = true;
+                hit.damage = targetVessel.SaveBulletCollision(UserIndex, hit.sphereI, hit.sphereJ, BulletDamage);
+                hit.hitFlash = true;
             }
-            return bhd;
+            return hit;
         }
 
         /// <summary>
@@ -376,7 +376,7 @@ namespace adrift
         
         public void UpdateAI(List<Vessel> vessels, GameTime gt)
         {
-            float twoPi;
+            float maxTurn;
             switch (type.swCommand)
             {
                 case SpecialWeaponCommand.goStraight:
@@ -389,8 +389,8 @@ namespace adrift
                     // Limits turning to 2π * elapsed / twoPiTime per frame. E.g. twoPiTime 4000 ms
                     // over a 20 ms frame allows about 0.031 rad. The speed ratio below is 1 here,
                     // because speed was just set to maxSpeed.
-                    twoPi = MathHelper.TwoPi * (float)gt.ElapsedGameTime.TotalMilliseconds / type.twoPiTime;
-                    newDirection.direction = MathHelper.Clamp(newDirection.direction, -twoPi, twoPi);
+                    maxTurn = MathHelper.TwoPi * (float)gt.ElapsedGameTime.TotalMilliseconds / type.twoPiTime;
+                    newDirection.direction = MathHelper.Clamp(newDirection.direction, -maxTurn, maxTurn);
                     newDirection.direction = newDirection.direction * (speed/type.maxSpeed);
                     direction += newDirection.direction;
                     direction %= MathHelper.TwoPi;
@@ -401,7 +401,7 @@ namespace adrift
                     UpdateMovement(false, gt);
                     break;
                 case SpecialWeaponCommand.pulledByFriendly:
-                    PulledByFriednly(vessels);
+                    PulledByFriendly(vessels);
                     UpdateMovement(false, gt);
                     break;
                 case SpecialWeaponCommand.sitStill:
@@ -462,7 +462,7 @@ namespace adrift
                 hitSpeed = type.maxSpeed * (1 - MyMath.ClampMax(Vector2.DistanceSquared(chasing, position) / 900, 1));
             }
         }
-        public void PulledByFriednly(List<Vessel> vessels)
+        public void PulledByFriendly(List<Vessel> vessels)
         {
             Vessel vessel = null; 
             for (int v = 0; v < vessels.Count; v++)
@@ -595,7 +595,7 @@ namespace adrift
 
             // w = own weight / (own + other). This weapon is pushed by (1 - w) of the overlap and
             // the vessel by w. E.g. weights 1 and 3 give w = 0.25, so this weapon takes 75%.
-            float weightRandomization = CalulateWeightDistribution(other.type.weight);
+            float weightDistribution = CalculateWeightDistribution(other.type.weight);
 
             float sumOfRadiuses = sphere.radius + other.spheres[k][l].radius;
             float distanceBetweenSpheres = Vector2.Distance(sphere.spherePosition, other.spheres[k][l].spherePosition);
@@ -608,14 +608,14 @@ namespace adrift
             // before either side is changed.
             if (minMovement.X == 0 && minMovement.Y == 0) return;
             minMovement.Normalize();
-            minMovement = minMovement * inBetweenDistance * (1 - weightRandomization);
+            minMovement = minMovement * inBetweenDistance * (1 - weightDistribution);
 
             Vector2 otherMinMovement = other.spheres[k][l].spherePosition - collisionPoint;
             if (otherMinMovement.X != 0 || otherMinMovement.Y != 0) otherMinMovement.Normalize();
-            otherMinMovement = otherMinMovement * inBetweenDistance * weightRandomization;
+            otherMinMovement = otherMinMovement * inBetweenDistance * weightDistribution;
 
-            SaveCollision(collisionPoint, other, hitPower2 * (1 - weightRandomization), otherHitPower * (1 - weightRandomization), minMovement);
-            other.SaveWallCollision(collisionPoint, sphere, hitPower2 * weightRandomization, otherMinMovement);
+            SaveCollision(collisionPoint, other, hitPower2 * (1 - weightDistribution), otherHitPower * (1 - weightDistribution), minMovement);
+            other.SaveWallCollision(collisionPoint, sphere, hitPower2 * weightDistribution, otherMinMovement);
 
             AddImpactWake(collisionPoint, other, gm);
         }
@@ -623,10 +623,10 @@ namespace adrift
         public float CalculateHitPower(Vector2 impact)
         {
             float directionToImpact = MyMath.VectorAngle(impact - sphere.spherePosition);
-            float hitDirectionDegrees = MyMath.VectorAngle(hitDirection);
+            float hitDirectionAngle = MyMath.VectorAngle(hitDirection);
             // Only the part of each motion aimed at the impact counts. Motion away from it adds
             // nothing because the cosine is clamped at 0.
-            float force1 = (float)Math.Cos(hitDirectionDegrees - directionToImpact);
+            float force1 = (float)Math.Cos(hitDirectionAngle - directionToImpact);
             force1 = MathHelper.Clamp(force1, 0, 1) * hitSpeed;
             float force2 = (float)Math.Cos(direction - directionToImpact);
             force2 = MathHelper.Clamp(force2, 0, 1) * speed;
@@ -676,7 +676,7 @@ namespace adrift
             hitDirection.Normalize();
         }
 
-        public float CalulateWeightDistribution(float otherWeight)
+        public float CalculateWeightDistribution(float otherWeight)
         {
             // Weights must not sum to zero.
             return type.weight / (type.weight + otherWeight);

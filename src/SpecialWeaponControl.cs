@@ -102,17 +102,17 @@ namespace adrift
                 // Elapsed time is in milliseconds here, matching the units of startTime and
                 // maxTime.
                 float deltaTime = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-                LinkedListNode<SpecialWeapon> lln = specialWeapons.First;
-                while (lln != null)
+                LinkedListNode<SpecialWeapon> node = specialWeapons.First;
+                while (node != null)
                 {
-                    SpecialWeapon sw = lln.Value;
+                    SpecialWeapon sw = node.Value;
                     // While paused, each weapon's start time is pushed forward by the frame time,
                     // so time spent paused never counts toward its lifetime check.
                     sw.startTime += deltaTime;
                     UpdateOnWater(sw);
                     UpdateWaterHeight(sw, gameTime);
                     UpdateFireAndSmoke(sw, gameTime);
-                    lln = lln.Next;
+                    node = node.Next;
                 }
             }
             else
@@ -123,10 +123,10 @@ namespace adrift
 
                 // Kept weapons advance via Next, while removed ones take Next before the node
                 // moves to the pool, so the walk never follows a node into the inactive list.
-                LinkedListNode<SpecialWeapon> llsw = specialWeapons.First;
-                while (llsw != null)
+                LinkedListNode<SpecialWeapon> node = specialWeapons.First;
+                while (node != null)
                 {
-                    SpecialWeapon sw = llsw.Value;
+                    SpecialWeapon sw = node.Value;
                     bool disconnect = false;
                     
                     // A maxTime of zero or less means the weapon has no time limit. Lifetime, shot
@@ -162,10 +162,10 @@ namespace adrift
                         // The same LinkedListNode object moves into the inactive list, so nothing
                         // is allocated when it is reused.
                         sw.shoots.gunType = null;
-                        LinkedListNode<SpecialWeapon> t = llsw.Next;
-                        specialWeapons.Remove(llsw);
-                        inactiveSW.AddFirst(llsw);
-                        llsw = t;
+                        LinkedListNode<SpecialWeapon> t = node.Next;
+                        specialWeapons.Remove(node);
+                        inactiveSW.AddFirst(node);
+                        node = t;
                     }
                     else
                     {
@@ -190,14 +190,14 @@ namespace adrift
 
                         //see if the engine was close to the user, if so then add the sound effect
                         CheckSWNoise(sw);
-                        llsw = llsw.Next;
+                        node = node.Next;
                     }
                 }
 
                 //add the nearest 4 sounds to the queue, sorted by distance
                 for (int i = 0; i < nearSoundsNo; i++)
                     if (nearSounds[i].sw == null) i = nearSoundsNo;
-                    else sounds.PlaySW(nearSounds[i].sw, nearSounds[i].wonv);
+                    else sounds.PlaySW(nearSounds[i].sw, nearSounds[i].listenerIndex);
            }
             base.Update(gameTime);
         }
@@ -208,11 +208,11 @@ namespace adrift
         /// <param name="transformMatrix"></param>
         public void Draw3D(int userIndex, Matrix transformMatrix)
         {
-            LinkedListNode<SpecialWeapon> llsw = specialWeapons.First;
+            LinkedListNode<SpecialWeapon> node = specialWeapons.First;
 
-            while (llsw != null)
+            while (node != null)
             {
-                SpecialWeapon sw = llsw.Value;
+                SpecialWeapon sw = node.Value;
 
                 // Types with draw3d off, such as sunk weapons, are skipped. Only active weapons
                 // are in this list, so type is never null here.
@@ -232,7 +232,7 @@ namespace adrift
                             transformMatrix);
 
                 }
-                llsw = llsw.Next;
+                node = node.Next;
             }
 
             
@@ -245,11 +245,11 @@ namespace adrift
 
         public void DrawRefraction(int userIndex, Matrix transformMatrix)
         {
-            LinkedListNode<SpecialWeapon> llsw = specialWeapons.First;
+            LinkedListNode<SpecialWeapon> node = specialWeapons.First;
 
-            while (llsw != null)
+            while (node != null)
             {
-                SpecialWeapon sw = llsw.Value;
+                SpecialWeapon sw = node.Value;
 
                 if (sw.type.refraction)
                 {
@@ -262,7 +262,7 @@ namespace adrift
                                 transformMatrix);
                 }
 
-                llsw = llsw.Next;
+                node = node.Next;
             }
         }
 
@@ -288,7 +288,7 @@ namespace adrift
                     // Game positions are 2D with X and Y swapped into world Z and X, so (x, y)
                     // maps to world (y, height, x). The same swap appears wherever a 3D point is
                     // built.
-                    Matrix tt = Matrix.CreateTranslation(position.Y, height, position.X);
+                    Matrix translation = Matrix.CreateTranslation(position.Y, height, position.X);
                     // A side of -1 means no side: the tint is white with a blend of 0, so no team
                     // colour is applied.
                     if (Side == -1)
@@ -310,9 +310,9 @@ namespace adrift
                     // Rotate, then scale, then translate, then apply the pass transform, in
                     // row-vector order. Yaw is the heading, while pitch and roll come from the
                     // water normal.
-                    Matrix magic = Matrix.CreateFromYawPitchRoll(direction, normalX, normalZ) * Matrix.CreateScale(scale) * tt * transform;
-                    currentEffect.Parameters["xWorld"].SetValue(magic);
-                    currentEffect.Parameters["xWorldViewProjection"].SetValue(magic * camera.GetView() * camera.GetProjection());
+                    Matrix world = Matrix.CreateFromYawPitchRoll(direction, normalX, normalZ) * Matrix.CreateScale(scale) * translation * transform;
+                    currentEffect.Parameters["xWorld"].SetValue(world);
+                    currentEffect.Parameters["xWorldViewProjection"].SetValue(world * camera.GetView() * camera.GetProjection());
 
                 }
                 mesh.Draw();
@@ -369,7 +369,7 @@ namespace adrift
             if (!sw.type.smokeTrail) return; //stop if no fire
 
             // One smoke puff is made per 1/160 s of game time, whatever the frame rate.
-            float timeByte = 1f / 160f;            
+            float timeStep = 1f / 160f;            
             float seconds = (float)gameTime.ElapsedGameTime.TotalSeconds;
             // Paused or zero-length frames add no smoke and leave the leftover time unchanged.
             if (seconds > 0)
@@ -378,14 +378,14 @@ namespace adrift
                 Vector3 direction3 = new Vector3(direction.Y, 0, direction.X);
                 // Time left over from the last frame carries forward. For example, at 60 fps with
                 // no leftover, 2 puffs are made and about 0.0042 s carries over.
-                float dtt = sw.timeLeftOver + seconds;
+                float remainingTime = sw.timeLeftOver + seconds;
                 float delta = -sw.timeLeftOver;
-                while (dtt > timeByte)
+                while (remainingTime > timeStep)
                 {
                     //loop until we have filled gap since last time(160 x / sec)
                     //works on low frame rate
-                    delta += timeByte;
-                    dtt -= timeByte;
+                    delta += timeStep;
+                    remainingTime -= timeStep;
 
                     if (sw.isOnWater)
                     {
@@ -397,7 +397,7 @@ namespace adrift
                 }
                 // The remainder below one step is kept, so the puff rate holds over several
                 // frames.
-                sw.timeLeftOver = dtt;
+                sw.timeLeftOver = remainingTime;
             }
         }
 
@@ -406,10 +406,10 @@ namespace adrift
             if (boat.type.engineNoise == SoundEffectTypes.none) return;
 
             float h = 300f;
-            int wonv = 0;
+            int listenerIndex = 0;
             // h starts at 300 as a sentinel above any real sample, so the loop finds the lowest
             // sample height and its index.
-            for (int i = 0; i < 4; i++) if (boat.onWater[i] < h) { h = boat.onWater[i]; wonv = i; }
+            for (int i = 0; i < 4; i++) if (boat.onWater[i] < h) { h = boat.onWater[i]; listenerIndex = i; }
 
             // Only moving craft close enough to the water are counted for engine sound.
             if (boat.speed > 0 && h < Config.EngineOnWater)
@@ -421,21 +421,21 @@ namespace adrift
                     if (nearSounds[i].sw == null)
                     {
                         nearSounds[i].sw = boat;
-                        nearSounds[i].owv = h;
-                        nearSounds[i].wonv = wonv;
+                        nearSounds[i].onWaterValue = h;
+                        nearSounds[i].listenerIndex = listenerIndex;
                         i = nearSoundsNo;
                     }
-                    else if (h < nearSounds[i].owv)
+                    else if (h < nearSounds[i].onWaterValue)
                     {
                         for (int j = nearSoundsNo - 1; j > i; j--)
                         {
                             nearSounds[j].sw = nearSounds[j - 1].sw;
-                            nearSounds[j].owv = nearSounds[j - 1].owv;
-                            nearSounds[j].wonv = nearSounds[j - 1].wonv;
+                            nearSounds[j].onWaterValue = nearSounds[j - 1].onWaterValue;
+                            nearSounds[j].listenerIndex = nearSounds[j - 1].listenerIndex;
                         }
                         nearSounds[i].sw = boat;
-                        nearSounds[i].owv = h;
-                        nearSounds[i].wonv = wonv;
+                        nearSounds[i].onWaterValue = h;
+                        nearSounds[i].listenerIndex = listenerIndex;
                         i = nearSoundsNo;
                     }
                 }
@@ -459,12 +459,12 @@ namespace adrift
         public void LoadMap(Map map, Mission mission) {
             // Every active weapon goes back to the pool, with its node reused. The fields are not
             // reset; ReConstruct sets them when a node is reused.
-            LinkedListNode<SpecialWeapon> llsw = specialWeapons.First;
-            while (llsw != null)
+            LinkedListNode<SpecialWeapon> node = specialWeapons.First;
+            while (node != null)
             {
                 specialWeapons.RemoveFirst();
-                inactiveSW.AddFirst(llsw);
-                llsw = specialWeapons.First;
+                inactiveSW.AddFirst(node);
+                node = specialWeapons.First;
             }
 
 
@@ -489,16 +489,16 @@ namespace adrift
             bool ret = false;
             // swCurrent must be a valid index into specialWeaponTypes.
             SpecialWeaponType swt = specialWeaponTypes[boat.swCurrent];
-            GunType gt1 = null;
-            if (swt.shootType != GType.none) gt1 = objectStore.GetGunType(swt.shootType);
+            GunType gunType = null;
+            if (swt.shootType != GType.none) gunType = objectStore.GetGunType(swt.shootType);
 
             //drop a gun in loop
             for (int i = 0; i < swt.dropCount; i++)
             {
                 // If the pool is empty, the drop stops early. Weapons already placed in this call
                 // stay active.
-                LinkedListNode<SpecialWeapon> sw = inactiveSW.First;
-                if (sw == null)
+                LinkedListNode<SpecialWeapon> node = inactiveSW.First;
+                if (node == null)
                 {
                     return ret;
                 }
@@ -515,17 +515,17 @@ namespace adrift
                     position = boat.shoots[shootIndex].spherePosition;
                 }
                 if (swt.shootType == GType.none)
-                    sw.Value.ReConstruct(swt, position, angle, boat.side, boat.fraction, UserIndex, boat.multipliers.bulletDamage, gt);
+                    node.Value.ReConstruct(swt, position, angle, boat.side, boat.fraction, UserIndex, boat.multipliers.bulletDamage, gt);
                 else 
-                    sw.Value.ReConstruct(swt, position, angle, boat.side, boat.fraction, UserIndex, boat.multipliers.bulletDamage, gt1, gt);
+                    node.Value.ReConstruct(swt, position, angle, boat.side, boat.fraction, UserIndex, boat.multipliers.bulletDamage, gunType, gt);
 
 
-                sw.Value.attachToVesselId = boat.vesselID;
+                node.Value.attachToVesselId = boat.vesselID;
                 inactiveSW.RemoveFirst();
                 // The node moves from the pool to the end of the active list.
-                specialWeapons.AddLast(sw);
-                if (sw.Value.type.splashAtStart)
-                    smoke.AddWaterSplash(sw.Value.sphere.radius, sw.Value.position);
+                specialWeapons.AddLast(node);
+                if (node.Value.type.splashAtStart)
+                    smoke.AddWaterSplash(node.Value.sphere.radius, node.Value.position);
             }
 
             return ret;
@@ -537,14 +537,14 @@ namespace adrift
         /// </summary>
         /// <param name="VesselID"></param>
         public void DisconnectPulledBy(int VesselID) {
-            LinkedListNode<SpecialWeapon> llsw = specialWeapons.First;
-            while (llsw != null)
+            LinkedListNode<SpecialWeapon> node = specialWeapons.First;
+            while (node != null)
             {
-                SpecialWeapon sw = llsw.Value;
+                SpecialWeapon sw = node.Value;
                 // A value of -1 marks a weapon that is no longer attached to any vessel.
                 if (sw.attachToVesselId == VesselID)
                     sw.attachToVesselId = -1;
-                llsw = llsw.Next;
+                node = node.Next;
             }
         }
 
@@ -558,24 +558,24 @@ namespace adrift
         {
             // This value is never read; each weapon's own result is used instead.
             HitByUser info = new HitByUser(false, -1, 0, false);
-            for (LinkedListNode<SpecialWeapon> lln = specialWeapons.First; lln != null; lln = lln.Next)
+            for (LinkedListNode<SpecialWeapon> node = specialWeapons.First; node != null; node = node.Next)
             {
-                SpecialWeapon sw = lln.Value;
+                SpecialWeapon sw = node.Value;
 
                 //if we have collided with a user boat
-                HitByUser rt = sw.CheckCollision(boat, gt);
-                if (rt.hit)
+                HitByUser result = sw.CheckCollision(boat, gt);
+                if (result.hit)
                 {
                     // Hits of less than 0.1 damage still remove the weapon, but without an
                     // explosion or credit.
-                    if (rt.damage < 0.1) { rt.hit = false; }
+                    if (result.damage < 0.1) { result.hit = false; }
                     else
                     {
                         //kill the projectile
                         DisconnectAndExplode(sw, gt);
 
                         //increment damage
-                        if (sw.userIndex != -1) localUsers[sw.userIndex].damageInflicted += rt.damage;
+                        if (sw.userIndex != -1) localUsers[sw.userIndex].damageInflicted += result.damage;
                         if (boat.userIndex != -1)
                         {
                             localUsers[boat.userIndex].AlertUser(gt);
@@ -586,10 +586,10 @@ namespace adrift
                     sw.shoots.gunType = null;
 
                     //remove from active
-                    specialWeapons.Remove(lln);
-                    inactiveSW.AddFirst(lln);
+                    specialWeapons.Remove(node);
+                    inactiveSW.AddFirst(node);
                     // At most one weapon is handled per call. Returning right away also avoids
-                    // using lln after it has moved to the inactive list.
+                    // using node after it has moved to the inactive list.
                     return;
                 }
             }

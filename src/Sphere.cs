@@ -175,64 +175,64 @@ namespace adrift
         /// <summary>
         /// Expects directionV to be unit length, because b is used as a distance along the ray.
         /// </summary>
-        public bool BulletIntersection(BulletState bsd)
+        public bool BulletIntersection(BulletState bullet)
         {
-            Vector2 fla;
-            fla = spherePosition - bsd.startV;
+            Vector2 toSphere;
+            toSphere = spherePosition - bullet.startV;
 
-            float a = fla.Length();
+            float a = toSphere.Length();
             // Early out when even the near edge of the sphere lies beyond the bullet's reach.
-            if (a - radius > bsd.length) return false;
+            if (a - radius > bullet.length) return false;
 
-            float b = Vector2.Dot(bsd.directionV, fla);
+            float b = Vector2.Dot(bullet.directionV, toSphere);
 
             // A sphere behind the start point is missed, unless the bullet starts inside it.
             if (b < 0 && a > radius) return false;
 
-            Vector2 flb = bsd.directionV * b;
+            Vector2 alongRay = bullet.directionV * b;
 
-            Vector2 flc = bsd.startV + flb;
+            Vector2 closestPoint = bullet.startV + alongRay;
 
-            return ((flc - spherePosition).LengthSquared() <= radiusSq);
+            return ((closestPoint - spherePosition).LengthSquared() <= radiusSq);
         }
 
-        public BulletHit BulletIntersectionLength(BulletState bsd)
+        public BulletHit BulletIntersectionLength(BulletState bullet)
         {
 
             BulletHit retVal = default(BulletHit);
             retVal.hit = false;
-            retVal.length = bsd.length;
+            retVal.length = bullet.length;
 
             // co potrebuju
             // vzdalenost sfrery a paprsku pokud stred nebo extense je do 1*1.4 (1.4 pokryje i rohy radiusu)
             // presny vypocet vzdalenosti
 
             // vypocet vzdalnosti
-            Vector2 fla;
-            fla = spherePosition - bsd.startV;
+            Vector2 toSphere;
+            toSphere = spherePosition - bullet.startV;
 
-            float a = fla.Length();
-            if (a - radius > bsd.length) return retVal;
+            float a = toSphere.Length();
+            if (a - radius > bullet.length) return retVal;
 
-            float b = Vector2.Dot(bsd.directionV, fla);
+            float b = Vector2.Dot(bullet.directionV, toSphere);
 
             // Spheres behind the bullet's start point are ignored.
             if (b <= 0) return retVal;
 
-            Vector2 flb = bsd.directionV * b;
+            Vector2 alongRay = bullet.directionV * b;
 
-            Vector2 flc = bsd.startV + flb;
+            Vector2 closestPoint = bullet.startV + alongRay;
 
-            Vector2 fld = flc - spherePosition;
+            Vector2 closestOffset = closestPoint - spherePosition;
 
-            float fle = fld.LengthSquared();
+            float closestDistanceSq = closestOffset.LengthSquared();
 
-            if (fle <= radiusSq)
+            if (closestDistanceSq <= radiusSq)
             {
                 // Steps back from the closest point by the half chord to reach the entry point, so
                 // the returned length is the distance from the start to the entry.
-                float flf = (float)Math.Sqrt((radiusSq - fle));
-                retVal.length = (flb - bsd.directionV * flf).Length();
+                float halfChord = (float)Math.Sqrt((radiusSq - closestDistanceSq));
+                retVal.length = (alongRay - bullet.directionV * halfChord).Length();
                 retVal.hit = true;
             }
 

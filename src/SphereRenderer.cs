@@ -82,19 +82,19 @@ namespace adrift
             // Now that we have an array of points, we have to tell the GPU what order to draw them. This
             // array is indices pointing to the array of vertices. We want a line that connects each point,
             // and then goes back to the first.
-            short[] cubeLineStripIndices = new short[CIRCLE_NUM_POINTS + 1];
+            short[] circleLineStripIndices = new short[CIRCLE_NUM_POINTS + 1];
             for (int i = 0; i < CIRCLE_NUM_POINTS; i++)
             {
-                cubeLineStripIndices[i] = (short)(i + 1);
+                circleLineStripIndices[i] = (short)(i + 1);
             }
             // Index 1 again closes the loop, so 33 indices give 32 line segments; the last segment
             // ends where the first began.
-            cubeLineStripIndices[CIRCLE_NUM_POINTS] = 1; // Go back to starting point
+            circleLineStripIndices[CIRCLE_NUM_POINTS] = 1; // Go back to starting point
             // (We want to connect back to start)
             // Now initialize an index buffer
             _indexBuffer = new IndexBuffer(graphicsService.GraphicsDevice, IndexElementSize.SixteenBits,
-                cubeLineStripIndices.Length, BufferUsage.None);
-            _indexBuffer.SetData(cubeLineStripIndices);
+                circleLineStripIndices.Length, BufferUsage.None);
+            _indexBuffer.SetData(circleLineStripIndices);
         }
 
         public void Draw(Sphere bs, Color color)
@@ -109,9 +109,9 @@ namespace adrift
                 Matrix scale = Matrix.CreateScale(bs.radius);
                 // Position X and Y are swapped into world X and Z, and height is fixed at 8, so a
                 // position's X runs along world Z and its Y along world X.
-                Matrix world = Matrix.CreateTranslation(bs.spherePosition.Y, 8, bs.spherePosition.X);
-                Matrix world2 = Matrix.CreateRotationY(RADIANS_FOR_90DEGREES);
-                Matrix world3 = Matrix.CreateRotationX(RADIANS_FOR_90DEGREES);
+                Matrix world = Matrix.CreateTranslation(bs.spherePosition.Y, Config.SphereHeight, bs.spherePosition.X);
+                Matrix rotationY = Matrix.CreateRotationY(RADIANS_FOR_90DEGREES);
+                Matrix rotationX = Matrix.CreateRotationX(RADIANS_FOR_90DEGREES);
 
                 // Every render state changed below is captured first and put back after the draw,
                 // so later drawing in the frame sees the state it had before.
@@ -148,7 +148,7 @@ namespace adrift
                     // translation, so the unit circle is turned about Y into the ZY plane before
                     // being sized and placed; rotating after the translation would swing it around
                     // the world origin instead.
-                    basicEffect.World = world2 * scale * world;
+                    basicEffect.World = rotationY * scale * world;
                     // The two side circles take half the colour so they read darker than the front
                     // circle; alpha is unchanged.
                     basicEffect.DiffuseColor = color.ToVector3() * 0.5f;
@@ -158,7 +158,7 @@ namespace adrift
                     graphic.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0, 33, 0, CIRCLE_NUM_POINTS);
                     // The X-axis turn lays the circle flat in the XZ plane; together with the
                     // first two draws this gives three mutually perpendicular outlines.
-                    basicEffect.World = world3 * scale * world;
+                    basicEffect.World = rotationX * scale * world;
                     basicEffect.DiffuseColor = color.ToVector3() * 0.5f;
                     basicEffect.CurrentTechnique.Passes[i].Apply();
                     // 33 is vertices length
@@ -174,20 +174,20 @@ namespace adrift
                 #endregion
             }
         }
-        public void DrawShoot(ShootingPosition bs, Color color)
+        public void DrawShoot(ShootingPosition shoot, Color color)
         {
             #region Setup
             IGraphicsDeviceService graphicsService = (IGraphicsDeviceService)_gameInstance.Services.GetService(typeof(IGraphicsDeviceService));
             GraphicsDevice graphic = graphicsService.GraphicsDevice;
 
-            if (bs != null)
+            if (shoot != null)
             {
                 // Shooting positions have no radius of their own and are always drawn with radius
                 // 3.
                 Matrix scale = Matrix.CreateScale(3);
-                Matrix world = Matrix.CreateTranslation(bs.spherePosition.Y, 8, bs.spherePosition.X);
-                Matrix world2 = Matrix.CreateRotationY(RADIANS_FOR_90DEGREES);
-                Matrix world3 = Matrix.CreateRotationX(RADIANS_FOR_90DEGREES);
+                Matrix world = Matrix.CreateTranslation(shoot.spherePosition.Y, Config.SphereHeight, shoot.spherePosition.X);
+                Matrix rotationY = Matrix.CreateRotationY(RADIANS_FOR_90DEGREES);
+                Matrix rotationX = Matrix.CreateRotationX(RADIANS_FOR_90DEGREES);
 
                 DepthStencilState oldDepth = graphic.DepthStencilState;
                 BlendState oldBlend = graphic.BlendState;
@@ -214,13 +214,13 @@ namespace adrift
                     // 33 is vertices length
                     // 32 is num points in sphere
                     graphic.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0, 33, 0, CIRCLE_NUM_POINTS);
-                    basicEffect.World = world2 * scale * world;
+                    basicEffect.World = rotationY * scale * world;
                     basicEffect.DiffuseColor = color.ToVector3() * .5f;
                     basicEffect.CurrentTechnique.Passes[i].Apply();
                     // 33 is vertices length
                     // 32 is num points in sphere
                     graphic.DrawIndexedPrimitives(PrimitiveType.LineStrip, 0, 0, 33, 0, CIRCLE_NUM_POINTS);
-                    basicEffect.World = world3 * scale * world;
+                    basicEffect.World = rotationX * scale * world;
                     basicEffect.DiffuseColor = color.ToVector3() * 0.5f;
                     basicEffect.CurrentTechnique.Passes[i].Apply();
                     // 33 is vertices length

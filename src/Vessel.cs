@@ -1031,7 +1031,7 @@ namespace adrift
                                 if (orbActive[0])
                                     bulletDamage *= 3;
 
-                                BulletHit tmpHit = CheckAllObejctsForBulletCollision(userIndex, vessels, swl, bsd, bulletDamage);
+                                BulletHit tmpHit = CheckAllObjectsForBulletCollision(userIndex, vessels, swl, bsd, bulletDamage);
                                 ret.sphereI++;
                                 if (tmpHit.hitFlash)
                                 {
@@ -1303,7 +1303,7 @@ namespace adrift
                         }
                         else
                         {
-                            hit = CheckAllObejctsForBulletCollision(userIndex, vessels, swl, bsd, bulletDamage);
+                            hit = CheckAllObjectsForBulletCollision(userIndex, vessels, swl, bsd, bulletDamage);
                             if (hit.hit)
                             {
                                 bsd.length = hit.length;
@@ -1425,7 +1425,7 @@ namespace adrift
             return ret;
         }
 
-	private BulletHit CheckAllObejctsForBulletCollision(int UserIndex,
+	private BulletHit CheckAllObjectsForBulletCollision(int UserIndex,
             List<Vessel> vessels, LinkedList<SpecialWeapon> swl, BulletState bsd, float BulletDamage)
         {
             BulletHit ret = new BulletHit();
@@ -1741,7 +1741,7 @@ namespace adrift
             // weightDivide is this vessel's share of the combined weight. The push below gives
             // this vessel the other's share (1 - weightDivide), so the heavier boat moves less:
             // weights 300 and 100 move this boat 25% of the overlap and the other 75%.
-            float weightDivide = CalulateWeightDistribution(other.type.weight);
+            float weightDivide = CalculateWeightDistribution(other.type.weight);
 
             //Calculate how much they should be moved away from each other.
             float dx = spheres[i][j].radius + other.spheres[k][l].radius -
@@ -1859,7 +1859,7 @@ namespace adrift
             hitRotation += otherImpactHitPower;
         }
 
-        public float CalulateWeightDistribution(float otherWeight)
+        public float CalculateWeightDistribution(float otherWeight)
         {
             // For example, with weights 300 and 100 this returns 0.75.
             return type.weight / (type.weight + otherWeight);

@@ -205,7 +205,7 @@ namespace adrift
                 }
 
                 for (int i = 0; i < 4; i++)
-                    draw2D.ExtendRealoadTime(i, ellapsedTime);
+                    draw2D.ExtendReloadTime(i, ellapsedTime);
 
                 base.Update(gameTime);
             }
@@ -223,7 +223,7 @@ namespace adrift
                         if (helpScreen > 2)
                         {
                             isHelpDisplayed = false;
-                            draw2D.RemoveDislpayHelp();
+                            draw2D.RemoveDisplayHelp();
                         }
                         else
                         {
@@ -233,7 +233,7 @@ namespace adrift
                     else
                     {
                         isHelpDisplayed = false;
-                        draw2D.RemoveDislpayHelp();
+                        draw2D.RemoveDisplayHelp();
                     }
                     user0PressedA = false;                    
                 }
@@ -398,7 +398,7 @@ namespace adrift
                         if (nearSounds[i].boat == null)
                             i = 4;
                         else
-                            sounds.PlayEngine(nearSounds[i].boat, nearSounds[i].wonv);
+                            sounds.PlayEngine(nearSounds[i].boat, nearSounds[i].listenerIndex);
 
                     // update map zoom
                     for (int i = 0; i < 4; i++)
@@ -517,7 +517,7 @@ namespace adrift
                     effect.Parameters["xAmbient"].SetValue(temporaryDayNight);
                     effect.Parameters["xLightDirection"].SetValue(water.GetSunDirection());
                     effect.Parameters["xLightColor"].SetValue(lightColor);
-                    effect.Parameters["xBlendFactor"].SetValue(0.2f);
+                    effect.Parameters["xBlendFactor"].SetValue(Config.SideBlendFactor);
                     if (side == -1)
                         effect.Parameters["xBlendFactor"].SetValue(0);
                     Matrix World = Matrix.CreateRotationY(direction) * Matrix.CreateScale(scale) * instancesTranslation * transform;
@@ -1845,23 +1845,23 @@ namespace adrift
                     if (nearSounds[j].boat == null)
                     {
                         nearSounds[j].boat = boat;
-                        nearSounds[j].owv = max;
-                        nearSounds[j].wonv = maxIndex;
+                        nearSounds[j].onWaterValue = max;
+                        nearSounds[j].listenerIndex = maxIndex;
                         j = 4;
                     }
-                    else if (max < nearSounds[j].owv)
+                    else if (max < nearSounds[j].onWaterValue)
                     {
                         // Shifts the entries from slot j onward down by one and drops the fourth,
                         // so the four nearest moving boats stay sorted with the closest first.
                         for (int k = 3; k > j; k--)
                         {
                             nearSounds[k].boat = nearSounds[k - 1].boat;
-                            nearSounds[k].owv = nearSounds[k - 1].owv;
-                            nearSounds[k].wonv = nearSounds[k - 1].wonv;
+                            nearSounds[k].onWaterValue = nearSounds[k - 1].onWaterValue;
+                            nearSounds[k].listenerIndex = nearSounds[k - 1].listenerIndex;
                         }
                         nearSounds[j].boat = boat;
-                        nearSounds[j].owv = max;
-                        nearSounds[j].wonv = maxIndex;
+                        nearSounds[j].onWaterValue = max;
+                        nearSounds[j].listenerIndex = maxIndex;
                         j = 4;
                     }
             }

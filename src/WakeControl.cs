@@ -68,7 +68,7 @@ namespace adrift
         public void AddWake(float[] onWater, float Size, Vector2 Position, float relSpeed, GameTime gm)
         {
             for (int i = 0; i < 4; i++)
-                if (onWater[i] < 1.2f)
+                if (onWater[i] < Config.OnWater)
                     ws[i].wakeParticles.AddParticle(Size, Position, relSpeed, gm);
         }
 
@@ -78,7 +78,7 @@ namespace adrift
         public void AddBigWake(float[] onWater, float Size, Vector2 Pos1, Vector2 Pos2, float relSpeed, GameTime gm)
         {
             for (int i = 0; i < 4; i++)
-                if (onWater[i] < 1.2f)
+                if (onWater[i] < Config.OnWater)
                 {
                     ws[i].bigWakeParticles.AddParticle(Size, Pos1, relSpeed, gm);
                     ws[i].bigWakeParticles.AddParticle(Size, Pos2, relSpeed, gm);
@@ -93,7 +93,7 @@ namespace adrift
              GameTime gm)
         {
             for (int i = 0; i < 4; i++)
-                if (onWater[i] < 1.2f)
+                if (onWater[i] < Config.OnWater)
                 {
                     ws[i].explosion1Particles.AddParticle(Size, Position, 1.0f, gm);
                     ws[i].explosion2Particles.AddParticle(Size, Position, 1.0f, gm);
@@ -105,7 +105,7 @@ namespace adrift
              GameTime gm)
         {
             for (int i = 0; i < 4; i++)
-                if (onWater[i] < 1.2f)
+                if (onWater[i] < Config.OnWater)
                     ws[i].impactParticles.AddParticle(Size, Position, 1.0f, gm);
         }
 

@@ -20,13 +20,13 @@ namespace adrift {
 
         public int maxParticles;
         public string TextureName = null;
-        public float blah1;
-        public float blah2;
+        public float uploadedFirstNew;
+        public float uploadedFirstActive;
 
         private Texture2D texture;
 
         //were we draw from the beginning of the array (reversed = false) or the end (reversed = true)
-        private bool reveresed;
+        private bool reversed;
         //Wake or Explosions
         private bool wakeOrExplosion;
 
@@ -60,7 +60,7 @@ namespace adrift {
             // through DrawPS.
             game.Components.Add(this);
 
-            reveresed = Reversed;
+            reversed = Reversed;
             wakeOrExplosion = WakeOrExplosion;
             maxParticles = MaxParticles;
             growUp = GrowUp;
@@ -115,7 +115,7 @@ namespace adrift {
         }
 
         public override void Update(GameTime gameTime) {
-            if (reveresed) {
+            if (reversed) {
                 ReverseRetireActiveParticles(gameTime);
                 ReverseFreeRetiredParticles(gameTime);
             } else {
@@ -132,11 +132,11 @@ namespace adrift {
         private void RetireActiveParticles(GameTime gt) {
             // Forward layout: active [firstActive, firstNew), new [firstNew, firstFree), free
             // [firstFree, firstRetired), retired [firstRetired, firstActive). Active particles run
-            // oldest first, and Size.W holds the birth time in milliseconds. The scan stops at the
+            // oldest first, and Data.W holds the birth time in milliseconds. The scan stops at the
             // first particle younger than lifeTime.
             while (firstActiveParticle != firstNewParticle) {
                 // Is this particle old enough to retire?
-                if (gt.TotalGameTime.TotalMilliseconds < particles[firstActiveParticle].Size.W + lifeTime)
+                if (gt.TotalGameTime.TotalMilliseconds < particles[firstActiveParticle].Data.W + lifeTime)
                     return;
 
                 firstActiveParticle++;
@@ -158,7 +158,7 @@ namespace adrift {
                 if (firstRetiredTemp < 0)
                     firstRetiredTemp = particles.Length - 1;
                 // Is this particle old enough to retire?
-                if (gt.TotalGameTime.TotalMilliseconds < particles[firstRetiredTemp].Size.W + lifeTime)
+                if (gt.TotalGameTime.TotalMilliseconds < particles[firstRetiredTemp].Data.W + lifeTime)
                     return;
 
                 firstRetiredParticle--;
@@ -176,10 +176,10 @@ namespace adrift {
             // Frees from the oldest retired slot and stops at the first one retired (at its birth
             // stamp plus lifeTime) under gpuSafeTime ago.
             while (firstRetiredParticle != firstActiveParticle) {
-                if (gt.TotalGameTime.TotalMilliseconds < particles[firstRetiredParticle].Size.W + lifeTime + gpuSafeTime)
+                if (gt.TotalGameTime.TotalMilliseconds < particles[firstRetiredParticle].Data.W + lifeTime + gpuSafeTime)
                     return;
 
-                if (reveresed) {
+                if (reversed) {
                     firstRetiredParticle--;
 
                     if (firstRetiredParticle < 0)
@@ -202,7 +202,7 @@ namespace adrift {
                 if (firstFreeTemp < 0)
                     firstFreeTemp = particles.Length - 1;
 
-                if (gt.TotalGameTime.TotalMilliseconds < particles[firstFreeTemp].Size.W + lifeTime + gpuSafeTime)
+                if (gt.TotalGameTime.TotalMilliseconds < particles[firstFreeTemp].Data.W + lifeTime + gpuSafeTime)
                     return;
 
                 firstFreeParticle--;
@@ -217,7 +217,7 @@ namespace adrift {
         /// on each draw.
         /// </summary>
         public void DrawPS(int userIndex, GameTime gameTime) {
-            if (reveresed)
+            if (reversed)
                 ReverseDrawParticles(userIndex, gameTime);
             else
                 DrawParticles(userIndex, gameTime);
@@ -370,10 +370,10 @@ namespace adrift {
 
         private void ReverseAddNewParticlesToVertexBuffer() {
             int stride = WakeVertex.SizeInBytes;
-            // blah1 and blah2 record both indices as of the latest upload. Nothing here reads
+            // uploadedFirstNew and uploadedFirstActive record both indices as of the latest upload. Nothing here reads
             // them.
-            blah1 = firstNewParticle;
-            blah2 = firstActiveParticle;
+            uploadedFirstNew = firstNewParticle;
+            uploadedFirstActive = firstActiveParticle;
             if (firstNewParticle < firstActiveParticle) {
                 // If the new particles are all in one consecutive range,
                 // we can upload them all in a single call.
@@ -401,11 +401,11 @@ namespace adrift {
         }
 
         /// <summary>
-        /// The particle is dropped silently when the ring is full. Size packs X size, Y blend
+        /// The particle is dropped silently when the ring is full. Data packs X size, Y blend
         /// factor, Z a random value in [0,1) and W the birth time in milliseconds.
         /// </summary>
         public void AddParticle(float Size, Vector2 Position, float BlendFactor, GameTime gm) {
-            if (reveresed)
+            if (reversed)
                 ReverseAddParticleHelper(Size, Position, BlendFactor, gm);
             else
                 AddParticleHelper(Size, Position, BlendFactor, gm);
@@ -422,7 +422,7 @@ namespace adrift {
                 return;
 
             particles[firstFreeParticle].Position = Position;
-            particles[firstFreeParticle].Size = new Vector4(Size, BlendFactor, (float)random.NextDouble(), (float)gm.TotalGameTime.TotalMilliseconds);
+            particles[firstFreeParticle].Data = new Vector4(Size, BlendFactor, (float)random.NextDouble(), (float)gm.TotalGameTime.TotalMilliseconds);
 
             firstFreeParticle = nextFreeParticle;
         }
@@ -440,7 +440,7 @@ namespace adrift {
                 return;
 
             particles[nextFreeParticle].Position = Position;
-            particles[nextFreeParticle].Size = new Vector4(Size, BlendFactor, (float)random.NextDouble(), (float)gm.TotalGameTime.TotalMilliseconds);
+            particles[nextFreeParticle].Data = new Vector4(Size, BlendFactor, (float)random.NextDouble(), (float)gm.TotalGameTime.TotalMilliseconds);
 
             firstNewParticle = nextFreeParticle;
         }

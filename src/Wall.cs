@@ -78,9 +78,7 @@ namespace adrift
         {
             // The +half spacing rounds to the nearest buoy: 95 along the wall gives (95+30)/60 →
             // index 2. The result is clamped so out-of-range positions still return a valid index.
-            int retVal = (int)MathHelper.Clamp((pos.Y - position.Y + buoyDistance / 2f) / buoyDistance, 0, noPositions - 1 - modLast);
-
-            return retVal;
+            return (int)MathHelper.Clamp((pos.Y - position.Y + buoyDistance / 2f) / buoyDistance, 0, noPositions - 1 - modLast);
         }
 
         /// <summary>
@@ -127,9 +125,7 @@ namespace adrift
 
         public override int FindCloseSphere(Vector2 pos)
         {
-            int retVal = (int)MathHelper.Clamp((position.Y - pos.Y + buoyDistance / 2f) / buoyDistance, 0, noPositions - 1 - modLast);
-
-            return retVal;
+            return (int)MathHelper.Clamp((position.Y - pos.Y + buoyDistance / 2f) / buoyDistance, 0, noPositions - 1 - modLast);
         }
 
         public override bool IsClose(Vector2 objectPosition, float radius)
@@ -180,9 +176,7 @@ namespace adrift
 
         public override int FindCloseSphere(Vector2 pos)
         {
-            int retVal = (int)MathHelper.Clamp((position.X - pos.X + buoyDistance / 2f) / buoyDistance, 0, noPositions - 1 - modLast);
-
-            return retVal;
+            return (int)MathHelper.Clamp((position.X - pos.X + buoyDistance / 2f) / buoyDistance, 0, noPositions - 1 - modLast);
         }
         public override float IsBehind(Vector2 objectPosition, float radius)
         {
@@ -212,9 +206,7 @@ namespace adrift
 
         public override int FindCloseSphere(Vector2 pos)
         {
-            int retVal = (int)MathHelper.Clamp((pos.X - position.X + buoyDistance / 2f) / buoyDistance, 0, noPositions - 1 - modLast);
-
-            return retVal;
+            return (int)MathHelper.Clamp((pos.X - position.X + buoyDistance / 2f) / buoyDistance, 0, noPositions - 1 - modLast);
         }
 
         public override bool IsClose(Vector2 objectPosition, float radius)

@@ -111,8 +111,8 @@ namespace adrift
 
             // halfWidth holds minus half the width, so X runs from -width/2 and Z runs downward
             // from +depth/2.
-            float halfWidth = (float)-width * 0.5f;
-            float halfDepth = (float)depth * 0.5f;
+            float halfWidth = -width * 0.5f;
+            float halfDepth = depth * 0.5f;
 
             int index = 0;
             // The counters are floats so that j / maxRow divides as floats rather than integers.
@@ -246,7 +246,7 @@ namespace adrift
             InitializeEnvironment();
 
             ILoadingMessage loadingScreen = (ILoadingMessage)Game.Services.GetService(typeof(ILoadingMessage));
-            loadingScreen.ExitLoadingThread(Config.LMWaterControl);
+            loadingScreen.ReportLoadComplete(Config.LMWaterControl);
 
             base.LoadContent();
         }
@@ -264,9 +264,9 @@ namespace adrift
             XmlSerializer x = new XmlSerializer(typeof(EnvironmentOptions));
             // Reads come from Content\water\xmls, while SerializeEnvironmentOptions writes
             // relative to the working directory.
-            TextReader writer = new StreamReader("Content\\water\\xmls\\" + filename + ".xml");
-            EnvironmentOptions ret = (EnvironmentOptions)x.Deserialize(writer);
-            writer.Close();
+            TextReader reader = new StreamReader("Content\\water\\xmls\\" + filename + ".xml");
+            EnvironmentOptions ret = (EnvironmentOptions)x.Deserialize(reader);
+            reader.Close();
             return ret;
         }
 
@@ -278,21 +278,21 @@ namespace adrift
         {
 
             // Dividing a value in [-0.5, 0.5) by its own magnitude leaves just its sign, +1 or -1.
-            float WaveDirection0 = (float)r.NextDouble() - 0.5f;
-            WaveDirection0 /= Math.Abs(WaveDirection0);
+            float waveSign = (float)r.NextDouble() - 0.5f;
+            waveSign /= Math.Abs(waveSign);
 
             // Generate a random velocity for the first wave
-            float tCapital = MathHelper.Lerp(mOptions.WaveMinVelocity, mOptions.WaveMaxVelocity, (float)r.NextDouble());
-            float tLower = MathHelper.Lerp(mOptions.WaveMinVelocity, mOptions.WaveMaxVelocity, (float)r.NextDouble());
-            waveMapVelocity0 = new Vector2(-1 * WaveDirection0 * tCapital, WaveDirection0 * tLower);
+            float speedX = MathHelper.Lerp(mOptions.WaveMinVelocity, mOptions.WaveMaxVelocity, (float)r.NextDouble());
+            float speedY = MathHelper.Lerp(mOptions.WaveMinVelocity, mOptions.WaveMaxVelocity, (float)r.NextDouble());
+            waveMapVelocity0 = new Vector2(-1 * waveSign * speedX, waveSign * speedY);
 
             // Generate a random velocity for the second wave
-            tCapital = MathHelper.Lerp(mOptions.WaveMinVelocity, mOptions.WaveMaxVelocity, (float)r.NextDouble());
-            tLower = MathHelper.Lerp(mOptions.WaveMinVelocity, mOptions.WaveMaxVelocity, (float)r.NextDouble());
+            speedX = MathHelper.Lerp(mOptions.WaveMinVelocity, mOptions.WaveMaxVelocity, (float)r.NextDouble());
+            speedY = MathHelper.Lerp(mOptions.WaveMinVelocity, mOptions.WaveMaxVelocity, (float)r.NextDouble());
             // The second map gets the opposite sign on both axes from the first, so the two maps
             // drift against each other. With a sign of +1, map 0 moves as (-a, +b) and map 1 as
             // (+c, -d).
-            waveMapVelocity1 = new Vector2(WaveDirection0 * tCapital, -1 * WaveDirection0 * tLower);
+            waveMapVelocity1 = new Vector2(waveSign * speedX, -1 * waveSign * speedY);
 
             //apply the effect parameters
             if (mEffect != null)
@@ -313,22 +313,22 @@ namespace adrift
                 mEffect.Parameters["xWaveDir2"].SetValue(env.waveDirs2);
             }
 
-            Color shellion = new Color(env.skyColor.X, env.skyColor.Y, env.skyColor.Z);
+            Color color = new Color(env.skyColor.X, env.skyColor.Y, env.skyColor.Z);
             // Smoke follows the sky colour by day and is plain gray at night.
             if (!env.dayOrNight)
-                shellion = Color.Gray;
-            smoke.ChangeSmokeColor(shellion, shellion);
+                color = Color.Gray;
+            smoke.ChangeSmokeColor(color, color);
 
-            shellion = new Color(env.waterColor.X, env.waterColor.Y, env.waterColor.Z);
+            color = new Color(env.waterColor.X, env.waterColor.Y, env.waterColor.Z);
             if (!env.dayOrNight)
             {
                 // At night the spray colour is darkened by 40 per channel and clamped at 0, so R
                 // 200 becomes 160 and R 30 becomes 0.
-                shellion.R = (byte)Math.Max(0, shellion.R - 40);
-                shellion.G = (byte)Math.Max(0, shellion.G - 40);
-                shellion.B = (byte)Math.Max(0, shellion.B - 40);
+                color.R = (byte)Math.Max(0, color.R - 40);
+                color.G = (byte)Math.Max(0, color.G - 40);
+                color.B = (byte)Math.Max(0, color.B - 40);
             }
-            smoke.ChangeWaterColor(shellion, shellion, env.dayOrNight);
+            smoke.ChangeWaterColor(color, color, env.dayOrNight);
         }
 
         public override void Update(GameTime gameTime)
@@ -389,12 +389,12 @@ namespace adrift
         /// colour and dayOrNight stay as they were. An amount of 0 gives info1 and 1 gives info2.
         /// mEffect is used without a null check, so it must already be loaded.
         /// </summary>
-        private void updateEnv(EnvironmentOptions info1, EnvironmentOptions info2, float ammount)
+        private void updateEnv(EnvironmentOptions info1, EnvironmentOptions info2, float amount)
         {
-            env.sunPower = MathHelper.Lerp(info1.sunPower, info2.sunPower, ammount);
-            env.sunDirection = Vector3.Lerp(info1.sunDirection, info2.sunDirection, ammount);
-            env.sunColor = Vector3.Lerp(info1.sunColor, info2.sunColor, ammount);
-            env.waterColor = Vector4.Lerp(info1.waterColor, info2.waterColor, ammount);
+            env.sunPower = MathHelper.Lerp(info1.sunPower, info2.sunPower, amount);
+            env.sunDirection = Vector3.Lerp(info1.sunDirection, info2.sunDirection, amount);
+            env.sunColor = Vector3.Lerp(info1.sunColor, info2.sunColor, amount);
+            env.waterColor = Vector4.Lerp(info1.waterColor, info2.waterColor, amount);
             mEffect.Parameters["WaterColor"].SetValue(env.waterColor);
             mEffect.Parameters["SunColor"].SetValue(env.sunColor);
             mEffect.Parameters["SunDirection"].SetValue(env.sunDirection);
@@ -455,7 +455,7 @@ namespace adrift
             // flipped while reflected objects draw and put back to counter-clockwise afterward.
             GraphicsDevice.RasterizerState = RasterizerState.CullClockwise;
 
-            renderer.DrawObejctsReflection(reflectionMatrix, gameTime);
+            renderer.DrawObjectsReflection(reflectionMatrix, gameTime);
             GraphicsDevice.RasterizerState = RasterizerState.CullCounterClockwise;
 
             //render the refraction map
@@ -576,45 +576,45 @@ namespace adrift
         public float GetY(GameTime gameTime, Vector2 pos)
         {
             float elapsed = (float)gameTime.TotalGameTime.TotalMilliseconds / 1000;
-            Vector3 crazybabymama = Vector3.Zero;
+            Vector3 phases = Vector3.Zero;
             // pos is read as (z, x) and swapped into (x, z) for the dot products with the wave
             // directions. This matches the order GetWaterPosition returns.
-            Vector2 dan = new Vector2(pos.Y, pos.X);
-            crazybabymama.X = Vector2.Dot(env.waveDirs0, dan);
-            crazybabymama.Y = Vector2.Dot(env.waveDirs1, dan);
-            crazybabymama.Z = Vector2.Dot(env.waveDirs2, dan);
+            Vector2 swappedPos = new Vector2(pos.Y, pos.X);
+            phases.X = Vector2.Dot(env.waveDirs0, swappedPos);
+            phases.Y = Vector2.Dot(env.waveDirs1, swappedPos);
+            phases.Z = Vector2.Dot(env.waveDirs2, swappedPos);
             // Each of the three waves has phase dir·p / length + t * freq. For example, height 1,
             // direction (1,0), length 2, freq 0 and x = π give a phase of π/2, so the result is 1.
-            crazybabymama = crazybabymama / env.waveLengths + elapsed * env.waveFreqs;
-            float theSea = 0;
-            theSea += env.waveHeights.X * (float)Math.Sin(crazybabymama.X);
-            theSea += env.waveHeights.Y * (float)Math.Sin(crazybabymama.Y);
-            theSea += env.waveHeights.Z * (float)Math.Sin(crazybabymama.Z);
-            return theSea;
+            phases = phases / env.waveLengths + elapsed * env.waveFreqs;
+            float height = 0;
+            height += env.waveHeights.X * (float)Math.Sin(phases.X);
+            height += env.waveHeights.Y * (float)Math.Sin(phases.Y);
+            height += env.waveHeights.Z * (float)Math.Sin(phases.Z);
+            return height;
         }
 
         public Vector3 GetYn(GameTime gameTime, Vector2 pos)
         {
             float elapsed = (float)gameTime.TotalGameTime.TotalMilliseconds / 1000;
-            Vector3 crazybabymama = Vector3.Zero;
-            Vector2 dan = new Vector2(pos.Y, pos.X);
-            crazybabymama.X = Vector2.Dot(env.waveDirs0, dan);
-            crazybabymama.Y = Vector2.Dot(env.waveDirs1, dan);
-            crazybabymama.Z = Vector2.Dot(env.waveDirs2, dan);
-            crazybabymama = crazybabymama / env.waveLengths + elapsed * env.waveFreqs;
-            float theSea = 0;
-            theSea += env.waveHeights.X * (float)Math.Sin(crazybabymama.X);
-            theSea += env.waveHeights.Y * (float)Math.Sin(crazybabymama.Y);
-            theSea += env.waveHeights.Z * (float)Math.Sin(crazybabymama.Z);
-            Vector2 wateryCrap = Vector2.Zero;
-            // wateryCrap ends up as minus the height gradient: each term is H * cos(phase) * dir /
+            Vector3 phases = Vector3.Zero;
+            Vector2 swappedPos = new Vector2(pos.Y, pos.X);
+            phases.X = Vector2.Dot(env.waveDirs0, swappedPos);
+            phases.Y = Vector2.Dot(env.waveDirs1, swappedPos);
+            phases.Z = Vector2.Dot(env.waveDirs2, swappedPos);
+            phases = phases / env.waveLengths + elapsed * env.waveFreqs;
+            float height = 0;
+            height += env.waveHeights.X * (float)Math.Sin(phases.X);
+            height += env.waveHeights.Y * (float)Math.Sin(phases.Y);
+            height += env.waveHeights.Z * (float)Math.Sin(phases.Z);
+            Vector2 negGradient = Vector2.Zero;
+            // negGradient ends up as minus the height gradient: each term is H * cos(phase) * dir /
             // length.
-            wateryCrap -= env.waveDirs0 * env.waveHeights.X * (float)System.Math.Cos(crazybabymama.X) / env.waveLengths.X;
-            wateryCrap -= env.waveDirs1 * env.waveHeights.Y * (float)System.Math.Cos(crazybabymama.Y) / env.waveLengths.Y;
-            wateryCrap -= env.waveDirs2 * env.waveHeights.Z * (float)System.Math.Cos(crazybabymama.Z) / env.waveLengths.Z;
+            negGradient -= env.waveDirs0 * env.waveHeights.X * (float)System.Math.Cos(phases.X) / env.waveLengths.X;
+            negGradient -= env.waveDirs1 * env.waveHeights.Y * (float)System.Math.Cos(phases.Y) / env.waveLengths.Y;
+            negGradient -= env.waveDirs2 * env.waveHeights.Z * (float)System.Math.Cos(phases.Z) / env.waveLengths.Z;
             // X holds the height slope along x, Z holds the negated slope along z, and Y holds the
             // height itself. The vector is not normalized.
-            return new Vector3(-wateryCrap.X, theSea, wateryCrap.Y);
+            return new Vector3(-negGradient.X, height, negGradient.Y);
         }
 
         /// <summary>
@@ -699,7 +699,7 @@ namespace adrift
         /// one included, are snapped to their cameras' look-at points even if the cameras did not
         /// move.
         /// </summary>
-        public void ChangeEnvironment(bool type) 
+        public void ChangeEnvironment(bool dayOrNight) 
         {
             for (int i = 0; i < 4; i++)
                 waterActive[i] = users.GetUserActiveStatus(i);
@@ -712,7 +712,7 @@ namespace adrift
                 mWorld[i] = Matrix.CreateTranslation(waterPosition[i]);
             }
             int rand;
-            if (type)
+            if (dayOrNight)
             {
                 // NextDouble is below 1, so the index always falls between 0 and Length - 1.
                 rand = (int)(r.NextDouble()* days.Length);

@@ -69,14 +69,14 @@ namespace adrift
         }
 
         /// <summary>
-        /// Kills of each side; GrayMatter is the number of kills in all that ends the mission.
+        /// Kills of each side; GrayAmount is the number of kills in all that ends the mission.
         /// </summary>
-        public void SetWinBarKills(List<Side> sides, int GrayMatter)
+        public void SetWinBarKills(List<Side> sides, int GrayAmount)
         {
             TakeSides(sides);
             for (int i = 0; i < count; i++)
                 values[i] = sides[i].kills;
-            SetShares(Math.Max(0f, GrayMatter - SumValues()));
+            SetShares(Math.Max(0f, GrayAmount - SumValues()));
         }
 
         /// <summary>
@@ -91,36 +91,36 @@ namespace adrift
         }
 
         /// <summary>
-        /// Money each side holds; GrayMatter is the money still left to pick up.
+        /// Money each side holds; GrayAmount is the money still left to pick up.
         /// </summary>
-        public void SetWinBarMoney(List<Side> sides, int GrayMatter)
+        public void SetWinBarMoney(List<Side> sides, int GrayAmount)
         {
             TakeSides(sides);
             for (int i = 0; i < count; i++)
                 values[i] = sides[i].totalMoney;
-            SetShares(Math.Max(0, GrayMatter));
+            SetShares(Math.Max(0, GrayAmount));
         }
 
         /// <summary>
-        /// Flags each side captured; GrayMatter is the flags still left to pick up.
+        /// Flags each side captured; GrayAmount is the flags still left to pick up.
         /// </summary>
-        public void SetWinBarFlag(List<Side> sides, int GrayMatter)
+        public void SetWinBarFlag(List<Side> sides, int GrayAmount)
         {
             TakeSides(sides);
             for (int i = 0; i < count; i++)
                 values[i] = sides[i].captures;
-            SetShares(Math.Max(0, GrayMatter));
+            SetShares(Math.Max(0, GrayAmount));
         }
 
         /// <summary>
-        /// Captures of each side; GrayMatter is the number of take-overs that ends the mission.
+        /// Captures of each side; GrayAmount is the number of take-overs that ends the mission.
         /// </summary>
-        public void SetWinBarKOTH(List<Side> sides, int GrayMatter)
+        public void SetWinBarKOTH(List<Side> sides, int GrayAmount)
         {
             TakeSides(sides);
             for (int i = 0; i < count; i++)
                 values[i] = sides[i].captures;
-            SetShares(Math.Max(0f, GrayMatter - SumValues()));
+            SetShares(Math.Max(0f, GrayAmount - SumValues()));
         }
 
         private void TakeSides(List<Side> sides)

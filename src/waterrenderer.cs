@@ -142,7 +142,7 @@ namespace adrift
         /// <summary>
         /// Per-vertex wake data travels in the Normal slot. Vector2 (8) + Vector4 (16) = 24 bytes.
         /// </summary>
-        public Vector4 Size;
+        public Vector4 Data;
 
         public const int SizeInBytes = 24;
 
