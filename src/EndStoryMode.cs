@@ -131,11 +131,11 @@ namespace adrift
             creditsMinOffset = 720 - (creditsSize[0].Y + creditsSpacing * 2);
             creditsCurrentOffset = new Vector2(0, creditsMinOffset);
 
-            // Sets the location for slot 3 while cWi is temporarily 3, then sets the count back to
-            // 1.
-            cWi = 3;
-            wiLocation[3] = new Vector2(160, 120);
-            cWi = 1;
+            // Sets the location for slot 3 while currentWordImage is temporarily 3, then sets it back
+            // to 1.
+            currentWordImage = 3;
+            wordImageLocation[3] = new Vector2(160, 120);
+            currentWordImage = 1;
 
         }
         public override void AdditionalUpdate(GameTime gameTime)

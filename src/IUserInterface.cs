@@ -14,7 +14,7 @@ namespace adrift
         int GetNoActiveLocalUsers();
         bool GetUserChange();
         void ResetCanGiveOrders(bool CanGiveOrders);
-        void ChangeIsUpdateing(bool IsUpdating);
+        void ChangeIsUpdating(bool IsUpdating);
         void ChangeIsInMenu(bool IsInMenu);
     }
 }

@@ -55,7 +55,7 @@ namespace adrift
         /// <summary>
         /// Load-enabled by the menu manager.
         /// </summary>
-        private MissionProgress currentMission;
+        private MissionProgress progressToLoad;
 
         /// <summary>
         /// Sprites batch for drawing the 2d portion.
@@ -179,10 +179,10 @@ namespace adrift
 
             draw2d = (IDraw2DInterface)Game.Services.GetService(typeof(IDraw2DInterface));
 
-            Vector2 screenSize = new Vector2(1.0f, 1.0f);
+            Vector2 conversionRate = new Vector2(1.0f, 1.0f);
             // Every screen is loaded up front, so later pushes only need OnShow.
             foreach (var kvp in screens)
-                kvp.Value.Load(Game, screenSize);
+                kvp.Value.Load(Game, conversionRate);
 
             localUsers = users.GetUsers();
 
@@ -232,10 +232,10 @@ namespace adrift
             else if (skipUpdateForMissionLoad)
             {
                 skipUpdateForMissionLoad = false;
-                // Runs one tick after a start action; currentMission was chosen there (story or
+                // Runs one tick after a start action; progressToLoad was chosen there (story or
                 // multiplayer progress), and the menu is switched off so the game components take
                 // over updating and drawing.
-                gpm.LoadMission(currentMission, currentTime);
+                gpm.LoadMission(progressToLoad, currentTime);
                 menuActive = false;
                 gpm.ChangeIsUpdating(true);
                 gpm.ChangeIsDrawing(true);
@@ -363,7 +363,7 @@ namespace adrift
             // Selects the first unbeaten mission, limited to index 15, so a player who has beaten
             // everything stays on the last beaten mission. For example, lastBeatMission -1 gives
             // mission 0, 14 gives 15 and 15 gives 15.
-            if (playersProgress.lastBeatMission + 1 < 16)
+            if (playersProgress.lastBeatMission + 1 < ObjectStore.MissionCount)
                 playersProgress.currentMission = playersProgress.lastBeatMission + 1;
             else
                 playersProgress.currentMission = playersProgress.lastBeatMission;
@@ -423,7 +423,7 @@ namespace adrift
             else if (action == ActionType.startStoryMission)
             {
                 // LoadMission will check index for default user to set active for us
-                currentMission = playersProgress;
+                progressToLoad = playersProgress;
                 // Loading is deferred one frame: Update sees skipUpdate first and clears it, and
                 // only on the following tick does the skipUpdateForMissionLoad branch call
                 // LoadMission, so the screen on top is drawn once more before the load.
@@ -432,7 +432,7 @@ namespace adrift
             }
             else if (action == ActionType.startMultiplayerMission)
             {
-                currentMission = multiplayerProgress;
+                progressToLoad = multiplayerProgress;
                 skipUpdateForMissionLoad = true;
                 skipUpdate = true;
             }
@@ -440,7 +440,7 @@ namespace adrift
             {
                 // Reloads whichever progress the last start action chose, without the one-frame
                 // delay used for the first start.
-                gpm.LoadMission(currentMission, currentTime);
+                gpm.LoadMission(progressToLoad, currentTime);
                 menuActive = false;
                 gpm.ChangeIsUpdating(true);
                 gpm.ChangeIsDrawing(true);

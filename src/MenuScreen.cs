@@ -20,17 +20,17 @@ namespace adrift
     {
         #region FOR MULTI-THREAD ART
         /// <summary>
-        /// Number of word images loaded as screens\at_00 to at_04; cWi chooses which one is drawn
-        /// on the water.
+        /// Number of word images loaded as screens\at_00 to at_04; currentWordImage chooses which one
+        /// is drawn on the water.
         /// </summary>
-        public const int wiCount = 5;
+        public const int wordImageCount = 5;
         /// <summary>
         /// Out-of-range values, including negative ones, simply draw no word image.
         /// </summary>
-        public int cWi = 0;
-        public Texture2D[] wi;
-        public Vector2[] wiSize;
-        public Vector2[] wiLocation;
+        public int currentWordImage = 0;
+        public Texture2D[] wordImages;
+        public Vector2[] wordImageSize;
+        public Vector2[] wordImageLocation;
 
 
 
@@ -225,17 +225,17 @@ namespace adrift
             selectionLocationOffset = new Vector2(-65, 9) * conversionRate;
 
             //load the word image data
-            wi = new Texture2D[wiCount];
-            wiSize = new Vector2[wiCount];
-            wiLocation = new Vector2[wiCount];
+            wordImages = new Texture2D[wordImageCount];
+            wordImageSize = new Vector2[wordImageCount];
+            wordImageLocation = new Vector2[wordImageCount];
 
-            for (int i = 0; i < wiCount; i++)
+            for (int i = 0; i < wordImageCount; i++)
             {
-                wi[i] = menu.LoadImage("screens\\at_0" + i);
+                wordImages[i] = menu.LoadImage("screens\\at_0" + i);
                 // Word image sizes and locations are not scaled by conversionRate, unlike the
                 // other images.
-                wiSize[i] = new Vector2(wi[i].Width, wi[i].Height);
-                wiLocation[i] = new Vector2(150, 150);
+                wordImageSize[i] = new Vector2(wordImages[i].Width, wordImages[i].Height);
+                wordImageLocation[i] = new Vector2(150, 150);
             }
 
             selectBack =       menu.LoadImage("screens\\b_select_back");
@@ -418,9 +418,9 @@ namespace adrift
         {
 
 
-            // Guards the array index; wi is null until Load has run.
-            if (cWi >= 0 && cWi < wiCount)
-                draw2d.DrawOnWaterImage(wi[cWi], wiLocation[cWi], wiSize[cWi], fadeInAlpha);
+            // Guards the array index; wordImages is null until Load has run.
+            if (currentWordImage >= 0 && currentWordImage < wordImageCount)
+                draw2d.DrawOnWaterImage(wordImages[currentWordImage], wordImageLocation[currentWordImage], wordImageSize[currentWordImage], fadeInAlpha);
 
             AdditionalOnWaterDraw();
         }

@@ -103,7 +103,7 @@ namespace adrift
                 if (currentState == EditStates.edit)
                 {
                     currentState = EditStates.gamePlay;
-                    users.ChangeIsUpdateing(true);
+                    users.ChangeIsUpdating(true);
                     // Returning to play restores the vessel's original draw flag, which edit mode
                     // may have cleared; with no vessel matched there is none to restore.
                     if (currentVessel != -1)
@@ -112,7 +112,7 @@ namespace adrift
                 else
                 {
                     currentState = EditStates.edit;
-                    users.ChangeIsUpdateing(false);
+                    users.ChangeIsUpdating(false);
                     // The normal vessel draw is switched off in edit mode, and DrawUsersVessel
                     // draws the model itself with the editor's rotation. Nothing changes if the
                     // model was not drawn to begin with.

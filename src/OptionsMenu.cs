@@ -23,12 +23,12 @@ namespace adrift
 
         Texture2D circle;
         Vector2 circleSize;
-        Vector2 circlemLocation;
-        Vector2 circleseLocation;
+        Vector2 musicCircleLocation;
+        Vector2 seCircleLocation;
         Texture2D volStone;
-        Vector2 vsSize;
-        Vector2 vsmLocation;
-        Vector2 vsseLocation;
+        Vector2 volStoneSize;
+        Vector2 musicVolStoneLocation;
+        Vector2 seVolStoneLocation;
         Vector2 volStoneRelativeLocation;
         Vector2 circleRelativeLocation;
 
@@ -52,9 +52,9 @@ namespace adrift
         float creditsMaxOffset;
         float creditsMinOffset;
 
-        Texture2D cntrls;
-        Vector2 cntrlsSize;
-        Vector2 cntrlsLocation;
+        Texture2D controlsImage;
+        Vector2 controlsImageSize;
+        Vector2 controlsImageLocation;
         float htpDirection = 1;
         float creditsDirection = 1;
 
@@ -97,10 +97,10 @@ namespace adrift
             circleSize *= 0.5f;
 
             volStone = menu.LoadImage("screens\\m_vol_stone");
-            vsSize = new Vector2(volStone.Width, volStone.Height) * conversionRate;
+            volStoneSize = new Vector2(volStone.Width, volStone.Height) * conversionRate;
             // This overrides the texture-based size just above, fixing the volume stone at 300 by
             // 300 scaled units.
-            vsSize = new Vector2(300, 300) * conversionRate;
+            volStoneSize = new Vector2(300, 300) * conversionRate;
             volStoneRelativeLocation = new Vector2(350, -127)*conversionRate;
             circleRelativeLocation = new Vector2(436, -41) * conversionRate;
 
@@ -157,13 +157,13 @@ namespace adrift
             creditsMinOffset = 720f - (creditsSize[0].Y + htpDistance * 2f);
             creditsCurrentOffset = new Vector2(0, creditsMinOffset);
 
-            cntrls = menu.LoadImage("screens\\m_controls");
-            cntrlsSize = new Vector2(cntrls.Width, cntrls.Height) * conversionRate;
-            cntrlsLocation = new Vector2(650, 105)*conversionRate;
+            controlsImage = menu.LoadImage("screens\\m_controls");
+            controlsImageSize = new Vector2(controlsImage.Width, controlsImage.Height) * conversionRate;
+            controlsImageLocation = new Vector2(650, 105)*conversionRate;
 
             //wishing
-            cWi = 3;
-            wiLocation[3] = new Vector2(160, 120);
+            currentWordImage = 3;
+            wordImageLocation[3] = new Vector2(160, 120);
         }
 
         /// <summary>
@@ -241,10 +241,10 @@ namespace adrift
 
             // The volume stone and circle follow their buttons' current locations, which are
             // worked out again each frame.
-            vsmLocation = controls[1].location + volStoneRelativeLocation;
-            circlemLocation = controls[1].location + circleRelativeLocation;
-            vsseLocation = controls[2].location + volStoneRelativeLocation;
-            circleseLocation = controls[2].location + circleRelativeLocation;
+            musicVolStoneLocation = controls[1].location + volStoneRelativeLocation;
+            musicCircleLocation = controls[1].location + circleRelativeLocation;
+            seVolStoneLocation = controls[2].location + volStoneRelativeLocation;
+            seCircleLocation = controls[2].location + circleRelativeLocation;
 
             musicVol = sounds.GetMusicVolume();
             seVol = sounds.GetSeVolume();
@@ -283,17 +283,17 @@ namespace adrift
         {
             if (currentControl == 1)
             {
-                draw2d.DrawImage(volStone, vsmLocation, vsSize);
-                draw2d.DrawVolumeCircle(circle, circlemLocation, circleSize, musicVol);
+                draw2d.DrawImage(volStone, musicVolStoneLocation, volStoneSize);
+                draw2d.DrawVolumeCircle(circle, musicCircleLocation, circleSize, musicVol);
             }
             if (currentControl == 2)
             {
-                draw2d.DrawImage(volStone, vsseLocation, vsSize);
-                draw2d.DrawVolumeCircle(circle, circleseLocation, circleSize, seVol);
+                draw2d.DrawImage(volStone, seVolStoneLocation, volStoneSize);
+                draw2d.DrawVolumeCircle(circle, seCircleLocation, circleSize, seVol);
             }
             if(currentControl == 3)
             {
-                draw2d.DrawImage(cntrls, cntrlsLocation, cntrlsSize);
+                draw2d.DrawImage(controlsImage, controlsImageLocation, controlsImageSize);
             }
             if (currentControl == 4)
             {

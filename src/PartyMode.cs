@@ -317,8 +317,8 @@ namespace adrift
 			
 			selectionLocationOffset=new Vector2(-65,7)*conversionRate;
 			
-			cWi=3;
-			wiLocation[3]=new Vector2(160,120);
+			currentWordImage=3;
+			wordImageLocation[3]=new Vector2(160,120);
 			
 			objectStore=(IObjectStoreInterface)
 					game.Services.GetService(typeof(IObjectStoreInterface));

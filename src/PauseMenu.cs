@@ -25,9 +25,9 @@ namespace adrift {
         private float htpDistance = 40f;
         private float htpDirection = 1f;
 
-        private Texture2D cntrls;
-        private Vector2 cntrlsSize;
-        private Vector2 cntrlsLocation;
+        private Texture2D controlsImage;
+        private Vector2 controlsImageSize;
+        private Vector2 controlsImageLocation;
 
         private bool skipUpdateContinue = false;
         private bool skipUpdateRestart = false;
@@ -86,14 +86,14 @@ namespace adrift {
 
             // Scroll limits for the stack. With the numbers above, max is 980 + 80 = 1060 and min
             // is 720 - 180 = 540, where scrolling starts.
-            htpMaxOffset = (float)(Math.Abs(htpLocation[7].Y) + htpDistance * 2f);
-            htpMinOffset = (float)(720f - ((float)htpSize[0].Y + htpDistance * 2f));
+            htpMaxOffset = Math.Abs(htpLocation[htpImageCount].Y) + htpDistance * 2f;
+            htpMinOffset = 720f - (htpSize[0].Y + htpDistance * 2f);
             htpCurrentOffset = new Vector2(0f, htpMinOffset);
 
             // Controls screen
-            cntrls = menu.LoadImage("screens\\m_controls");
-            cntrlsSize = new Vector2(cntrls.Width, cntrls.Height) * conversionRate;
-            cntrlsLocation = new Vector2(650f, 105f) * conversionRate;
+            controlsImage = menu.LoadImage("screens\\m_controls");
+            controlsImageSize = new Vector2(controlsImage.Width, controlsImage.Height) * conversionRate;
+            controlsImageLocation = new Vector2(650f, 105f) * conversionRate;
         }
 
         public override void AdditionalDraw() {
@@ -115,7 +115,7 @@ namespace adrift {
             }
 
             if (currentControl == 3) {
-                draw2d.DrawImage(cntrls, cntrlsLocation, cntrlsSize);
+                draw2d.DrawImage(controlsImage, controlsImageLocation, controlsImageSize);
             }
         }
 

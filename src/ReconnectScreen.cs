@@ -19,9 +19,9 @@ namespace adrift
         Texture2D moreStone;
         Vector2 moreStoneSize;
         Vector2 moreStoneLocation;
-        Texture2D confirmText;
-        Vector2 confirmTextSize;
-        Vector2 confirmTextLocation;
+        Texture2D reconnectText;
+        Vector2 reconnectTextSize;
+        Vector2 reconnectTextLocation;
 
         int reconnectWaitForUserIndex = 0;
 
@@ -51,18 +51,18 @@ namespace adrift
             moreStone = menu.LoadImage("screens\\m_stone_240");
             moreStoneSize = new Vector2(moreStone.Width, moreStone.Height) * conversionRate;
             moreStoneLocation = new Vector2(406, 270) * conversionRate;
-            confirmText = menu.LoadImage("screens\\b_reconnect");
-            confirmTextSize = new Vector2(confirmText.Width, confirmText.Height) * conversionRate;
-            confirmTextLocation = new Vector2(500, 370) * conversionRate;
+            reconnectText = menu.LoadImage("screens\\b_reconnect");
+            reconnectTextSize = new Vector2(reconnectText.Width, reconnectText.Height) * conversionRate;
+            reconnectTextLocation = new Vector2(500, 370) * conversionRate;
             //wishing
-            cWi = 0;
-            wiLocation[0] = new Vector2(125, 130);
+            currentWordImage = 0;
+            wordImageLocation[0] = new Vector2(125, 130);
         }
 
         public override void AdditionalDraw()
         {
             draw2d.DrawImage(moreStone, moreStoneLocation, moreStoneSize);
-            draw2d.DrawImage(confirmText, confirmTextLocation, confirmTextSize);
+            draw2d.DrawImage(reconnectText, reconnectTextLocation, reconnectTextSize);
         }
 
         public override void AdditionalOnWaterDraw()

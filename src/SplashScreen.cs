@@ -19,7 +19,7 @@ namespace adrift
         /// True while a sign-in prompt is open, so the profile is checked again each frame after
         /// the guide closes.
         /// </summary>
-        private bool signInStated;
+        private bool signInStarted;
 
         public SplashScreen()
             : base()
@@ -47,14 +47,14 @@ namespace adrift
             // effect instead.
             controls[0].playMenuClick = false;
 
-            signInStated = false;
+            signInStarted = false;
         }
 
         public override void AdditionalLoad(Game game)
         {
-            cWi = 0;
+            currentWordImage = 0;
             // Only word image 0 is shown here, at its own position.
-            wiLocation[0] = new Vector2(125, 170);
+            wordImageLocation[0] = new Vector2(125, 170);
         }
 
         public override void AdditionalUpdate(GameTime gameTime)
@@ -68,7 +68,7 @@ namespace adrift
                 // Despite the indentation, this check stands alone and runs every frame; it picks
                 // up a profile once the sign-in guide closes.
                 if (!Guide.IsVisible)
-                    if (signInStated)
+                    if (signInStarted)
                         CheckUser0ForProfile();         
         }
 
@@ -84,11 +84,11 @@ namespace adrift
                     // Opens the sign-in guide for one pane, and the flag makes the check repeat
                     // after it closes.
                     Guide.ShowSignIn(1, false);
-                    signInStated = true;
+                    signInStarted = true;
             }
             else
             {
-                signInStated = false;
+                signInStarted = false;
                 // Order: presence, save device player, and start flag are set before leaving for
                 // the main menu.
                 localUsers[0].profile.Presence.PresenceMode = GamerPresenceMode.InMultiplayerMenu;
@@ -102,7 +102,7 @@ namespace adrift
         public override void AdditionalOnShow(GameTime gameTime)
         {
             // Clears any pending sign-in retry from an earlier visit.
-            signInStated = false;
+            signInStarted = false;
         }
 
         public override void AdditionalDraw()

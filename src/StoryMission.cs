@@ -106,8 +106,8 @@ namespace adrift
             // sequence.
             unlock = new bool[4];
             ClearCheat();
-            missionScreens = new Texture2D[16];
-            for (int i = 0; i < 16; i++)
+            missionScreens = new Texture2D[ObjectStore.MissionCount];
+            for (int i = 0; i < ObjectStore.MissionCount; i++)
             {
                 // Mission screen files are numbered from 1, so index i loads m_mission(i+1). This
                 // covers missions 0 to 15.
@@ -164,8 +164,8 @@ namespace adrift
             moneySize = new Vector2(20, 26) * conversionRate;
 
             //wishing
-            cWi = 4;
-            wiLocation[4] = new Vector2(150, 110);
+            currentWordImage = 4;
+            wordImageLocation[4] = new Vector2(150, 110);
         }
 
         public override void AdditionalDraw()

@@ -29,7 +29,7 @@ namespace adrift
         /// advances one stage. Any other listed input resets it.
         /// </summary>
         private bool[] unlock;          // cheat unlock
-        private Texture2D illos;
+        private Texture2D illo;
         private Vector2 illoSize;
         private Vector2 illoLocation;
         private Texture2D vBar;
@@ -85,8 +85,8 @@ namespace adrift
             unlock = new bool[4];
             ClearCheat();
 
-            illos = menu.LoadImage("screens\\m_illos_3");
-            illoSize = new Vector2(illos.Width, illos.Height);
+            illo = menu.LoadImage("screens\\m_illos_3");
+            illoSize = new Vector2(illo.Width, illo.Height);
             illoLocation = new Vector2(930, 0) * conversionRate;
 
             selectionLocationOffset = new Vector2(-25, 9) * conversionRate;
@@ -113,13 +113,13 @@ namespace adrift
             levelLocation[2] = new Vector2(380, 256) * conversionRate + stoneLocation;
             levelLocation[3] = new Vector2(380, 206) * conversionRate + stoneLocation;
 
-            cWi = 2;
-            wiLocation[2] = new Vector2(80, 130);
+            currentWordImage = 2;
+            wordImageLocation[2] = new Vector2(80, 130);
         }
 
         public override void AdditionalDraw()
         {
-            draw2d.DrawImage(illos, illoLocation, illoSize, fadeInAlpha);
+            draw2d.DrawImage(illo, illoLocation, illoSize, fadeInAlpha);
             draw2d.DrawImage(stone, stoneLocation, stoneSize, fadeInAlpha);
             draw2d.DrawImage(vBar, vBarLocation, vBarSize, fadeInAlpha);
 

@@ -150,7 +150,7 @@ namespace adrift
                 users[i].canGiveOrders = CanGiveOrders;
         }
 
-        public void ChangeIsUpdateing(bool IsUpdating)
+        public void ChangeIsUpdating(bool IsUpdating)
         {
             isUpdating = IsUpdating;
         }

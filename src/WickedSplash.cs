@@ -12,7 +12,7 @@ namespace adrift
     /// </summary>
     public class WickedSplash : MenuScreen
     {
-      const float fade = 2000;
+      const float fadeDuration = 2000;
       Texture2D text;
       Vector2 textLocation;
       Vector2 textSize;
@@ -21,7 +21,7 @@ namespace adrift
       Texture2D background;
       Vector2 bgSize;
       Vector2 bgLocation;
-      double ct = 0;
+      double startTime = 0;
       int mState;
 		public WickedSplash()
       {
@@ -40,59 +40,59 @@ namespace adrift
         bgLocation = Vector2.Zero;
         head = menu.LoadImage("screens\\m_wicked_head");
         text = menu.LoadImage("screens\\m_wicked_text");
-        headSize = new Vector2((float)head.Width, (float)head.Height) * conversionRate;
-        textSize = new Vector2((float)text.Width, (float)text.Height) * conversionRate;
+        headSize = new Vector2(head.Width, head.Height) * conversionRate;
+        textSize = new Vector2(text.Width, text.Height) * conversionRate;
         headLocation = new Vector2(490, 275) * conversionRate;
         textLocation = new Vector2(490, 145) * conversionRate;
         headAlpha = 1f;
         textAlpha = 1f;
         bgAlpha = 1f;
-        ct = 0;
+        startTime = 0;
         defaultDraw = false;
-        cWi = -1;
+        currentWordImage = -1;
 		}
 
 		public override void AdditionalUpdate(GameTime gameTime)
       {
-        // A zero ct means the screen was just shown, so the timeline restarts from the current
-        // game time.
-        if (ct == 0)
+        // A zero startTime means the screen was just shown, so the timeline restarts from the
+        // current game time.
+        if (startTime == 0)
         {
           bgAlpha = 1f;
           headAlpha = 0f;
           textAlpha = 0f;
           mState = 0;
-          ct = gameTime.TotalGameTime.TotalMilliseconds;
+          startTime = gameTime.TotalGameTime.TotalMilliseconds;
         }
         double t = gameTime.TotalGameTime.TotalMilliseconds;
         float percentage = 0;
         switch (mState)
         {
           case 0:
-            percentage = (float)(t - ct) / fade;
+            percentage = (float)(t - startTime) / fadeDuration;
             textAlpha = 0f;
             headAlpha =  percentage;
             if (percentage > 1) mState++;
             if (!Guide.IsVisible && users.FindUserOne())
             {
               mState = 3;
-              // Backdating ct by 6000 ms drops straight into the fade-out phase at its start, so a
-              // skip still fades rather than cutting.
-              ct = t - 6000;
+              // Backdating startTime by 6000 ms drops straight into the fade-out phase at its start,
+              // so a skip still fades rather than cutting.
+              startTime = t - 6000;
               menu.ExecuteAction(ActionType.toSplashScreen2);
             }
             break;
           case 1:
             // Text starts fading in 2000 ms after the start, once the head's 2000 ms fade has
             // finished.
-            percentage = (float)(t - (ct + 2000)) / fade;
+            percentage = (float)(t - (startTime + fadeDuration)) / fadeDuration;
             textAlpha = percentage;
             headAlpha = 1f;
             if (percentage > 1) mState++;
             if (!Guide.IsVisible && users.FindUserOne())
             {
               mState = 3;
-              ct = t - 6000;
+              startTime = t - 6000;
               menu.ExecuteAction(ActionType.toSplashScreen2);
             }
             break;
@@ -100,18 +100,18 @@ namespace adrift
             textAlpha = 1f;
             headAlpha = 1f;
             // Holds both images fully visible until 6000 ms after the start.
-            if (t > ct + 6000) mState++;
+            if (t > startTime + 6000) mState++;
             if (!Guide.IsVisible && users.FindUserOne())
             {
               mState = 3;
-              ct = t - 6000;
+              startTime = t - 6000;
               menu.ExecuteAction(ActionType.toSplashScreen2);
             }
             break;
           case 3:
-            // Example: at t = ct + 7000 the percentage is 0.5, so every alpha is 0.5; past 8000 ms
+            // Example: at t = startTime + 7000 the percentage is 0.5, so every alpha is 0.5; past 8000 ms
             // the screen advances.
-            percentage = (float)(t - (ct + 6000)) / fade;
+            percentage = (float)(t - (startTime + 6000)) / fadeDuration;
             // This runs on every update while the percentage stays above 1, so the action may be
             // sent more than once.
             if (percentage > 1) menu.ExecuteAction(ActionType.toSplashScreen2);
@@ -125,8 +125,8 @@ namespace adrift
 
 		public override void AdditionalOnShow(GameTime gameTime)
 		{
-        // Resets ct so the next update restarts the fade sequence from scratch.
-        ct = 0;
+        // Resets startTime so the next update restarts the fade sequence from scratch.
+        startTime = 0;
 		}
 
       public override void AdditionalDraw()

@@ -124,8 +124,8 @@ namespace adrift
             loginToLiveTextSize = new Vector2(loginToLiveText.Width, loginToLiveText.Height);
             signInStarted = false;
 
-            cWi = 1;
-            wiLocation[1] = new Vector2(120, 110+20);
+            currentWordImage = 1;
+            wordImageLocation[1] = new Vector2(120, 110+20);
         }
 
         public override void  AdditionalUpdate(GameTime gameTime)
