@@ -41,20 +41,20 @@ namespace adrift {
         /// One constructor per way of setting the base multipliers. The user multipliers always
         /// start at 1.
         /// </summary>
-        public Faction(Vector4 FractionColor) {
-            color = FractionColor;
+        public Faction(Vector4 FactionColor) {
+            color = FactionColor;
             multipliers.One();
             userMultipliers.One();
         }
 
-        public Faction(Vector4 FractionColor, float X) {
-            color = FractionColor;
+        public Faction(Vector4 FactionColor, float X) {
+            color = FactionColor;
             multipliers.SetX(X);
             userMultipliers.One();
         }
 
-        public Faction(Vector4 FractionColor, float Health, float Speed, float BulletDamage, float RateOfFire) {
-            color = FractionColor;
+        public Faction(Vector4 FactionColor, float Health, float Speed, float BulletDamage, float RateOfFire) {
+            color = FactionColor;
             multipliers.Each(Health, Speed, BulletDamage, RateOfFire);
             userMultipliers.One();
         }

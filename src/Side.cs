@@ -10,7 +10,7 @@ namespace adrift {
     public class Side {
         public int sideId;
         public List<Faction> factions;
-        public bool win, loose;
+        public bool win, lose;
         public float totalHealth;
         public int totalMoney, groupsStillAlive, captures, kills;
 
@@ -18,7 +18,7 @@ namespace adrift {
             sideId = Id;
             factions = new List<Faction>(5);
             win = false;
-            loose = false;
+            lose = false;
             groupsStillAlive = 0;
             captures = 0;
             kills = 0;
@@ -29,16 +29,15 @@ namespace adrift {
         /// </summary>
         public void Reset() { 
             win = false;
-            loose = false;
+            lose = false;
             groupsStillAlive = 0;
             captures = 0;
             kills = 0;
         }
 
-        public void AddFraction(Faction F) {
+        public void AddFaction(Faction F) {
             // The Faction reference is stored as is, so the side shares it with the caller.
-            Faction newF = F;
-            factions.Add(newF);
+            factions.Add(F);
         }
     }
 }

@@ -300,9 +300,9 @@ namespace adrift
             currentMaxSpeed = type.maxSpeed * multipliers.speed * c;
 
             if (swAttached)
-                currentMaxSpeed *= 0.9f;
+                currentMaxSpeed *= Config.PulleySpeedReduction;
             if (orbActive[1])
-                currentMaxSpeed *= 1.5f;
+                currentMaxSpeed *= Config.OrbSpeedInc;
         }
 
         public void UpdateMovement(bool update, GameTime gm)
@@ -311,7 +311,7 @@ namespace adrift
             // moves.
             for (int i = 0; i < orbActive.Length; i++)
                 if (orbActive[i] &&
-                    orbStartTime[i] + 30000 < gm.TotalGameTime.TotalMilliseconds)
+                    orbStartTime[i] + Config.OrbLength < gm.TotalGameTime.TotalMilliseconds)
                     orbActive[i] = false;
 
             //To be used to calculate how the boat swims in the water
@@ -492,7 +492,7 @@ namespace adrift
 
             //Special Services
             if (!type.bigOrSmall && !isIslandShoot)
-                if (health < type.initialHealth * 0.3f && DockWithMotherShip(MotherShips, islands, swl, gt))
+                if (health < type.initialHealth * Config.BoatRepairHealth && DockWithMotherShip(MotherShips, islands, swl, gt))
                     return;
 
             //If has crate drop it of!
@@ -657,14 +657,14 @@ namespace adrift
             // Boarding spheres more than sqrt(3000000), about 1732 units, away are ignored; if
             // none is nearer, docking reports false.
             float min = 3000000;
-            float js;
+            float distSq;
             Sphere closestBoard = null;
             for (int j = 0; j < Target.boards.Count; j++)
             {
-                js = Vector2.DistanceSquared(position, Target.boards[j].spherePosition);
-                if (js < min)
+                distSq = Vector2.DistanceSquared(position, Target.boards[j].spherePosition);
+                if (distSq < min)
                 {
-                    min = js;
+                    min = distSq;
                     closestBoard = Target.boards[j];
                 }
             }
@@ -780,7 +780,7 @@ namespace adrift
                                 // Things to pass must be kept 1.45 times the sum of the radii
                                 // apart. minDy is how far sideways the boat must move to clear
                                 // one, and it gives the steering angle.
-                                dz = (spheres[0][0].radius + vessels[i].spheres[j][0].radius) * 1.45f;
+                                dz = (spheres[0][0].radius + vessels[i].spheres[j][0].radius) * Config.ObstacleAvoidanceRadiusCorrection;
                                 if (Math.Abs(dy) < dz)
                                 {
                                     if (dy > 0) minDy = dy - dz; else minDy = dy + dz;
@@ -805,7 +805,7 @@ namespace adrift
                     if (dx > 0 && dx < curMinDx && dx < minDx)
                     {
                         dy = distL * (float)Math.Sin(Angle - direction);
-                        dz = (spheres[0][0].radius + sw.sphere.radius) * 1.45f;
+                        dz = (spheres[0][0].radius + sw.sphere.radius) * Config.ObstacleAvoidanceRadiusCorrection;
                         if (Math.Abs(dy) < dz)
                         {
                             if (dy > 0) minDy = dy - dz; else minDy = dy + dz;
@@ -884,7 +884,7 @@ namespace adrift
                 wanderSI = (int)(r.NextDouble() * Target.spheres.Count);
                 while (Target.spheres[wanderSI].Count == 0)
                     wanderSI = (int)(r.NextDouble() * Target.spheres.Count);
-                nextWander = ((float)(r.NextDouble() * 0.2f + 0.9f)) * 3000 + (float)gm.TotalGameTime.TotalMilliseconds;
+                nextWander = ((float)(r.NextDouble() * 0.2f + 0.9f)) * Config.NextWanderDeltaSec + (float)gm.TotalGameTime.TotalMilliseconds;
                 wanderTarget = new Vector2((float)r.NextDouble() * 2 - 1, (float)r.NextDouble() * 2 - 1);
                 wanderTarget *= wRadius * ((float)r.NextDouble() + 0.5f) + Target.spheres[wanderSI][0].radius;
                 targetId = Target.vesselID;
@@ -901,7 +901,7 @@ namespace adrift
         {
             if (nextWander < gm.TotalGameTime.TotalMilliseconds)
             {
-                nextWander = ((float)(r.NextDouble() * 0.2f + 0.9f)) * 3000 + (float)gm.TotalGameTime.TotalMilliseconds;
+                nextWander = ((float)(r.NextDouble() * 0.2f + 0.9f)) * Config.NextWanderDeltaSec + (float)gm.TotalGameTime.TotalMilliseconds;
                 wanderTarget = new Vector2((float)r.NextDouble() * 2 - 1, (float)r.NextDouble() * 2 - 1);
                 wanderTarget *= wRadius * ((float)r.NextDouble() + 0.5f);
                 wanderTarget += targetW;
@@ -1003,7 +1003,7 @@ namespace adrift
         public BulletHit UpdateUserShoot(
             Vector2 point, List<Vessel> vessels, LinkedList<SpecialWeapon> swl, GameTime gt)
         {
-            int j = 0, swlActive = 0;
+            int j = 0, aimedGun = 0;
             BulletHit ret = new BulletHit();
             ret.damage = 0;
             ret.sphereI = 0;
@@ -1014,7 +1014,7 @@ namespace adrift
                     // Only the first living gun fires at the aimed point; any other living gun
                     // picks its own target as the AI ones do. ret.sphereI and ret.sphereJ count
                     // shots and hits here, not sphere indexes.
-                    if (swlActive == j)
+                    if (aimedGun == j)
                     {
                         if (point != Vector2.Zero)
                         {
@@ -1029,7 +1029,7 @@ namespace adrift
                                 float bulletDamage = shoots[i].gunType.bulletDamage * multipliers.bulletDamage;
                                 // The bullet orb triples damage after the upgrade multiplier.
                                 if (orbActive[0])
-                                    bulletDamage *= 3;
+                                    bulletDamage *= Config.OrbBulletInc;
 
                                 BulletHit tmpHit = CheckAllObjectsForBulletCollision(userIndex, vessels, swl, bsd, bulletDamage);
                                 ret.sphereI++;
@@ -1178,7 +1178,7 @@ namespace adrift
             }
         }
 
-        public float UpdateAIShoot(List<Vessel> Sides,
+        public float UpdateAIShoot(List<Vessel> vessels,
             LinkedList<SpecialWeapon> swl, GameTime gt)
         {
 
@@ -1187,7 +1187,7 @@ namespace adrift
             for (int jj = 0; jj < shoots.Count; jj++)
                 if(shoots[jj].health > 0)
                 {
-                    damageDone += FindEnemyToShootAt(jj, Sides, swl, gt);
+                    damageDone += FindEnemyToShootAt(jj, vessels, swl, gt);
                 }
             return damageDone;
         }
@@ -1203,7 +1203,7 @@ namespace adrift
             Vector2 bestS = Vector2.Zero;
             Vessel currentBoat = null;
             SpecialWeapon currentSW = null;
-            bool isWeapon = false;
+            bool isVessel = false;
             float damageToReturn = 0;
             for (int i = 0; i < vessels.Count; i++)
                 if (vessels[i].side != side &&
@@ -1220,7 +1220,7 @@ namespace adrift
                                 bj = j;
                                 bestS = vessels[i].spheres[j][0].spherePosition;
                                 currentBoat = vessels[i];
-                                isWeapon = true;
+                                isVessel = true;
                             }
                         }
             LinkedListNode<SpecialWeapon> node = swl.First;
@@ -1236,14 +1236,14 @@ namespace adrift
                         dist = b;
                         bestS = sw.sphere.spherePosition;
                         currentSW = sw;
-                        isWeapon = false;
+                        isVessel = false;
                     }
                 }
                 node = node.Next;
             }
 
             // This re-checks the chosen boat; dist = 900 cancels the shot.
-            if (isWeapon && (currentBoat.side == side ||
+            if (isVessel && (currentBoat.side == side ||
                 currentBoat.captainHealth <= 0 && currentBoat.type.initialCaptainHealth > 0))
                 dist = 900;
 
@@ -1266,9 +1266,9 @@ namespace adrift
                         //Calculate the damage beforehand
                         float bulletDamage = shoots[si].gunType.bulletDamage * multipliers.bulletDamage;
                         if (orbActive[0])
-                            bulletDamage *= 3;
+                            bulletDamage *= Config.OrbBulletInc;
 
-                        if (isWeapon)
+                        if (isVessel)
                             hit = CheckBulletVesselCollision(currentBoat, bsd);
                         else
                             hit = currentSW.sphere.BulletIntersectionLength(bsd);
@@ -1288,7 +1288,7 @@ namespace adrift
                             else
                             {
                                 hit.hitFlash = true;
-                                if (isWeapon)
+                                if (isVessel)
                                 {
                                     damageToReturn = currentBoat.SaveBulletCollision(
                                         userIndex, hit.sphereI, hit.sphereJ, bulletDamage);
@@ -1333,7 +1333,7 @@ namespace adrift
                                 swAttached = false;
                             }
                         }
-                        else if (userIndex == -1 && swCurrent != -1 && swCurrent < 7
+                        else if (userIndex == -1 && swCurrent != -1 && swCurrent < Config.SpecialWeaponSuperStart
                             && swAIReloadEnd < gt.TotalGameTime.TotalMilliseconds)
                         {
                             switch (swDropType)
@@ -1364,7 +1364,7 @@ namespace adrift
                                     }
                                     break;
                             }
-                            swAIAttachedEnd = (float)gt.TotalGameTime.TotalMilliseconds + 5000 * swAIReloadModifier;
+                            swAIAttachedEnd = (float)gt.TotalGameTime.TotalMilliseconds + Config.SpecialWeaponAttachedTime * swAIReloadModifier;
                         }
                     }
                 }
@@ -1505,7 +1505,7 @@ namespace adrift
             // fifth, e.g. 30 damage with multiplier 1.5 and shield active becomes 20 * 0.2 = 4.
             HitDamage /= multipliers.health; 
             if (orbActive[2])
-                HitDamage *= 0.2f;
+                HitDamage *= Config.OrbShieldRed;
 
 	    // The returned amount counts the same damage again for every gun and for the captain it
 	    // also reaches, so one hit that wounds hull, one gun and the captain reports three times
@@ -1545,7 +1545,7 @@ namespace adrift
             HitByUser hbu = new HitByUser(true, UserIndex, 0, false);
             HitDamage /= multipliers.health;
             if (orbActive[2])
-                HitDamage *= 0.2f;
+                HitDamage *= Config.OrbShieldRed;
             float amount = HitDamage;
             health -= HitDamage;
 
@@ -1604,7 +1604,7 @@ namespace adrift
                                 // 5000 ms boarding wait.
                                 boardStartTime += (float)gt.ElapsedGameTime.TotalMilliseconds;
                             }
-                            else if (!docked && boardStartTime + 5000 < (float)gt.TotalGameTime.TotalMilliseconds)
+                            else if (!docked && boardStartTime + Config.BoardTime < (float)gt.TotalGameTime.TotalMilliseconds)
                             {
                                 // Only a friendly mothership repairs, takes money and hands out
                                 // special weapons; docking with an enemy boat still sets docked
@@ -1643,9 +1643,9 @@ namespace adrift
                                         // 1 is moved.
                                         for (int k = 7; k >= 0; k--)
                                         {
-                                            maxAmount = 2;
-                                            if (k >= 7)
-                                                maxAmount = 1;
+                                            maxAmount = Config.SpecialWeaponMaxSimple;
+                                            if (k >= Config.SpecialWeaponSuperStart)
+                                                maxAmount = Config.SpecialWeaponMaxSuper;
                                             if (swList[k] < maxAmount)
                                             {
                                                 transferAmount = Math.Min(
@@ -1733,10 +1733,10 @@ namespace adrift
             impact.Y *= (spheres[i][j].radius / (spheres[i][j].radius + other.spheres[k][l].radius));
             impact.Y += spheres[i][j].spherePosition.Y;
 
-            float angleI = 0, angleY = 0;
+            float relativeHitStrength = 0, otherRelativeHitStrength = 0;
 
-            float hitPowerThisParticipant = CalculateHitPower(impact, i, j, ref angleI);
-            float hitPowerOther = other.CalculateHitPower(impact, k, l, ref angleY);
+            float hitPowerThisParticipant = CalculateHitPower(impact, i, j, ref relativeHitStrength);
+            float hitPowerOther = other.CalculateHitPower(impact, k, l, ref otherRelativeHitStrength);
             float hitPowerTotal = hitPowerThisParticipant + hitPowerOther;
             // weightDivide is this vessel's share of the combined weight. The push below gives
             // this vessel the other's share (1 - weightDivide), so the heavier boat moves less:
@@ -1744,11 +1744,11 @@ namespace adrift
             float weightDivide = CalculateWeightDistribution(other.type.weight);
 
             //Calculate how much they should be moved away from each other.
-            float dx = spheres[i][j].radius + other.spheres[k][l].radius -
+            float overlap = spheres[i][j].radius + other.spheres[k][l].radius -
                 	Vector2.Distance(spheres[i][j].spherePosition, other.spheres[k][l].spherePosition);
             // Vessels still get a small push of 0.01 even when the spheres only touch, so they
             // separate.
-            dx = MyMath.ClampMin(dx, 0.01f);
+            overlap = MyMath.ClampMin(overlap, 0.01f);
             //Calculate vector for this participant
             Vector2 vT = spheres[i][j].spherePosition - impact;
             // If a sphere centre sits exactly on the impact point there is no direction to push
@@ -1756,21 +1756,21 @@ namespace adrift
             if (vT.X == 0 && vT.Y == 0)
                 return;
             vT.Normalize();
-            vT *= dx * (1 - weightDivide);
+            vT *= overlap * (1 - weightDivide);
 
             //Calculate vector for other participant
             Vector2 vO = other.spheres[k][l].spherePosition - impact;
             if (vO.X == 0 && vO.Y == 0)
                 return;
             vO.Normalize();
-            vO *= dx * weightDivide;
+            vO *= overlap * weightDivide;
             
             SaveCollision(impact, other, 
                 hitPowerTotal * (1 - weightDivide), hitPowerOther * (1 - weightDivide), 
-                vT, angleI, angleY);
+                vT, relativeHitStrength, otherRelativeHitStrength);
             other.SaveCollision(impact, this, 
                 hitPowerTotal * weightDivide, hitPowerThisParticipant * weightDivide, 
-                vO, angleY, angleI);
+                vO, otherRelativeHitStrength, relativeHitStrength);
 
             AddImpactWake(impact, other, gm);
         }
@@ -1800,25 +1800,25 @@ namespace adrift
         public void SaveCollision(Vector2 impact, Vessel other,
             float hitPower, float otherHitPower, Vector2 minMovement, float relativeHitStrength, float otherRelativeHitStrength)
         {
-	    float maxDmg;
+	    float damageFactor;
             // The ram orb only deals or scores damage between vessels of different sides. The
             // shield halves ram damage here instead of the fifth used for bullets.
             if (other.side != side)
             {
                 if (other.orbActive[3])
                 {
-                    maxDmg = 1;
+                    damageFactor = 1;
                     if (orbActive[2])
-                        maxDmg = 0.5f;
-                    health -= 20 * MyMath.ClampMin(otherRelativeHitStrength, 0) * maxDmg;
+                        damageFactor = 0.5f;
+                    health -= Config.OrbRamDamage * MyMath.ClampMin(otherRelativeHitStrength, 0) * damageFactor;
                     lastBulletHit = other.userIndex;
                 }
                 if (orbActive[3])
                 {
-                    maxDmg = 1;
+                    damageFactor = 1;
                     if (other.orbActive[2])
-                        maxDmg = 0.5f;
-                    damageInflicted += 20 * MyMath.ClampMin(relativeHitStrength, 0) * maxDmg;
+                        damageFactor = 0.5f;
+                    damageInflicted += Config.OrbRamDamage * MyMath.ClampMin(relativeHitStrength, 0) * damageFactor;
                     smoke.AddExplosion(spheres[0][0].radius * relativeHitStrength * 0.3f, impact);
                 }
             }
@@ -1853,8 +1853,8 @@ namespace adrift
             // The other boat's heading decides which way the impact spins this one.
             float otherImpactHitPower = - (float)Math.Sin(impactAngle - other.direction);
             otherImpactHitPower *= (otherHitPower * impactPointPower);
-            otherImpactHitPower /= 30;
-            otherImpactHitPower = MathHelper.Clamp(otherImpactHitPower, -10, 10);
+            otherImpactHitPower /= Config.SpinReduction;
+            otherImpactHitPower = MathHelper.Clamp(otherImpactHitPower, -Config.MaxSpin, Config.MaxSpin);
 
             hitRotation += otherImpactHitPower;
         }
@@ -1896,8 +1896,7 @@ namespace adrift
         /// </summary>
         public void SaveWallKick(Vector2 impactDirection, float hitPower, float minKick)
         {
-            Vector2 modD = impactDirection * minKick;
-            position += modD;
+            position += impactDirection * minKick;
 
             Vector2 hitDir = impactDirection;
 
@@ -2006,9 +2005,9 @@ namespace adrift
 
             dockCrateRet.sw[swType]++;
             swList[swType]++;
-            int limit = 2;
-            if (swType >= 7)
-                limit = 1;
+            int limit = Config.SpecialWeaponMaxSimple;
+            if (swType >= Config.SpecialWeaponSuperStart)
+                limit = Config.SpecialWeaponMaxSuper;
             if (!type.canCarryMoneyCrates)
                 limit = 0;
 
@@ -2030,7 +2029,7 @@ namespace adrift
             // one per call, since each call adds exactly one.
             if (swList[swType] > limit)
             {
-                int money = 1000 * (swList[swType] - limit);
+                int money = Config.SpecialWeaponCost * (swList[swType] - limit);
                 moneyOnBoard += money;
                 dockCrateRet.money += money;
                 dockCrateRet.sw[swType]--;

@@ -49,12 +49,12 @@ namespace adrift
         // list of all grups on the game
         public List<VesselGroup> groups;
 
-        // side class for win/loose conditions
+        // side class for win/lose conditions
         public List<Side> sides;
 
         // users
         public List<User> localUsers;
-        public bool moreThenOneUser;
+        public bool moreThanOneUser;
         public UserDead[] userDead;
 
         // mission terminating conditions
@@ -171,7 +171,7 @@ namespace adrift
             crateBigMoney = objectStore.GetCrateType(CType.money);
             crateFlag = objectStore.GetCrateType(CType.flag);  
 
-            events = new bool[15];
+            events = new bool[Config.EventsPerMission];
             ClearEvents();
 
             myIslands = islands.GetIslands();
@@ -193,19 +193,19 @@ namespace adrift
         {
             if (!isUpdating)
             {
-                float ellapsedTime = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                float elapsedTime = (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                 for (int i = 0; i < vessels.Count; i++)
                 {
                     CheckIfDocked(vessels[i], -1, -1, gameTime);
                     CheckFireAndSmoke(vessels[i], -1, gameTime);
                     UpdateWaterHeight(vessels[i], gameTime);
-                    vessels[i].swLoadStart += ellapsedTime;
+                    vessels[i].swLoadStart += elapsedTime;
                     for (int j = 0; j < vessels[i].orbStartTime.Length; j++)
-                        vessels[i].orbStartTime[j] += ellapsedTime;
+                        vessels[i].orbStartTime[j] += elapsedTime;
                 }
 
                 for (int i = 0; i < 4; i++)
-                    draw2D.ExtendReloadTime(i, ellapsedTime);
+                    draw2D.ExtendReloadTime(i, elapsedTime);
 
                 base.Update(gameTime);
             }
@@ -247,7 +247,7 @@ namespace adrift
                 else
                 {
                     // time for usual updates
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < nearSoundsNo; i++)
                         nearSounds[i].boat = null;
 
                     if (!missionEnd)
@@ -263,7 +263,7 @@ namespace adrift
                                 break;
                             case WinCondition.moreHealth:
                                 if (mission.multiplayer)
-                                    draw2D.SetWinBarKills(sides, 15);
+                                    draw2D.SetWinBarKills(sides, Config.DeathmatchKills);
                                 else
                                     draw2D.SetWinBarHealth(sides);
                                 break;
@@ -281,23 +281,23 @@ namespace adrift
                         // mission end conditions
                         if (missionTimeOutTime > 0)
                             if (missionTimeOutTime < gameTime.TotalGameTime.TotalMilliseconds)
-                                events[11] = true;
+                                events[Config.EventEOMTimerExpired] = true;
 
                         // Event 8 (all money picked up) starts a 10 s countdown, and event 9 (last
                         // wave with extra time) starts a 60 s one. Each is set only once per
                         // mission.
                         if (!missionTimerSet)
                         {
-                            if (events[8])
+                            if (events[Config.EventOneMinuteCountdown])
                             {
                                 missionTimerSet = true;
-                                missionTimeOutTime = (float)gameTime.TotalGameTime.TotalMilliseconds + 10 * 1000;
+                                missionTimeOutTime = (float)gameTime.TotalGameTime.TotalMilliseconds + Config.OneMinute;
                                 draw2D.SetMainClock(30, missionTimeOutTime);
                             }
-                            if (events[9])
+                            if (events[Config.EventTwoMinuteCountdown])
                             {
                                 missionTimerSet = true;
-                                missionTimeOutTime = (float)gameTime.TotalGameTime.TotalMilliseconds + 60 * 1000;
+                                missionTimeOutTime = (float)gameTime.TotalGameTime.TotalMilliseconds + Config.TwoMinute;
                                 draw2D.SetMainClock(30, missionTimeOutTime);
                             }
                         }
@@ -305,19 +305,19 @@ namespace adrift
                         if (mission.winCondition == WinCondition.moreMoney)
                         {
                             if (crates.IsEmpty())
-                                events[8] = true;
+                                events[Config.EventOneMinuteCountdown] = true;
                         }
                         else if (mission.winCondition == WinCondition.moreHealth)
                         {
                             if (mission.multiplayer)
                             {
-                                int howMuchKillsMax = 0;
+                                int totalKills = 0;
                                 for (int i = 0; i < sides.Count; i++)
-                                    howMuchKillsMax += sides[i].kills;
+                                    totalKills += sides[i].kills;
                                 // In multiplayer health mode the mission ends after 15 total kills
                                 // across all sides, the same number shown on the win bar.
-                                if (howMuchKillsMax >= 15)
-                                    events[11] = true;
+                                if (totalKills >= Config.DeathmatchKills)
+                                    events[Config.EventEOMTimerExpired] = true;
                             }
                             else
                             {
@@ -328,20 +328,20 @@ namespace adrift
                                     if (sides[i].groupsStillAlive > 0)
                                         howMuchGroupAlive++;
                                 if (howMuchGroupAlive == 0)
-                                    events[11] = true;
+                                    events[Config.EventEOMTimerExpired] = true;
                             }
                         }
                         else if (mission.winningWave > 0 && currentWave >= mission.winningWave)
                         {
                             if (mission.extraTimeAfterLastWave)
-                                events[9] = true; // 1 minute after last wave
+                                events[Config.EventTwoMinuteCountdown] = true; // 1 minute after last wave
                             else
-                                events[11] = true; // immediately after last wave
+                                events[Config.EventEOMTimerExpired] = true; // immediately after last wave
                         }
 
                         if (mission.winCondition == WinCondition.captureTheFlag)
                             if (crates.GetFlagsLeftToPickup() <= 0)
-                                events[11] = true;
+                                events[Config.EventEOMTimerExpired] = true;
 
                         if (mission.multiplayer)
                         {
@@ -353,10 +353,10 @@ namespace adrift
                             // Multiplayer ends when fewer users than minActivePlayers still have a
                             // live group.
                             if(activeUsers < mission.minActivePlayers)
-                                events[11] = true;
+                                events[Config.EventEOMTimerExpired] = true;
                         }
 
-                        if (events[10] || events[11] || events[12] || events[13])
+                        if (events[Config.EventEOMVipDead] || events[Config.EventEOMTimerExpired] || events[Config.EventEOMReachedPathPoint] || events[Config.EventEOMUserDead])
                         {
                             missionEnd = true;
                             specialWeapons.SetMissionEnd();
@@ -370,17 +370,17 @@ namespace adrift
                         EndMissionUpdate(gameTime);
                         // Events 10 (VIP group lost) and 13 force side 1 to win, overriding
                         // CheckWhoWon.
-                        if (events[13] || events[10])
+                        if (events[Config.EventEOMUserDead] || events[Config.EventEOMVipDead])
                         {
                             sides[0].win = false;
-                            sides[0].loose = true;
+                            sides[0].lose = true;
                             sides[1].win = true;
-                            sides[1].loose = false;
+                            sides[1].lose = false;
                             mission.winningSide = 1;
                         }
                         // The end screen waits 3000 ms after the mission stops before handing
                         // control back.
-                        if (missionEndTime + 3000 < gameTime.TotalGameTime.TotalMilliseconds)
+                        if (missionEndTime + Config.MissionPostEndTimeInterval < gameTime.TotalGameTime.TotalMilliseconds)
                             gpm.MissionEnd(mission);
                     }
 
@@ -394,9 +394,9 @@ namespace adrift
                     DeadUpdate(gameTime);
                     
                     // play engine sounds for 4 closest boats to the user screens
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < nearSoundsNo; i++)
                         if (nearSounds[i].boat == null)
-                            i = 4;
+                            i = nearSoundsNo;
                         else
                             sounds.PlayEngine(nearSounds[i].boat, nearSounds[i].listenerIndex);
 
@@ -417,7 +417,7 @@ namespace adrift
         public virtual void DrawVessels(int userIndex , Matrix transformMatrix)
         {
             for (int i = 0; i < vessels.Count; i++)
-               if( vessels[i].onWater[userIndex] < 1.2f )
+               if( vessels[i].onWater[userIndex] < Config.OnWater )
                {
                    if (vessels[i].type.modelDraw)
                        DrawModel(vessels[i].type.model, vessels[i].type.modelScale, vessels[i].position, vessels[i].type.waterY + vessels[i].waterdY, vessels[i].direction, vessels[i].side, vessels[i].fraction, vessels[i].captainHealth, vessels[i].type.initialCaptainHealth,transformMatrix);
@@ -437,7 +437,7 @@ namespace adrift
             for (LinkedListNode<Vessel> boat = deadVessels.First; boat != null; boat = boat.Next)
             {
                 if (boat.Value.type.modelDraw)
-                    if (boat.Value.onWater[userIndex] < 1.2f)
+                    if (boat.Value.onWater[userIndex] < Config.OnWater)
                         DrawDeadModel(boat.Value.type.model, boat.Value.type.modelScale, boat.Value.position, boat.Value.type.waterY + boat.Value.waterdY + boat.Value.deadWaterY, boat.Value.direction, boat.Value.rotationX, boat.Value.rotationZ, boat.Value.nextWander,transformMatrix);
             }
         }
@@ -447,7 +447,7 @@ namespace adrift
             for (int i = 0; i < vessels.Count; i++ )
                 if (vessels[i].type.bigOrSmall)
                     if (vessels[i].type.modelDraw)
-                        if (vessels[i].onWater[userIndex] < 1.2f)
+                        if (vessels[i].onWater[userIndex] < Config.OnWater)
                             if (vessels[i].type.modelDraw)
                                 DrawModel(vessels[i].type.model, vessels[i].type.modelScale, vessels[i].position, vessels[i].type.waterY, vessels[i].direction, vessels[i].side, vessels[i].fraction, vessels[i].captainHealth, vessels[i].type.initialCaptainHealth, transformMatrix);
 
@@ -455,7 +455,7 @@ namespace adrift
             {
                 if (boat.Value.type.bigOrSmall)
                     if (boat.Value.type.modelDraw)
-                        if (boat.Value.onWater[userIndex] < 1.2f)
+                        if (boat.Value.onWater[userIndex] < Config.OnWater)
                             if (boat.Value.deadWaterY > -20)
                                 DrawDeadModel(boat.Value.type.model, boat.Value.type.modelScale, boat.Value.position, boat.Value.type.waterY + boat.Value.deadWaterY, boat.Value.direction, boat.Value.rotationX, boat.Value.rotationZ, boat.Value.nextWander , transformMatrix);
             }
@@ -468,14 +468,14 @@ namespace adrift
             for (int i = 0; i < vessels.Count; i++)
                 if (vessels[i].isIslandShoot)
                     if (vessels[i].type.modelDraw)
-                        if (vessels[i].onWater[userIndex] < 1.2f)
+                        if (vessels[i].onWater[userIndex] < Config.OnWater)
                             if (vessels[i].type.modelDraw)
                                 DrawModel(vessels[i].type.model, vessels[i].type.modelScale, vessels[i].position, vessels[i].type.waterY + vessels[i].waterdY, vessels[i].direction, vessels[i].side, vessels[i].fraction, vessels[i].captainHealth, vessels[i].type.initialCaptainHealth,transformMatrix);
 
             for (LinkedListNode<Vessel> boat = deadVessels.First; boat != null; boat = boat.Next)
             {
                 if (boat.Value.type.modelDraw)
-                    if (boat.Value.onWater[userIndex] < 1.2f)
+                    if (boat.Value.onWater[userIndex] < Config.OnWater)
                         if (boat.Value.deadWaterY > -20)
                             DrawDeadModel(boat.Value.type.model, boat.Value.type.modelScale, boat.Value.position, boat.Value.type.waterY + boat.Value.deadWaterY, boat.Value.direction, boat.Value.rotationX, boat.Value.rotationZ, boat.Value.nextWander , transformMatrix);
             }
@@ -488,7 +488,7 @@ namespace adrift
             for (LinkedListNode<Vessel> boat = deadVessels.First; boat != null; boat = boat.Next)
             {
                 if (boat.Value.type.modelDraw)
-                    if (boat.Value.onWater[userIndex] < 1.2f)
+                    if (boat.Value.onWater[userIndex] < Config.OnWater)
                         if (boat.Value.deadWaterY < -20)
                             DrawDeadModel(boat.Value.type.model, boat.Value.type.modelScale, boat.Value.position, boat.Value.type.waterY + boat.Value.deadWaterY, boat.Value.direction, boat.Value.rotationX, boat.Value.rotationZ, boat.Value.nextWander , transformMatrix);
             }
@@ -499,7 +499,7 @@ namespace adrift
         {
             float temporaryDayNight = 0;
             if (water.GetDayOrNight())
-                temporaryDayNight = 1.0f;
+                temporaryDayNight = Config.DayAmbientLight;
             foreach (ModelMesh mesh in model.Meshes)
             {
                 foreach (Effect effect in mesh.Effects)
@@ -532,7 +532,7 @@ namespace adrift
         {
             float temporaryDayNight = 0;
             if (water.GetDayOrNight())
-                temporaryDayNight = 1.0f;
+                temporaryDayNight = Config.DayAmbientLight;
             foreach (ModelMesh mesh in model.Meshes)
             {
                 foreach (Effect effect in mesh.Effects)
@@ -622,9 +622,9 @@ namespace adrift
 
             for (int i = 0; i < myType.boards.Count; i++)
             {
-                Sphere NewBord = objectStore.GetSphere();
-                NewBord.ReConstruct(myType.boards[i]);
-                inactiveVessels[0].boards.Add(NewBord);
+                Sphere NewBoard = objectStore.GetSphere();
+                NewBoard.ReConstruct(myType.boards[i]);
+                inactiveVessels[0].boards.Add(NewBoard);
             }
 
             ShootingPosition NewSP = objectStore.GetShoots();
@@ -716,9 +716,9 @@ namespace adrift
 
             for (int i = 0; i < myType.boards.Count; i++)
             {
-                Sphere NewBord = objectStore.GetSphere();
-                NewBord.ReConstruct(myType.boards[i]);
-                inactiveVessels[0].boards.Add(NewBord);
+                Sphere NewBoard = objectStore.GetSphere();
+                NewBoard.ReConstruct(myType.boards[i]);
+                inactiveVessels[0].boards.Add(NewBoard);
             }
 
             for (int i = 0; i < myType.shoots.Count; i++)
@@ -738,10 +738,10 @@ namespace adrift
 
             if (maxRadius > 0)
             {
-                float angle = (float)r.NextDouble() * 2 * MathHelper.Pi;
+                float angle = (float)r.NextDouble() * MathHelper.TwoPi;
                 float distance = (float)r.NextDouble() * maxRadius;
                 inactiveVessels[0].position = center + new Vector2((float)Math.Cos(angle), (float)Math.Sin(angle)) * distance;
-                inactiveVessels[0].direction = (float)r.NextDouble() * 2 * MathHelper.Pi;
+                inactiveVessels[0].direction = (float)r.NextDouble() * MathHelper.TwoPi;
             }
             else
             {
@@ -808,7 +808,7 @@ namespace adrift
 
         }
 
-        public void LoadMission(Mission myMission, int noPLayers, GameTime gt)
+        public void LoadMission(Mission myMission, int noPlayers, GameTime gt)
         {
             ClearLists();
             for (int i = 0; i < 4; i++)
@@ -840,9 +840,9 @@ namespace adrift
                 for (int j = 0; j < myMission.groups[i].elements.Count; j++)
                 {
                     // Element counts scale by the multiplier for the player count. Example:
-                    // initial 4 and multiplier 1.5 give 6. noPLayers must be 1..4.
-                    myMission.groups[i].elements[j].initialFinal = (int)(myMission.groups[i].elements[j].initial * (myMission.groups[i].multipliers[noPLayers - 1]));
-                    myMission.groups[i].elements[j].extraFinal = (int)(myMission.groups[i].elements[j].extra * (myMission.groups[i].multipliers[noPLayers - 1]));
+                    // initial 4 and multiplier 1.5 give 6. noPlayers must be 1..4.
+                    myMission.groups[i].elements[j].initialFinal = (int)(myMission.groups[i].elements[j].initial * (myMission.groups[i].multipliers[noPlayers - 1]));
+                    myMission.groups[i].elements[j].extraFinal = (int)(myMission.groups[i].elements[j].extra * (myMission.groups[i].multipliers[noPlayers - 1]));
                 }
 
                 inactiveGroups[0].Recreate(myMission.groups[i]);
@@ -870,7 +870,7 @@ namespace adrift
                 if (localUsers[i].active && localUsers[i].playing)
                     userCount++;
             }
-            moreThenOneUser = userCount > 1;
+            moreThanOneUser = userCount > 1;
             
             mission = myMission;
             mission.missionStartTime = (float)gt.TotalGameTime.TotalMilliseconds;
@@ -895,7 +895,7 @@ namespace adrift
 
         public void ClearEvents()
         {
-            for (int i = 0; i < 15; i++)
+            for (int i = 0; i < Config.EventsPerMission; i++)
                 events[i] = false;
         }
 
@@ -966,7 +966,7 @@ namespace adrift
                             mission.winningSide = groups[i].vessels[0].side;
                     break;
                 case WinCondition.userSurvivesHorde:
-                    if (!events[13])
+                    if (!events[Config.EventEOMUserDead])
                         mission.winningSide = 0;
                     else
                         mission.winningSide = 1;
@@ -978,12 +978,12 @@ namespace adrift
                 if (i == mission.winningSide)
                 {
                     sides[i].win = true;
-                    sides[i].loose = false;
+                    sides[i].lose = false;
                 }
                 else
                 {
                     sides[i].win = false;
-                    sides[i].loose = true;
+                    sides[i].lose = true;
                 }
             }
             
@@ -1063,7 +1063,7 @@ namespace adrift
                    if (groups[i].command.reachPathPoint >= 0)
                        if (groups[i].vessels.Count > 0)
                            if (groups[i].vessels[0].pathPosition >= groups[i].command.reachPathPoint)
-                               events[12] = true;  // if user boat reaches the end of path - mission is over (trigger)
+                               events[Config.EventEOMReachedPathPoint] = true;  // if user boat reaches the end of path - mission is over (trigger)
 
                 int UserInControl = groups[i].controlledByUserIndex;
                 if (UserInControl != -1)
@@ -1078,7 +1078,7 @@ namespace adrift
                         if (localUsers[UserInControl].PressedA())
                         {
                             Vessel tempBoat = groups[i].vessels[localUsers[UserInControl].vessel];
-                            if(tempBoat.health < tempBoat.type.initialHealth * 0.2f)
+                            if(tempBoat.health < tempBoat.type.initialHealth * Config.BoatDamageInterject)
                                 sounds.PlayInterjectPlayer(InterjectTypes.flee , UserInControl , gt);
                             tempBoat.userIndex = -1;
                             // Pressing A cycles control to the next boat in the group and wraps to
@@ -1142,7 +1142,7 @@ namespace adrift
                 }
 
                 // The wander radius grows with group size. Example: 5 boats give a radius of 25.
-                groups[i].command.wanderRadius = groups[i].vessels.Count + 20;
+                groups[i].command.wanderRadius = groups[i].vessels.Count + Config.MinWanderRadius;
 
                 for (int j = 0; j < groups[i].vessels.Count; j++)
                 {
@@ -1171,7 +1171,7 @@ namespace adrift
                     // for king of the hill it is possible that boat don't need to be 
                     // destroyed but that is controlled by target only.
                     if (groups[i].type.winConditionTarget)
-                        ves.health = Math.Max(ves.health, 10); // not destroyed until ship status change
+                        ves.health = Math.Max(ves.health, Config.MinimumCaptureTargetHealth); // not destroyed until ship status change
 
                     if (CheckIfDead(ves, match, gt))
                         PostDead(i, j, gt);
@@ -1184,7 +1184,7 @@ namespace adrift
 
                         CheckSpecialWeaponCollision(ves , match , gt);
                         UpdateOnWater(ves);
-                        CheckEngingNoise(ves);
+                        CheckEngineNoise(ves);
 
                         CheckDropCrate(ves, match , gt);
 
@@ -1289,10 +1289,10 @@ namespace adrift
 
                                 // docking location
                                 for (int k = 0; k < motherShips.Count; k++)
-                                    if (motherShips[k].onWater[match] < 1.2f)
+                                    if (motherShips[k].onWater[match] < Config.OnWater)
                                         if (motherShips[k].captainHealth <= 0 || motherShips[k].side == ves.side)
                                         {
-                                            float minDist = 1000;
+                                            float minDist = Config.DockDistanceShow;
                                             int mainBoard = -1;
                                             // Only the first two boards of a mother ship are
                                             // tested. Docking hints appear within a squared
@@ -1306,7 +1306,7 @@ namespace adrift
                                                     mainBoard = j2;
                                                 }
                                             }
-                                            if (minDist < 1000)
+                                            if (minDist < Config.DockDistanceShow)
                                             {
                                                 if (motherShips[k].captainHealth <= 0)
                                                     docks.AddDock(motherShips[k].boards[mainBoard].spherePosition, motherShips[k].boards[mainBoard].radius, minDist, white, match);
@@ -1325,7 +1325,7 @@ namespace adrift
                                     arrows.AddPlayer(ves.position, ves.side, ves.fraction, sides[ves.side].factions[ves.fraction].color, match);
                                 }
 
-                                if (moreThenOneUser)
+                                if (moreThanOneUser)
                                     if(ves.isOnWater)
                                     {
                                        if (ves.flagPresent)
@@ -1373,7 +1373,7 @@ namespace adrift
                         if(groups[i].type.elements[0].currentExtra == groups[i].type.elements[0].extraFinal)
                         {
                             if (groups[i].type.vip)
-                                events[10] = true;
+                                events[Config.EventEOMVipDead] = true;
                             // Waves count up as wave-tagged groups are wiped out. GroupsUpdate
                             // then spawns any group whose wave is at or below currentWave.
                             if(groups[i].type.wave >= 0)
@@ -1397,7 +1397,7 @@ namespace adrift
                 {
                     ves = groups[i].vessels[j];
                     UpdateOnWater(ves);
-                    CheckEngingNoise(ves);
+                    CheckEngineNoise(ves);
                     CheckFireAndSmoke(ves, -1, gt);
                     ves.SetCurrentMaxSpeed(1.0f);
 
@@ -1469,14 +1469,14 @@ namespace adrift
         public int[] FindClosestMotherShip(Vessel boat)
         {
             int[] res;
-            float max = 120 * 120;
+            float minDistSq = Config.FindMothershipDistanceSqrd;
             int match = -1;
             for (int i = 0; i < motherShips.Count; i++)
             {
                 float temp = Vector2.DistanceSquared(boat.position, motherShips[i].position);
-                if (temp < max)
+                if (temp < minDistSq)
                 {
-                    max = temp;
+                    minDistSq = temp;
                     match = motherShips[i].vesselID;
                 }
             }
@@ -1516,7 +1516,7 @@ namespace adrift
         {
             if (groups[i].type.islandTurrets)
             {
-                AddIslandShootWraper(i , gt);
+                AddIslandShootWrapper(i , gt);
             }
             else
             {
@@ -1554,7 +1554,7 @@ namespace adrift
         /// Gives each element initialFinal turrets in order across the listed islands' shooting
         /// positions, skipping island indices out of range.
         /// </summary>
-        public void AddIslandShootWraper(int i , GameTime gt)
+        public void AddIslandShootWrapper(int i , GameTime gt)
         {
             int k = 0;
             int j = 0;
@@ -1610,11 +1610,11 @@ namespace adrift
                     if (boat.spheres.Count > 0)
                     {
                         if (boat.isIslandShoot)
-                            smoke.AddExplosion(boat.spheres[0][0].radius * 0.7f, boat.position);
+                            smoke.AddExplosion(boat.spheres[0][0].radius * Config.SphereRadiusToExplosionSize, boat.position);
                         else
                         {
-                            smoke.AddWaterExplosion(boat.spheres[0][0].radius * 0.7f, boat.position);
-                            wakes.AddExplosion(boat.onWater, boat.spheres[0][0].radius * 0.2f, boat.position, gt);
+                            smoke.AddWaterExplosion(boat.spheres[0][0].radius * Config.SphereRadiusToExplosionSize, boat.position);
+                            wakes.AddExplosion(boat.onWater, boat.spheres[0][0].radius * Config.SphereRadiusToWakeImpactSize, boat.position, gt);
                         }
                         sounds.PlayEffect(SoundEffectTypes.explosion1, boat.position, boat.onWater, gt);
                     }
@@ -1689,7 +1689,7 @@ namespace adrift
                     userDead[UserIndex].deadBoatIndex = j;
                     userDead[UserIndex].groupIndex = i;
                     userDead[UserIndex].command = groups[i].command.commandType;
-                    userDead[UserIndex].backInActionTimer = (float)gt.TotalGameTime.TotalMilliseconds + 5000;
+                    userDead[UserIndex].backInActionTimer = (float)gt.TotalGameTime.TotalMilliseconds + Config.UserInactiveAfterDeath;
                     if (groups[i].command.commandType == CommandType.wanderTarget)
                         groups[i].command.commandType = CommandType.pickUpDropOff;
                     localUsers[UserIndex].vessel = -1;
@@ -1817,39 +1817,39 @@ namespace adrift
             // 1.2 is the visibility threshold used everywhere in this class. The boat is on water
             // if any of the four users sees it.
             for (int i = 0; i < 4; i++)
-                if (boat.onWater[i] < 1.2f)
+                if (boat.onWater[i] < Config.OnWater)
                     boat.isOnWater = true;
         }
 
-        private void CheckEngingNoise( Vessel boat)
+        private void CheckEngineNoise( Vessel boat)
             // this checks if 4 boat close to each user can emit sound
         {
             if (boat.health <= 0)
                 return;
-            float max = 300;
-            int maxIndex = 0;
+            float lowestOnWater = 300;
+            int lowestUser = 0;
             for (int j = 0; j < 4; j++)
-                if (boat.onWater[j] < max)
+                if (boat.onWater[j] < lowestOnWater)
                 {
-                    max = boat.onWater[j];
-                    maxIndex = j;
+                    lowestOnWater = boat.onWater[j];
+                    lowestUser = j;
                 }
             // Only a moving boat with onWater under 0.6 on at least one user's screen is a
-            // candidate. For a small boat, max ends as the smallest onWater of the four users and
-            // maxIndex as that user.
-            if (boat.speed > 0 && max < 0.6f)
+            // candidate. For a small boat, lowestOnWater ends as the smallest onWater of the four users
+            // and lowestUser as that user.
+            if (boat.speed > 0 && lowestOnWater < Config.EngineOnWater)
             {
                 // the boat is on map and it is moving
                 // we can check if it is going to play the sound
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < nearSoundsNo; j++)
                     if (nearSounds[j].boat == null)
                     {
                         nearSounds[j].boat = boat;
-                        nearSounds[j].onWaterValue = max;
-                        nearSounds[j].listenerIndex = maxIndex;
-                        j = 4;
+                        nearSounds[j].onWaterValue = lowestOnWater;
+                        nearSounds[j].listenerIndex = lowestUser;
+                        j = nearSoundsNo;
                     }
-                    else if (max < nearSounds[j].onWaterValue)
+                    else if (lowestOnWater < nearSounds[j].onWaterValue)
                     {
                         // Shifts the entries from slot j onward down by one and drops the fourth,
                         // so the four nearest moving boats stay sorted with the closest first.
@@ -1860,9 +1860,9 @@ namespace adrift
                             nearSounds[k].listenerIndex = nearSounds[k - 1].listenerIndex;
                         }
                         nearSounds[j].boat = boat;
-                        nearSounds[j].onWaterValue = max;
-                        nearSounds[j].listenerIndex = maxIndex;
-                        j = 4;
+                        nearSounds[j].onWaterValue = lowestOnWater;
+                        nearSounds[j].listenerIndex = lowestUser;
+                        j = nearSoundsNo;
                     }
             }
         }
@@ -1880,11 +1880,11 @@ namespace adrift
         // 2) if enough enemy boats are docked side and group will be changed and all
         // money added to the boats crate in addition to mother ship that was docked
         {
-            bool temporaryWorkingIndicator = false;
+            bool isDocking = false;
            if (boat.type.bigOrSmall)
             {
                 // bigger ships and mother / main ships can't get docked to
-                return temporaryWorkingIndicator;
+                return isDocking;
             }
             else
             {
@@ -1899,7 +1899,7 @@ namespace adrift
                         if (boat.isOnWater && boat.boardStartTime != -1 && boat.boardStartTime + 6000 > gt.TotalGameTime.TotalMilliseconds)
                         {
                             progressBar.AddProgressBar(boat.position, boat.boardStartTime, gt);
-                            temporaryWorkingIndicator = true;
+                            isDocking = true;
                         }
                         
                         if (temporary.docked)
@@ -1942,7 +1942,7 @@ namespace adrift
                         }
 
                         if (temporary.docking)
-                            return temporaryWorkingIndicator;
+                            return isDocking;
                         
                     }
                     else if (motherShips[i].captainHealth <= 0 && motherShips[i].type.initialCaptainHealth > 0)
@@ -1951,7 +1951,7 @@ namespace adrift
                         if (boat.isOnWater && boat.boardStartTime != -1 && boat.boardStartTime + 6000 > gt.TotalGameTime.TotalMilliseconds)
                         {
                             progressBar.AddProgressBar(boat.position, boat.boardStartTime, gt);
-                            temporaryWorkingIndicator = true;
+                            isDocking = true;
                         }
                         if (temporary.docked)
                         {
@@ -1966,13 +1966,13 @@ namespace adrift
                                 localUsers[controlledByUserIndex].captures++;
                         }
                         if (temporary.docking)
-                            return temporaryWorkingIndicator;
+                            return isDocking;
                     }
                 }
             }
             boat.boardStartTime = -1;
             boat.docked = false;
-            return temporaryWorkingIndicator;
+            return isDocking;
         }
 
         public void CheckKingOfTheHill(Vessel boat, VesselGroup group, GameTime gt)
@@ -2005,8 +2005,8 @@ namespace adrift
 
                     for (int i = 0; i < 3; i++)
                     {
-                        int answ = r.Next(boat.swList.Length);
-                        boat.swList[answ]++;
+                        int swSlot = r.Next(boat.swList.Length);
+                        boat.swList[swSlot]++;
                     }
                     
                     group.type.kingOfTheHill.taken = false;
@@ -2017,10 +2017,10 @@ namespace adrift
                 // island is conquered
                 
                 group.type.kingOfTheHill.taken = true;
-                group.type.kingOfTheHill.resetTimer = (float)gt.TotalGameTime.TotalMilliseconds + 10000;
+                group.type.kingOfTheHill.resetTimer = (float)gt.TotalGameTime.TotalMilliseconds + Config.KOTHResetTimer;
                 group.type.kingOfTheHill.takeOverCount++;
                 if (group.type.kingOfTheHill.takeOverCount >= group.type.kingOfTheHill.maxTakeOvers)
-                    events[11] = true; // mission is over
+                    events[Config.EventEOMTimerExpired] = true; // mission is over
             }
         }
 
@@ -2032,20 +2032,20 @@ namespace adrift
         {
             boat.side = Side;
             boat.fraction = Fraction;
-            boat.SaveCrateUpgrade(CType.health , 5000 , 0 , null , null);
+            boat.SaveCrateUpgrade(CType.health , Config.ChangeSideHealthBump , 0 , null , null);
             
-            int[] tempServe = FindGroup(boat.vesselID);
-            Command temp = groups[tempServe[0]].type.GetCHCommand(Side);
+            int[] groupAndVessel = FindGroup(boat.vesselID);
+            Command temp = groups[groupAndVessel[0]].type.GetCHCommand(Side);
             if (temp != null)
-                groups[tempServe[0]].command = temp;
+                groups[groupAndVessel[0]].command = temp;
         }
 
         private void CheckFireAndSmoke(Vessel boat, int UserInControl, GameTime gt)
         {
-            if (boat.health < boat.type.initialHealth * 0.5f)
+            if (boat.health < boat.type.initialHealth * Config.BoatSmoke)
             {
                 UpdateFireAndSmoke(gt, boat);
-                if (UserInControl >= 0 && boat.health < boat.type.initialHealth * 0.2f)
+                if (UserInControl >= 0 && boat.health < boat.type.initialHealth * Config.BoatDamageInterject)
                     sounds.PlayInterjectPlayer(InterjectTypes.fire, UserInControl, gt);
             }
         }
@@ -2107,8 +2107,8 @@ namespace adrift
                             // rings of radius i. Fire is added below a quarter of initial health.
                             for (int i = 0; i < boat.type.fireLocations[j].Z; i++)
                             {
-                                float ango = ((float)r.NextDouble()) * 2 * MathHelper.Pi;
-                                Vector3 temp2 = new Vector3((float)Math.Sin(ango) * i, 0, (float)Math.Cos(ango) * i);
+                                float angle = ((float)r.NextDouble()) * MathHelper.TwoPi;
+                                Vector3 temp2 = new Vector3((float)Math.Sin(angle) * i, 0, (float)Math.Cos(angle) * i);
                                 smoke.AddSmoke(position + temp2);
                                 if (boat.health < boat.type.initialHealth * 0.5f * 0.5f)
                                     smoke.AddFire(position + temp2);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Xn = Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using System.Xml.Serialization;
 
@@ -105,8 +104,8 @@ namespace adrift
         /// </summary>
         public void UpdateRelativePosition(Vector2 position, float baseAngle)
         {
-            spherePosition.X = position.X + (float)Math.Cos((double)(baseAngle + angle)) * distance;
-            spherePosition.Y = position.Y + (float)Math.Sin((double)(baseAngle + angle)) * distance;
+            spherePosition.X = position.X + (float)Math.Cos(baseAngle + angle) * distance;
+            spherePosition.Y = position.Y + (float)Math.Sin(baseAngle + angle) * distance;
         }
 
         /// <summary>
@@ -157,7 +156,7 @@ namespace adrift
         /// order. Needs r, so a mount from the parameterless or first constructor must be
         /// ReConstructed first.
         /// </summary>
-        public BulletState GetBullet(float vesselDir, float mrof, GameTime gt)
+        public BulletState GetBullet(float vesselDir, float rateOfFireMultiplier, GameTime gt)
         {
             BulletState bState = new BulletState();
             // The muzzle's Y offset sets where the shell starts along the barrel circle. Its X
@@ -167,13 +166,13 @@ namespace adrift
             bState.directionF = vesselDir + currentDirection + gunType.muzzles[currentMuzzle].X;
             bState.directionV = new Vector2((float)Math.Cos(bState.directionF), (float)Math.Sin(bState.directionF));
             // The shell length varies by ±5% around 50, giving 47.5 to 52.5.
-            bState.length = 50f * (0.95f + (float)r.NextDouble() * 0.1f);
+            bState.length = Config.BulletDistance * (0.95f + (float)r.NextDouble() * 0.1f);
             currentMuzzle++;
             if(currentMuzzle >= gunType.muzzles.Count)
                 currentMuzzle = 0;
-            // The next shot is allowed RPM / mrof milliseconds after now. A larger mrof fires
-            // faster, and a zero mrof gives infinity.
-            nextRound = (float)gt.TotalGameTime.TotalMilliseconds + gunType.RPM / mrof;
+            // The next shot is allowed RPM / rateOfFireMultiplier milliseconds after now. A larger rateOfFireMultiplier fires
+            // faster, and a zero rateOfFireMultiplier gives infinity.
+            nextRound = (float)gt.TotalGameTime.TotalMilliseconds + gunType.RPM / rateOfFireMultiplier;
             return bState;
         }
     }
