@@ -277,7 +277,7 @@ namespace adrift
             {
                 this.arrowItems[this.noActiveItem].position = position;
                 this.arrowItems[this.noActiveItem].side = -1;
-                this.arrowItems[this.noActiveItem].fraction = -1;
+                this.arrowItems[this.noActiveItem].faction = -1;
                 this.arrowItems[this.noActiveItem].color = this.white;
                 this.arrowItems[this.noActiveItem].userIndex = -1;
                 this.arrowItems[this.noActiveItem].type = Config.APTDollar;
@@ -295,7 +295,7 @@ namespace adrift
             {
                 this.arrowItems[this.noActiveItem].position = position;
                 this.arrowItems[this.noActiveItem].side = -1;
-                this.arrowItems[this.noActiveItem].fraction = -1;
+                this.arrowItems[this.noActiveItem].faction = -1;
                 this.arrowItems[this.noActiveItem].color = this.white;
                 this.arrowItems[this.noActiveItem].userIndex = -1;
                 this.arrowItems[this.noActiveItem].type = Config.APTExclamation;
@@ -308,15 +308,15 @@ namespace adrift
         /// </summary>
         /// <param name="position"></param>
         /// <param name="side"></param>
-        /// <param name="fraction"></param>
+        /// <param name="faction"></param>
         /// <param name="color"></param>
-        public void AddAnchor(Vector2 position, int side, int fraction, Vector4 color)
+        public void AddAnchor(Vector2 position, int side, int faction, Vector4 color)
         {
             if (this.noActiveItem < arrowItemCount)
             {
                 this.arrowItems[this.noActiveItem].position = position;
                 this.arrowItems[this.noActiveItem].side = side;
-                this.arrowItems[this.noActiveItem].fraction = fraction;
+                this.arrowItems[this.noActiveItem].faction = faction;
                 this.arrowItems[this.noActiveItem].color = color;
                 this.arrowItems[this.noActiveItem].userIndex = -1;
                 this.arrowItems[this.noActiveItem].type = Config.APTAnchor;
@@ -329,16 +329,16 @@ namespace adrift
         /// </summary>
         /// <param name="position"></param>
         /// <param name="side"></param>
-        /// <param name="fraction"></param>
+        /// <param name="faction"></param>
         /// <param name="color"></param>
         /// <param name="userIndex"></param>
-        public void AddPlayer(Vector2 position, int side, int fraction, Vector4 color, int userIndex)
+        public void AddPlayer(Vector2 position, int side, int faction, Vector4 color, int userIndex)
         {
             if (this.noActiveItem < arrowItemCount)
             {
                 this.arrowItems[this.noActiveItem].position = position;
                 this.arrowItems[this.noActiveItem].side = side;
-                this.arrowItems[this.noActiveItem].fraction = fraction;
+                this.arrowItems[this.noActiveItem].faction = faction;
                 this.arrowItems[this.noActiveItem].color = color;
                 this.arrowItems[this.noActiveItem].userIndex = userIndex;
                 // Player icons take types 4 to 7, one per user index, so userIndex must be between
@@ -353,16 +353,16 @@ namespace adrift
         /// </summary>
         /// <param name="position"></param>
         /// <param name="side"></param>
-        /// <param name="fraction"></param>
+        /// <param name="faction"></param>
         /// <param name="color"></param>
         /// <param name="userIndex"></param>
-        public void AddFlag(Vector2 position, int side, int fraction, Vector4 color, int userIndex)
+        public void AddFlag(Vector2 position, int side, int faction, Vector4 color, int userIndex)
         {
             if (this.noActiveItem < arrowItemCount)
             {
                 this.arrowItems[this.noActiveItem].position = position;
                 this.arrowItems[this.noActiveItem].side = side;
-                this.arrowItems[this.noActiveItem].fraction = fraction;
+                this.arrowItems[this.noActiveItem].faction = faction;
                 this.arrowItems[this.noActiveItem].color = color;
                 this.arrowItems[this.noActiveItem].userIndex = userIndex;
                 this.arrowItems[this.noActiveItem].type = Config.APTFlag;
@@ -379,7 +379,7 @@ namespace adrift
             {
                 this.arrowItems[this.noActiveItem].position = position;
                 this.arrowItems[this.noActiveItem].side = -1;
-                this.arrowItems[this.noActiveItem].fraction = -1;
+                this.arrowItems[this.noActiveItem].faction = -1;
                 this.arrowItems[this.noActiveItem].color = this.white;
                 this.arrowItems[this.noActiveItem].userIndex = -1;
                 this.arrowItems[this.noActiveItem].type = Config.APTFlag;

@@ -99,7 +99,7 @@ namespace adrift
         /// The shot is dropped when maxBullets are already flying.
         /// </summary>
         public void AddBulletNew(BulletState bullet, bool HitFlash, float height, float endHeight, int BulletImageIndex,
-            int Side, int Fraction, GameTime gt)
+            int Side, int Faction, GameTime gt)
         {
             if (noBullets >= maxBullets)
                 return;
@@ -110,7 +110,7 @@ namespace adrift
             b.height = height;
             b.endHeight = endHeight;
             b.imageIndex = BulletImageIndex;
-            b.color = new Color(sides[Side].factions[Fraction].color);
+            b.color = new Color(sides[Side].factions[Faction].color);
             b.travelled = 0;
             bullets[noBullets++] = b;
 

@@ -163,7 +163,7 @@ namespace adrift
         public const float DockDistanceShow = 1000; //radius
         public const float DockSizeMultiplier = 2.8f; //max zoom in on background when at dock
 
-        public const int RenderTargetSize = 360; //size of a fraction's render target image for emblem in texture3d render
+        public const int RenderTargetSize = 360; //size of a faction's render target image for emblem in texture3d render
 
         public const int MultiplayerMission = -100; //bots have lower intelligence in multiplayer
 

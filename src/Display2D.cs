@@ -404,7 +404,7 @@ namespace adrift
         /// <summary>
         /// Sets device to screen
         /// </summary>
-        /// <param name="renderState"></param>
+        /// <param name="device"></param>
         public void SetBackRenderStates(GraphicsDevice device)
         {
         }
@@ -412,7 +412,7 @@ namespace adrift
         /// <summary>
         /// Sets device to region of screen
         /// </summary>
-        /// <param name="renderState"></param>
+        /// <param name="device"></param>
         public void SetRenderStates(GraphicsDevice device)
         {
         }

@@ -282,7 +282,7 @@ namespace adrift
         /// </summary>
         /// <param name="userIndex"></param>
         /// <param name="newPosition"></param>
-        /// <param name="muliplier"></param>
+        /// <param name="multiplier"></param>
         public void UpdateMapOnScreenPositionAndSize(int userIndex, Vector2 newPosition, float multiplier)
         {
             // Maps pixels to the -1..1 range. For example, (640, 360) on 1280x720 gives (0, 0),

@@ -16,7 +16,7 @@ namespace adrift
         public bool dependsOnUser;  //pokud true tak je skupina vytvorena hracem
         public float spawnRadius;
         public int side;    // side on which the groupdefionition is used, not spawned
-        public int fraction;
+        public int faction;
         public int wave;
         public float initialHealthMultiplier;
         public bool islandTurrets;
@@ -31,12 +31,12 @@ namespace adrift
         public bool winConditionTarget;
         public bool vip;
 
-        public GroupDefinition(Vector2 SpawnCenter, float SpawnRadius, int Side, int Fraction, Command Comm)
+        public GroupDefinition(Vector2 SpawnCenter, float SpawnRadius, int Side, int Faction, Command Comm)
         {
             spawnCenter = SpawnCenter;
             spawnRadius = SpawnRadius;
             side = Side;
-            fraction = Fraction;
+            faction = Faction;
             elements = new List<GroupElement>();
             creationTime = 0;
             command = Comm;

@@ -3,7 +3,7 @@ using Microsoft.Xna.Framework;
 namespace adrift
 {
     /// <summary>
-    /// One minimap or edge-arrow icon entry. side and fraction identify the owner, and userIndex
+    /// One minimap or edge-arrow icon entry. side and faction identify the owner, and userIndex
     /// picks the viewer.
     /// </summary>
     public struct ArrowIconItem
@@ -12,16 +12,16 @@ namespace adrift
         public Vector4 color;
         public int type;
         public int side;
-        public int fraction;
+        public int faction;
         public int userIndex;
     }
     public interface IArrowInterface
     {
         void AddDollar(Vector2 position);
         void AddExclamation(Vector2 position);
-        void AddAnchor(Vector2 position, int side, int fraction, Vector4 color);
-        void AddPlayer(Vector2 position, int side, int fraction, Vector4 color, int userIndex);
-        void AddFlag(Vector2 position, int side, int fraction, Vector4 color, int userIndex);
+        void AddAnchor(Vector2 position, int side, int faction, Vector4 color);
+        void AddPlayer(Vector2 position, int side, int faction, Vector4 color, int userIndex);
+        void AddFlag(Vector2 position, int side, int faction, Vector4 color, int userIndex);
         /// <summary>
         /// The one-argument overloads carry no side or colour, unlike the player and anchor
         /// entries.

@@ -31,6 +31,6 @@ namespace adrift
         /// height and endHeight give the vertical start and end of the shot.
         /// </summary>
         void AddBulletNew(BulletState bullet, Boolean HitFlash, float height, float endHeight, int BulletImageIndex,
-            int Side, int Fraction, GameTime gt);
+            int Side, int Faction, GameTime gt);
     }
 }

@@ -266,7 +266,7 @@ namespace adrift
         /// <summary>
         /// Changes the isUpdating variable
         /// </summary>
-        /// <param name="IsUdating">isUpdating's new value</param>
+        /// <param name="IsUpdating">isUpdating's new value</param>
         public void ChangeIsUpdating(bool IsUpdating)
         {
             // While false, Update leaves the per-user visibility flags as they were.

@@ -17,9 +17,9 @@ namespace adrift
         public bool taken;  //true if boat arrives to the current location
         public float resetTimer;
         public int side;    // group side
-        public int fraction;    // group fraction
+        public int faction;    // group faction
 
-        public KingOfTheHill(int LocationCount, int MaxTakeOvers, int Side, int Fraction)
+        public KingOfTheHill(int LocationCount, int MaxTakeOvers, int Side, int Faction)
         {
             maxTakeOvers = MaxTakeOvers;
             locations = new Vector2[LocationCount];
@@ -29,7 +29,7 @@ namespace adrift
             taken = false;
             resetTimer = 0;
             side = Side;
-            fraction = Fraction;
+            faction = Faction;
         }
 
         public void AddLocation(Vector2 loc)

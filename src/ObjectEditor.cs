@@ -1302,7 +1302,7 @@ namespace adrift
                 if (modelDrawOriginal)
                     DrawModelRot(vessels[myVessel].type.model, vessels[myVessel].type.modelScale,
                     vessels[myVessel].position, vessels[myVessel].type.waterY + vessels[myVessel].waterdY,
-                    vessels[myVessel].direction, vessels[myVessel].side, vessels[myVessel].fraction, vessels[myVessel].captainHealth,
+                    vessels[myVessel].direction, vessels[myVessel].side, vessels[myVessel].faction, vessels[myVessel].captainHealth,
                     vessels[myVessel].type.initialCaptainHealth, rot);
 
 
@@ -1318,7 +1318,7 @@ namespace adrift
                         vessels[myVessel].type.waterY + vessels[myVessel].waterdY +
                         vessels[myVessel].shoots[sh].height + vessels[myVessel].shoots[sh].gunType.gunHeight + 5,
                         vessels[myVessel].direction + vessels[myVessel].shoots[sh].currentDirection,
-                        vessels[myVessel].side, vessels[myVessel].fraction, vessels[myVessel].captainHealth,
+                        vessels[myVessel].side, vessels[myVessel].faction, vessels[myVessel].captainHealth,
                         vessels[myVessel].type.initialCaptainHealth, Vector3.Zero);
 
                     DrawModelRot(vessels[myVessel].shoots[sh].gunType.model, vessels[myVessel].shoots[sh].gunType.modelScale,
@@ -1326,7 +1326,7 @@ namespace adrift
                         vessels[myVessel].type.waterY + vessels[myVessel].waterdY +
                         vessels[myVessel].shoots[sh].height + vessels[myVessel].shoots[sh].gunType.gunHeight + 5,
                         vessels[myVessel].direction + vessels[myVessel].shoots[sh].left,
-                        vessels[myVessel].side, vessels[myVessel].fraction, vessels[myVessel].captainHealth,
+                        vessels[myVessel].side, vessels[myVessel].faction, vessels[myVessel].captainHealth,
                         vessels[myVessel].type.initialCaptainHealth, Vector3.Zero);
 
                     DrawModelRot(vessels[myVessel].shoots[sh].gunType.model, vessels[myVessel].shoots[sh].gunType.modelScale,
@@ -1334,7 +1334,7 @@ namespace adrift
                         vessels[myVessel].type.waterY + vessels[myVessel].waterdY +
                         vessels[myVessel].shoots[sh].height + vessels[myVessel].shoots[sh].gunType.gunHeight + 5,
                         vessels[myVessel].direction + vessels[myVessel].shoots[sh].right,
-                        vessels[myVessel].side, vessels[myVessel].fraction, vessels[myVessel].captainHealth,
+                        vessels[myVessel].side, vessels[myVessel].faction, vessels[myVessel].captainHealth,
                         vessels[myVessel].type.initialCaptainHealth, Vector3.Zero);
                 }
 
@@ -1351,7 +1351,7 @@ namespace adrift
                             vessels[myVessel].type.waterY + vessels[myVessel].waterdY +
                             vessels[myVessel].shoots[sh].height + vessels[myVessel].shoots[sh].gunType.gunHeight + 5,
                             vessels[myVessel].direction + vessels[myVessel].shoots[sh].currentDirection,
-                            vessels[myVessel].side, vessels[myVessel].fraction, vessels[myVessel].captainHealth,
+                            vessels[myVessel].side, vessels[myVessel].faction, vessels[myVessel].captainHealth,
                             vessels[myVessel].type.initialCaptainHealth, Vector3.Zero);
                         }
 
@@ -1363,7 +1363,7 @@ namespace adrift
                             vessels[myVessel].type.waterY + vessels[myVessel].waterdY +
                             vessels[myVessel].shoots[sh].height + vessels[myVessel].shoots[sh].gunType.gunHeight + 5,
                             vessels[myVessel].direction + vessels[myVessel].shoots[sh].currentDirection,
-                            vessels[myVessel].side, vessels[myVessel].fraction, vessels[myVessel].captainHealth,
+                            vessels[myVessel].side, vessels[myVessel].faction, vessels[myVessel].captainHealth,
                             vessels[myVessel].type.initialCaptainHealth, Vector3.Zero);
                         }
                     }
@@ -1378,7 +1378,7 @@ namespace adrift
                                     vessels[myVessel].type.waterY + vessels[myVessel].waterdY + vessels[myVessel].shoots[i].height +
                                     vessels[myVessel].shoots[i].gunType.gunHeight,
                                     vessels[myVessel].direction + vessels[myVessel].shoots[i].currentDirection,
-                                    vessels[myVessel].side, vessels[myVessel].fraction, vessels[myVessel].captainHealth,
+                                    vessels[myVessel].side, vessels[myVessel].faction, vessels[myVessel].captainHealth,
                                     vessels[myVessel].type.initialCaptainHealth, Vector3.Zero);
                         }
                     }
@@ -1397,7 +1397,7 @@ namespace adrift
 
 
         private void DrawModelRot(Model model, float scale, Vector2 position,
-            float height, float direction, int side, int fraction, float captainHealth, float initialCaptainHealth, Vector3 Rot)
+            float height, float direction, int side, int faction, float captainHealth, float initialCaptainHealth, Vector3 Rot)
         {
 
             float ambient = 0;
@@ -1424,7 +1424,7 @@ namespace adrift
                         }
                         else
                         {
-                            currentEffect.Parameters["xTargetColor"].SetValue(sides[side].factions[fraction].color);
+                            currentEffect.Parameters["xTargetColor"].SetValue(sides[side].factions[faction].color);
                         }
 
 

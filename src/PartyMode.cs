@@ -1420,11 +1420,11 @@ namespace adrift
 				for(int i=0;i<4;i++)
 				{
 					currentMission.groups[i].side=i;
-					currentMission.groups[i].fraction=0;
+					currentMission.groups[i].faction=0;
 					SetSpecialWeaponsForGroup(currentMission.groups[i],false);
 					
 					deathMoneyMotherships[i].side=i;
-					deathMoneyMotherships[i].fraction=0;
+					deathMoneyMotherships[i].faction=0;
 					SetSpecialWeaponsForGroup(deathMoneyMotherships[i],true);
 				}
 				
@@ -1440,7 +1440,7 @@ namespace adrift
 						if(!inOutOrTeam)
 						{
 							currentMission.groups[i].side=selectedTeam[i]-1;
-							currentMission.groups[i].fraction=0;
+							currentMission.groups[i].faction=0;
 							
 							if(!(currentMission.groups[i].side==checkSide))
 							{
@@ -1449,7 +1449,7 @@ namespace adrift
 							}
 								
 							deathMoneyMotherships[i].side=selectedTeam[i]-1;
-							deathMoneyMotherships[i].fraction=0;
+							deathMoneyMotherships[i].faction=0;
 						}
 						else
 						{
@@ -1532,7 +1532,7 @@ namespace adrift
 				for(int i=0;i<4;i++)
 				{
 					currentMission.groups[i].side=i;
-					currentMission.groups[i].fraction=0;
+					currentMission.groups[i].faction=0;
 					SetSpecialWeaponsForGroup(currentMission.groups[i],false);
 				}
 				
@@ -1609,11 +1609,11 @@ namespace adrift
 				for(int i=0;i<4;i++)
 				{
 					currentMission.groups[i].side=i;
-					currentMission.groups[i].fraction=0;
+					currentMission.groups[i].faction=0;
 					SetSpecialWeaponsForGroup(currentMission.groups[i],false);
 					
 					deathMoneyMotherships[i].side=i;
-					deathMoneyMotherships[i].fraction=0;
+					deathMoneyMotherships[i].faction=0;
 					SetSpecialWeaponsForGroup(deathMoneyMotherships[i],true);
 				}
 				
@@ -1624,10 +1624,10 @@ namespace adrift
 					if(localUsers[i].playing)
 					{
 						currentMission.groups[i].side=selectedTeam[i]-1;
-						currentMission.groups[i].fraction=0;						
+						currentMission.groups[i].faction=0;						
 						
 						deathMoneyMotherships[i].side=selectedTeam[i]-1;
-						deathMoneyMotherships[i].fraction=0;
+						deathMoneyMotherships[i].faction=0;
 						
 						currentMission.groups.Add(deathMoneyMotherships[i]);
 						

@@ -11,7 +11,7 @@ namespace adrift
     {
         public int specialWeaponID;
         public int side;
-        public int fraction;
+        public int faction;
         public int userIndex;
         public SpecialWeaponType type;
 
@@ -61,7 +61,7 @@ namespace adrift
             startTime = 0;
             distanceTraveled = 0;
             side = -1;
-            fraction = -1;
+            faction = -1;
             health = 0;
             timeLeftOver = 0;
             isOnWater = false;
@@ -80,12 +80,12 @@ namespace adrift
         /// This overload has no gun: gType is none, so UpdateSpheres skips the shooting position
         /// and UpdateAIShoot always returns 0.
         /// </summary>
-        public void ReConstruct(SpecialWeaponType Type, Vector2 Position, float Direction, int Side, int Fraction, int UserIndex, float DamageModifier, GameTime gm)
+        public void ReConstruct(SpecialWeaponType Type, Vector2 Position, float Direction, int Side, int Faction, int UserIndex, float DamageModifier, GameTime gm)
         {
             type = Type;
             side = Side;
             userIndex = UserIndex;
-            fraction = Fraction;
+            faction = Faction;
             position = Position;
             previousPosition = position;
             direction = Direction;
@@ -126,12 +126,12 @@ namespace adrift
         /// This overload fits a gun, so the shooting position is moved along with the body and
         /// UpdateAIShoot can fire.
         /// </summary>
-        public void ReConstruct(SpecialWeaponType Type, Vector2 Position, float Direction, int Side, int Fraction, int UserIndex, float DamageModifier, GunType gt, GameTime gm)
+        public void ReConstruct(SpecialWeaponType Type, Vector2 Position, float Direction, int Side, int Faction, int UserIndex, float DamageModifier, GunType gt, GameTime gm)
         {
             type = Type;
             side = Side;
             userIndex = UserIndex;
-            fraction = Fraction;
+            faction = Faction;
             position = Position;
             previousPosition = position;
             direction = Direction;
@@ -305,7 +305,7 @@ namespace adrift
                         {
                             float gunHeight = type.waterY + waterdY + shoots.height + shoots.gunType.gunHeight + shoots.gunType.muzzleHeight;
                             float muzzleEyeHeight = gunHeight;
-                            bullets.AddBulletNew(bullet, hit.hitFlash, gunHeight, muzzleEyeHeight, shoots.gunType.bulletImageIndex, side, fraction, gt);
+                            bullets.AddBulletNew(bullet, hit.hitFlash, gunHeight, muzzleEyeHeight, shoots.gunType.bulletImageIndex, side, faction, gt);
                             sounds.PlayEffect(shoots.gunType.gunSound, shoots.spherePosition, onWater, gt);
                         }
                     }

@@ -219,7 +219,7 @@ namespace adrift
                 if (sw.type.draw3d)
                 {
                     DrawModel(sw.type.model, sw.type.modelScale, sw.position,
-                                sw.type.waterY + sw.waterdY, sw.direction, sw.normalX, sw.normalZ, sw.side, sw.fraction,
+                                sw.type.waterY + sw.waterdY, sw.direction, sw.normalX, sw.normalZ, sw.side, sw.faction,
                                 transformMatrix);
 
                     // The mounted gun is drawn at its own sphere position, raised by its height,
@@ -228,7 +228,7 @@ namespace adrift
                         DrawModel(sw.shoots.gunType.model, sw.shoots.gunType.modelScale,
                             sw.shoots.spherePosition,
                             sw.type.waterY + sw.waterdY + sw.shoots.height, sw.direction + sw.shoots.currentDirection, sw.normalX, sw.normalZ,
-                            sw.side, sw.fraction,
+                            sw.side, sw.faction,
                             transformMatrix);
 
                 }
@@ -258,7 +258,7 @@ namespace adrift
                     DrawModel(sw.type.model, sw.type.modelScale, sw.position,
                                 sw.type.waterY, sw.direction,
                                 sw.normalX, sw.normalZ,
-                                sw.side, sw.fraction,
+                                sw.side, sw.faction,
                                 transformMatrix);
                 }
 
@@ -275,7 +275,7 @@ namespace adrift
         /// <param name="height"></param>
         /// <param name="direction"></param>
         /// <param name="transform"></param>
-        private void DrawModel(Model model, float scale, Vector2 position, float height, float direction, float normalX, float normalZ, int Side, int Fraction, Matrix transform)
+        private void DrawModel(Model model, float scale, Vector2 position, float height, float direction, float normalX, float normalZ, int Side, int Faction, Matrix transform)
         {
             float Ambient = 0;
             // Ambient is 1 when GetDayOrNight returns true and 0 otherwise.
@@ -300,7 +300,7 @@ namespace adrift
                     {
                         // For any other side, sides must already be set by LoadMap and must hold
                         // this side and faction index.
-                        currentEffect.Parameters["xTargetColor"].SetValue(sides[Side].factions[Fraction].color);
+                        currentEffect.Parameters["xTargetColor"].SetValue(sides[Side].factions[Faction].color);
                         currentEffect.Parameters["xBlendFactor"].SetValue(Config.SideBlendFactor);
                     }
                     currentEffect.Parameters["xAmbient"].SetValue(Ambient);
@@ -515,9 +515,9 @@ namespace adrift
                     position = boat.shoots[shootIndex].spherePosition;
                 }
                 if (swt.shootType == GType.none)
-                    node.Value.ReConstruct(swt, position, angle, boat.side, boat.fraction, UserIndex, boat.multipliers.bulletDamage, gt);
+                    node.Value.ReConstruct(swt, position, angle, boat.side, boat.faction, UserIndex, boat.multipliers.bulletDamage, gt);
                 else 
-                    node.Value.ReConstruct(swt, position, angle, boat.side, boat.fraction, UserIndex, boat.multipliers.bulletDamage, gunType, gt);
+                    node.Value.ReConstruct(swt, position, angle, boat.side, boat.faction, UserIndex, boat.multipliers.bulletDamage, gunType, gt);
 
 
                 node.Value.attachToVesselId = boat.vesselID;

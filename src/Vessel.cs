@@ -10,7 +10,7 @@ namespace adrift
     {
         public int vesselID;
         public int side;
-        public int fraction;
+        public int faction;
         public VesselType type;
         public Vector2 previousPosition;
         public Vector2 position;//In global terms
@@ -123,7 +123,7 @@ namespace adrift
             pathPosition = 0;
 
             side = -1;
-            fraction = -1;
+            faction = -1;
             health = 0;
             captainHealth = 0;
             timeLeftOver = 0;
@@ -176,11 +176,11 @@ namespace adrift
         /// Resets a pooled vessel for reuse. Health values come from the new type, while the lists
         /// of spheres and guns are left as they are.
         /// </summary>
-        public void ReConstruct(VesselType Type, int Side, int Fraction)
+        public void ReConstruct(VesselType Type, int Side, int Faction)
         {
             type = Type;
             side = Side;
-            fraction = Fraction;
+            faction = Faction;
             position = Vector2.Zero;
 
             direction = 0;
@@ -544,10 +544,10 @@ namespace adrift
             if (bigCratePresent)
             {
                 int mship = -1;
-                // The loop runs to the end, so the last mothership matching both side and fraction
+                // The loop runs to the end, so the last mothership matching both side and faction
                 // is used. WanderAroundMotherShip takes the first match instead.
                 for (int i = 0; i < MotherShips.Count; i++)
-                    if (MotherShips[i].side == side && MotherShips[i].fraction == fraction)
+                    if (MotherShips[i].side == side && MotherShips[i].faction == faction)
                         mship = i;
 
                 if (mship == -1 || !DockWithTarget(MotherShips[mship], MotherShips, Islands, swList, gt))
@@ -612,7 +612,7 @@ namespace adrift
         {
             int mship = -1;
             for (int i = 0; i < MotherShips.Count; i++)
-                if (MotherShips[i].side == side && MotherShips[i].fraction == fraction)
+                if (MotherShips[i].side == side && MotherShips[i].faction == faction)
                 {
                     mship = i;
                     i = MotherShips.Count;
@@ -634,7 +634,7 @@ namespace adrift
         public bool DockWithMotherShip(
             List<Vessel> MotherShips, List<Island> Islands, LinkedList<SpecialWeapon> swList, GameTime gt)
         {
-            // Only the side is matched here, unlike the fraction check used for crate drop-off.
+            // Only the side is matched here, unlike the faction check used for crate drop-off.
             int mship = -1;
             for (int i = 0; i < MotherShips.Count; i++)
                 if (MotherShips[i].side == side)
@@ -1022,7 +1022,7 @@ namespace adrift
                             shoots[i].TurnTo(TurnTo(point + position), gt);
                             if (shoots[i].nextRound < (float)gt.TotalGameTime.TotalMilliseconds)
                             {
-                                BulletState bsd = shoots[i].GetBullet(
+                                BulletState bullet = shoots[i].GetBullet(
                                     direction + tilt, multipliers.rateOfFire, gt);
 
                                 //Calculate the damage beforehand
@@ -1031,7 +1031,7 @@ namespace adrift
                                 if (orbActive[0])
                                     bulletDamage *= Config.OrbBulletInc;
 
-                                BulletHit tmpHit = CheckAllObjectsForBulletCollision(userIndex, vessels, swl, bsd, bulletDamage);
+                                BulletHit tmpHit = CheckAllObjectsForBulletCollision(userIndex, vessels, swl, bullet, bulletDamage);
                                 ret.sphereI++;
                                 if (tmpHit.hitFlash)
                                 {
@@ -1039,11 +1039,11 @@ namespace adrift
                                     ret.sphereJ++;
                                 }
 
-                                bsd.length = tmpHit.length;
+                                bullet.length = tmpHit.length;
 
                                 float y = type.waterY + waterdY + shoots[i].height + shoots[i].gunType.gunHeight + shoots[i].gunType.muzzleHeight;
-                                bullets.AddBulletNew(bsd, tmpHit.hitFlash, y, y,
-                                    shoots[i].gunType.bulletImageIndex, side, fraction, gt);
+                                bullets.AddBulletNew(bullet, tmpHit.hitFlash, y, y,
+                                    shoots[i].gunType.bulletImageIndex, side, faction, gt);
 
                                 sounds.PlayEffect(shoots[i].gunType.gunSound, shoots[i].spherePosition, onWater, gt);
                             }
@@ -1258,7 +1258,7 @@ namespace adrift
                 {
                     if (shoots[si].nextRound < (float)gt.TotalGameTime.TotalMilliseconds)
                     {
-                        BulletState bsd = shoots[si].GetBullet(direction, multipliers.rateOfFire, gt);
+                        BulletState bullet = shoots[si].GetBullet(direction, multipliers.rateOfFire, gt);
                         BulletHit hit;
                         hit.hit = false;
                         hit.hitFlash = false;
@@ -1269,21 +1269,21 @@ namespace adrift
                             bulletDamage *= Config.OrbBulletInc;
 
                         if (isVessel)
-                            hit = CheckBulletVesselCollision(currentBoat, bsd);
+                            hit = CheckBulletVesselCollision(currentBoat, bullet);
                         else
-                            hit = currentSW.sphere.BulletIntersectionLength(bsd);
+                            hit = currentSW.sphere.BulletIntersectionLength(bullet);
 
                         if (hit.hit)
                         {
-                            bsd.length = hit.length;
+                            bullet.length = hit.length;
                             // Friendly motherships in the line of fire stop the bullet; then the
                             // shot shows no flash and does no damage.
-                            BulletHit blocker = CheckBlockingMothershipsForBulletCollision(vessels, bsd);
+                            BulletHit blocker = CheckBlockingMothershipsForBulletCollision(vessels, bullet);
 
                             if (blocker.hit)
                             {
                                 hit = blocker;
-                                bsd.length = hit.length;
+                                bullet.length = hit.length;
                             }
                             else
                             {
@@ -1303,10 +1303,10 @@ namespace adrift
                         }
                         else
                         {
-                            hit = CheckAllObjectsForBulletCollision(userIndex, vessels, swl, bsd, bulletDamage);
+                            hit = CheckAllObjectsForBulletCollision(userIndex, vessels, swl, bullet, bulletDamage);
                             if (hit.hit)
                             {
-                                bsd.length = hit.length;
+                                bullet.length = hit.length;
                                 damageToReturn = hit.damage;
                             }
                         }
@@ -1318,7 +1318,7 @@ namespace adrift
                             // Motherships draw bullets dropping to height 5 at the end.
                             if (type.bigOrSmall)
                                 z = 5;
-                            bullets.AddBulletNew(bsd, hit.hitFlash, y, z, shoots[si].gunType.bulletImageIndex, side, fraction, gt);
+                            bullets.AddBulletNew(bullet, hit.hitFlash, y, z, shoots[si].gunType.bulletImageIndex, side, faction, gt);
                             sounds.PlayEffect(shoots[si].gunType.gunSound, shoots[si].spherePosition, onWater, gt);
                         }
                     }
@@ -1373,26 +1373,26 @@ namespace adrift
         }
 
         public static BulletHit CheckBulletVesselCollision(
-            Vessel boat, BulletState bsd)
+            Vessel boat, BulletState bullet)
         {
             BulletHit ret = new BulletHit();
             ret.hit = false;
-            ret.length = bsd.length;
+            ret.length = bullet.length;
 
             // The outer sphere of each group is only a quick bounding test; the inner spheres from
-            // index 1 decide the nearest hit. bsd.length is shortened so later tests only find
+            // index 1 decide the nearest hit. bullet.length is shortened so later tests only find
             // nearer hits.
             for (int i = 0; i < boat.spheres.Count; i++)
                 if (boat.spheres[i].Count > 0 &&
-                    boat.spheres[i][0].BulletIntersection(bsd))
+                    boat.spheres[i][0].BulletIntersection(bullet))
                 {
                     for (int j = 1; j < boat.spheres[i].Count; j++)
                     {
-                        BulletHit test = boat.spheres[i][j].BulletIntersectionLength(bsd);
+                        BulletHit test = boat.spheres[i][j].BulletIntersectionLength(bullet);
                         if (test.hit && test.length < ret.length)
                         {
                             ret.length = test.length;
-                            bsd.length = test.length;
+                            bullet.length = test.length;
                             ret.hit = true;
                             ret.sphereI = i;
                             ret.sphereJ = j;
@@ -1403,22 +1403,22 @@ namespace adrift
         }
 
 	private BulletHit CheckBlockingMothershipsForBulletCollision(
-            List<Vessel> vessels, BulletState bsd)
+            List<Vessel> vessels, BulletState bullet)
         {
             BulletHit ret = new BulletHit();
             ret.hit = false;
-            ret.length = bsd.length;
+            ret.length = bullet.length;
 
             for(int i = 0; i < vessels.Count; i++)
                 if (vessels[i].type.bigOrSmall &&
                     vessels[i].side == side && vessels[i].vesselID != vesselID)
                 {
-                    BulletHit tmp = CheckBulletVesselCollision(vessels[i], bsd);
+                    BulletHit tmp = CheckBulletVesselCollision(vessels[i], bullet);
                     if (tmp.hit && tmp.length < ret.length)
                     {
                         ret.hit = true;
                         ret.length = tmp.length;
-                        bsd.length = tmp.length;
+                        bullet.length = tmp.length;
                     }
                 }
 
@@ -1426,12 +1426,12 @@ namespace adrift
         }
 
 	private BulletHit CheckAllObjectsForBulletCollision(int UserIndex,
-            List<Vessel> vessels, LinkedList<SpecialWeapon> swl, BulletState bsd, float BulletDamage)
+            List<Vessel> vessels, LinkedList<SpecialWeapon> swl, BulletState bullet, float BulletDamage)
         {
             BulletHit ret = new BulletHit();
             ret.hit = false;
             ret.hitFlash = false;
-            ret.length = bsd.length;
+            ret.length = bullet.length;
             ret.damage = 0;
 
             Vessel boatHit = null;
@@ -1445,12 +1445,12 @@ namespace adrift
                 if (vessels[i].side != side ||
                     (vessels[i].type.bigOrSmall && vessels[i].vesselID != vesselID))
                 {
-                    tmp = CheckBulletVesselCollision(vessels[i], bsd);
+                    tmp = CheckBulletVesselCollision(vessels[i], bullet);
                     if (tmp.hit && tmp.length < ret.length)
                     {
                         ret.hit = true;
                         ret.length = tmp.length;
-                        bsd.length = tmp.length;
+                        bullet.length = tmp.length;
                         boatHit = vessels[i];
                         boat = true;
                         ret.sphereI = tmp.sphereI;
@@ -1463,12 +1463,12 @@ namespace adrift
                 SpecialWeapon sw = node.Value;
                 if (sw.side != side && sw.type.targetable)
                 {
-                    tmp = sw.sphere.BulletIntersectionLength(bsd);
+                    tmp = sw.sphere.BulletIntersectionLength(bullet);
                     if (tmp.hit && tmp.length < ret.length)
                     {
                         ret.hit = true;
                         ret.length = tmp.length;
-                        bsd.length = tmp.length;
+                        bullet.length = tmp.length;
                         swHit = sw;
                         boat = false;
                     }

@@ -420,10 +420,10 @@ namespace adrift
                if( vessels[i].onWater[userIndex] < Config.OnWater )
                {
                    if (vessels[i].type.modelDraw)
-                       DrawModel(vessels[i].type.model, vessels[i].type.modelScale, vessels[i].position, vessels[i].type.waterY + vessels[i].waterdY, vessels[i].direction, vessels[i].side, vessels[i].fraction, vessels[i].captainHealth, vessels[i].type.initialCaptainHealth,transformMatrix);
+                       DrawModel(vessels[i].type.model, vessels[i].type.modelScale, vessels[i].position, vessels[i].type.waterY + vessels[i].waterdY, vessels[i].direction, vessels[i].side, vessels[i].faction, vessels[i].captainHealth, vessels[i].type.initialCaptainHealth,transformMatrix);
                     for (int j = 0; j < vessels[i].shoots.Count; j++ )
                         if (vessels[i].shoots[j].health > 0)
-                            DrawModel( vessels[i].shoots[j].gunType.model, vessels[i].shoots[j].gunType.modelScale, vessels[i].shoots[j].spherePosition, vessels[i].type.waterY + vessels[i].waterdY + vessels[i].shoots[j].height + vessels[i].shoots[j].gunType.gunHeight, vessels[i].direction + vessels[i].shoots[j].currentDirection, vessels[i].side, vessels[i].fraction, vessels[i].captainHealth , vessels[i].type.initialCaptainHealth , transformMatrix);
+                            DrawModel( vessels[i].shoots[j].gunType.model, vessels[i].shoots[j].gunType.modelScale, vessels[i].shoots[j].spherePosition, vessels[i].type.waterY + vessels[i].waterdY + vessels[i].shoots[j].height + vessels[i].shoots[j].gunType.gunHeight, vessels[i].direction + vessels[i].shoots[j].currentDirection, vessels[i].side, vessels[i].faction, vessels[i].captainHealth , vessels[i].type.initialCaptainHealth , transformMatrix);
 
                     if (vessels[i].bigCratePresent)
                     {
@@ -449,7 +449,7 @@ namespace adrift
                     if (vessels[i].type.modelDraw)
                         if (vessels[i].onWater[userIndex] < Config.OnWater)
                             if (vessels[i].type.modelDraw)
-                                DrawModel(vessels[i].type.model, vessels[i].type.modelScale, vessels[i].position, vessels[i].type.waterY, vessels[i].direction, vessels[i].side, vessels[i].fraction, vessels[i].captainHealth, vessels[i].type.initialCaptainHealth, transformMatrix);
+                                DrawModel(vessels[i].type.model, vessels[i].type.modelScale, vessels[i].position, vessels[i].type.waterY, vessels[i].direction, vessels[i].side, vessels[i].faction, vessels[i].captainHealth, vessels[i].type.initialCaptainHealth, transformMatrix);
 
             for (LinkedListNode<Vessel> boat = deadVessels.First; boat != null; boat = boat.Next)
             {
@@ -470,7 +470,7 @@ namespace adrift
                     if (vessels[i].type.modelDraw)
                         if (vessels[i].onWater[userIndex] < Config.OnWater)
                             if (vessels[i].type.modelDraw)
-                                DrawModel(vessels[i].type.model, vessels[i].type.modelScale, vessels[i].position, vessels[i].type.waterY + vessels[i].waterdY, vessels[i].direction, vessels[i].side, vessels[i].fraction, vessels[i].captainHealth, vessels[i].type.initialCaptainHealth,transformMatrix);
+                                DrawModel(vessels[i].type.model, vessels[i].type.modelScale, vessels[i].position, vessels[i].type.waterY + vessels[i].waterdY, vessels[i].direction, vessels[i].side, vessels[i].faction, vessels[i].captainHealth, vessels[i].type.initialCaptainHealth,transformMatrix);
 
             for (LinkedListNode<Vessel> boat = deadVessels.First; boat != null; boat = boat.Next)
             {
@@ -495,7 +495,7 @@ namespace adrift
             docks.myDraw(transformMatrix, GraphicsDevice, camera.GetView(), camera.GetProjection(), userIndex);
         }
 
-        private void DrawModel(Model model, float scale, Vector2 position, float height, float direction, int side, int fraction, float captainHealth, float initialCaptainHealth ,  Matrix transform)
+        private void DrawModel(Model model, float scale, Vector2 position, float height, float direction, int side, int faction, float captainHealth, float initialCaptainHealth ,  Matrix transform)
         {
             float temporaryDayNight = 0;
             if (water.GetDayOrNight())
@@ -512,7 +512,7 @@ namespace adrift
                     if (captainHealth <= 0 && initialCaptainHealth > 0 || side == -1)
                         effect.Parameters["xTargetColor"].SetValue(white);
                     else
-                        effect.Parameters["xTargetColor"].SetValue(sides[side].factions[fraction].color);
+                        effect.Parameters["xTargetColor"].SetValue(sides[side].factions[faction].color);
 
                     effect.Parameters["xAmbient"].SetValue(temporaryDayNight);
                     effect.Parameters["xLightDirection"].SetValue(water.GetSunDirection());
@@ -583,7 +583,7 @@ namespace adrift
         /// Builds a one-turret vessel from the pools, placed at an island shooting position. It
         /// returns null, with nothing taken, when a vessel, spheres or shooting positions run out.
         /// </summary>
-        private Vessel AddIslandShoots(VType type , int Side, int Fraction , Island isl , ShootingPosition LikeSP , int[] specWeap , float currentTime)
+        private Vessel AddIslandShoots(VType type , int Side, int Faction , Island isl , ShootingPosition LikeSP , int[] specWeap , float currentTime)
         {
             if (inactiveVessels.Count == 0)
                 return null;
@@ -606,7 +606,7 @@ namespace adrift
             // this is one small unit - but using all lists and information
             // about weapons, placement etc.
 
-            inactiveVessels[0].ReConstruct(myType, Side, Fraction);
+            inactiveVessels[0].ReConstruct(myType, Side, Faction);
 
             for (int i = 0; i < myType.spheres.Count; i++)
             {
@@ -636,8 +636,8 @@ namespace adrift
             inactiveVessels[0].shoots.Add(NewSP);
             
             NewSP.UpdateRelativePosition(isl.position, isl.direction);
-            UpgradeMultipliers mult = sides[Side].factions[Fraction].multipliers;
-            UpgradeMultipliers userX = sides[Side].factions[Fraction].userMultipliers;
+            UpgradeMultipliers mult = sides[Side].factions[Faction].multipliers;
+            UpgradeMultipliers userX = sides[Side].factions[Faction].userMultipliers;
 
             inactiveVessels[0].multipliers.health = mult.health * userX.health;
             inactiveVessels[0].multipliers.speed = mult.speed * userX.speed;
@@ -673,7 +673,7 @@ namespace adrift
         /// Same pooling as the island version, and the sphere count includes boards. With maxRadius
         /// &gt; 0 the vessel gets a random position within the spawn disc and a random heading.
         /// </summary>
-        protected Vessel AddVessel(VType type , float healthMultiplier , int Side , int Fraction , Vector2 center , float maxRadius , int[] specWeap , float currentTime)
+        protected Vessel AddVessel(VType type , float healthMultiplier , int Side , int Faction , Vector2 center , float maxRadius , int[] specWeap , float currentTime)
         {
             // add vessel to the list of active vessels
             if (inactiveVessels.Count == 0)
@@ -698,7 +698,7 @@ namespace adrift
             // this is one small unit - but using all lists and information
             // about weapons, placement etc.
             
-            inactiveVessels[0].ReConstruct(myType , Side , Fraction);
+            inactiveVessels[0].ReConstruct(myType , Side , Faction);
             
             inactiveVessels[0].health *= healthMultiplier;
 
@@ -728,8 +728,8 @@ namespace adrift
                 inactiveVessels[0].shoots.Add(NewSP);
             }
 
-            UpgradeMultipliers mult = sides[Side].factions[Fraction].multipliers;
-            UpgradeMultipliers userX = sides[Side].factions[Fraction].userMultipliers;
+            UpgradeMultipliers mult = sides[Side].factions[Faction].multipliers;
+            UpgradeMultipliers userX = sides[Side].factions[Faction].userMultipliers;
 
             inactiveVessels[0].multipliers.health = mult.health * userX.health;
             inactiveVessels[0].multipliers.speed = mult.speed * userX.speed;
@@ -1210,9 +1210,9 @@ namespace adrift
                         else if (ves.type.bigOrSmall)
                         {
                             if (ves.isOnWater)
-                                progressBar.AddAnchor(ves.position, sides[ves.side].factions[ves.fraction].color);
+                                progressBar.AddAnchor(ves.position, sides[ves.side].factions[ves.faction].color);
                             userMap.AddAnchor(ves.position);
-                            arrows.AddAnchor(ves.position, ves.side, ves.fraction, sides[ves.side].factions[ves.fraction].color);
+                            arrows.AddAnchor(ves.position, ves.side, ves.faction, sides[ves.side].factions[ves.faction].color);
                         }
 
                         if (!ves.isIslandShoot)
@@ -1311,27 +1311,27 @@ namespace adrift
                                                 if (motherShips[k].captainHealth <= 0)
                                                     docks.AddDock(motherShips[k].boards[mainBoard].spherePosition, motherShips[k].boards[mainBoard].radius, minDist, white, match);
                                                 else
-                                                    docks.AddDock(motherShips[k].boards[mainBoard].spherePosition, motherShips[k].boards[mainBoard].radius, minDist, sides[motherShips[k].side].factions[motherShips[k].fraction].color, match);
+                                                    docks.AddDock(motherShips[k].boards[mainBoard].spherePosition, motherShips[k].boards[mainBoard].radius, minDist, sides[motherShips[k].side].factions[motherShips[k].faction].color, match);
                                             }
                                         }
 
                                 if (ves.flagPresent)
                                 {
                                     userMap.AddFlag(ves.position);
-                                    arrows.AddFlag(ves.position, ves.side, ves.fraction, sides[ves.side].factions[ves.fraction].color, match);
+                                    arrows.AddFlag(ves.position, ves.side, ves.faction, sides[ves.side].factions[ves.faction].color, match);
                                 }
                                 else
                                 {
-                                    arrows.AddPlayer(ves.position, ves.side, ves.fraction, sides[ves.side].factions[ves.fraction].color, match);
+                                    arrows.AddPlayer(ves.position, ves.side, ves.faction, sides[ves.side].factions[ves.faction].color, match);
                                 }
 
                                 if (moreThanOneUser)
                                     if(ves.isOnWater)
                                     {
                                        if (ves.flagPresent)
-                                            progressBar.AddPlayerFlag(ves.position, match, sides[ves.side].factions[ves.fraction].color);
+                                            progressBar.AddPlayerFlag(ves.position, match, sides[ves.side].factions[ves.faction].color);
                                         else
-                                            progressBar.AddPlayer(ves.position, match, sides[ves.side].factions[ves.fraction].color);
+                                            progressBar.AddPlayer(ves.position, match, sides[ves.side].factions[ves.faction].color);
                                     }
                             }
                             else
@@ -1357,7 +1357,7 @@ namespace adrift
                                 if (UserInControl != -1)
                                     if (ves.isOnWater)
                                     {
-                                        progressBar.AddPlayersGroup(ves.position, UserInControl, sides[ves.side].factions[ves.fraction].color, usersCommands[UserInControl]);
+                                        progressBar.AddPlayersGroup(ves.position, UserInControl, sides[ves.side].factions[ves.faction].color, usersCommands[UserInControl]);
                                     }
                             }
 
@@ -1527,7 +1527,7 @@ namespace adrift
                     for (int k = 0; k < groups[i].type.elements[j].initialFinal; k++)
                     {
                         // AddVessel returns null when pools run out; nothing is added then.
-                        Vessel added = AddVessel(groups[i].type.elements[j].type, groups[i].type.initialHealthMultiplier, groups[i].type.side, groups[i].type.fraction, groups[i].type.spawnCenter, groups[i].type.spawnRadius, groups[i].type.perBoatSpecialWeapons , (float)gt.TotalGameTime.TotalMilliseconds);
+                        Vessel added = AddVessel(groups[i].type.elements[j].type, groups[i].type.initialHealthMultiplier, groups[i].type.side, groups[i].type.faction, groups[i].type.spawnCenter, groups[i].type.spawnRadius, groups[i].type.perBoatSpecialWeapons , (float)gt.TotalGameTime.TotalMilliseconds);
                         if (added != null) groups[i].vessels.Add(added);
                     }
                     groups[i].type.elements[j].currentExtra = 0;
@@ -1562,7 +1562,7 @@ namespace adrift
                 if(myIslands.Count > groups[i].type.islands[j2])
                     for (int k2 = 0; k2 < myIslands[groups[i].type.islands[j2]].type.shoots.Count; k2++ )
                     {
-                        Vessel added = AddIslandShoots(groups[i].type.elements[j].type, groups[i].type.side, groups[i].type.fraction, myIslands[groups[i].type.islands[j2]], myIslands[groups[i].type.islands[j2]].type.shoots[k2], groups[i].type.perBoatSpecialWeapons, (float)gt.TotalGameTime.TotalMilliseconds);
+                        Vessel added = AddIslandShoots(groups[i].type.elements[j].type, groups[i].type.side, groups[i].type.faction, myIslands[groups[i].type.islands[j2]], myIslands[groups[i].type.islands[j2]].type.shoots[k2], groups[i].type.perBoatSpecialWeapons, (float)gt.TotalGameTime.TotalMilliseconds);
                         if (added != null) groups[i].vessels.Add(added);
                         k++;
                         if (k == groups[i].type.elements[j].initialFinal)
@@ -1663,14 +1663,14 @@ namespace adrift
                         // several match, the last one in the list wins. The radius is 1 so it
                         // appears right there.
                         for (int l = 0; l < motherShips.Count; l++ )
-                            if(motherShips[l].side == groups[i].type.side && motherShips[l].fraction == groups[i].type.fraction && motherShips[l].boards.Count > 0)
+                            if(motherShips[l].side == groups[i].type.side && motherShips[l].faction == groups[i].type.faction && motherShips[l].boards.Count > 0)
                             {
                                 tempPos = motherShips[l].boards[0].spherePosition;
                                 tempRad = 1.0f;
                             }
                             
 
-                        Vessel added = AddVessel(groups[i].type.elements[k].type, groups[i].type.initialHealthMultiplier, groups[i].type.side, groups[i].type.fraction, tempPos , tempRad , null , 0);
+                        Vessel added = AddVessel(groups[i].type.elements[k].type, groups[i].type.initialHealthMultiplier, groups[i].type.side, groups[i].type.faction, tempPos , tempRad , null , 0);
                         if (added != null) groups[i].vessels.Add(added);
                     }
                 }
@@ -1937,7 +1937,7 @@ namespace adrift
                             // Docking at an own-side ship whose captain is dead, on a type that
                             // has a captain, also takes that ship over.
                             if (motherShips[i].captainHealth <= 0 && motherShips[i].type.initialCaptainHealth > 0)
-                                ChangeSide(motherShips[i], boat.side, boat.fraction);
+                                ChangeSide(motherShips[i], boat.side, boat.faction);
                             
                         }
 
@@ -1955,7 +1955,7 @@ namespace adrift
                         }
                         if (temporary.docked)
                         {
-                            ChangeSide(motherShips[i], boat.side, boat.fraction);
+                            ChangeSide(motherShips[i], boat.side, boat.faction);
                             sides[boat.side].captures++;
                             if (userInControl != -1)
                             {
@@ -1989,9 +1989,9 @@ namespace adrift
                     
                     // reset group data
                     group.type.side = group.type.kingOfTheHill.side;
-                    group.type.fraction = group.type.kingOfTheHill.fraction;
+                    group.type.faction = group.type.kingOfTheHill.faction;
                     boat.side = group.type.kingOfTheHill.side;
-                    boat.fraction = group.type.kingOfTheHill.fraction;
+                    boat.faction = group.type.kingOfTheHill.faction;
 
                     // reset position, spheres, health etc.
                     boat.position = group.type.kingOfTheHill.PickNextLocation(r);
@@ -2012,7 +2012,7 @@ namespace adrift
                     group.type.kingOfTheHill.taken = false;
                 }
             }
-            else if (group.type.kingOfTheHill.side != boat.side || group.type.kingOfTheHill.fraction != boat.fraction)
+            else if (group.type.kingOfTheHill.side != boat.side || group.type.kingOfTheHill.faction != boat.faction)
             {
                 // island is conquered
                 
@@ -2028,10 +2028,10 @@ namespace adrift
         /// Flips ownership and applies a health crate upgrade. It assumes the boat is in some
         /// group, because FindGroup returning -1 would fail the indexing.
         /// </summary>
-        private void ChangeSide(Vessel boat, int Side, int Fraction)
+        private void ChangeSide(Vessel boat, int Side, int Faction)
         {
             boat.side = Side;
-            boat.fraction = Fraction;
+            boat.faction = Faction;
             boat.SaveCrateUpgrade(CType.health , Config.ChangeSideHealthBump , 0 , null , null);
             
             int[] groupAndVessel = FindGroup(boat.vesselID);
@@ -2067,7 +2067,7 @@ namespace adrift
         {
            for (int i = 0; i < boat.spheres.Count; i++)
                 if (boat.spheres[i].Count > 0)
-                    userMap.AddDot(boat.spheres[i][0].spherePosition, boat.spheres[i][0].radius, sides[boat.side].factions[boat.fraction].color);
+                    userMap.AddDot(boat.spheres[i][0].spherePosition, boat.spheres[i][0].radius, sides[boat.side].factions[boat.faction].color);
 
         }
 
