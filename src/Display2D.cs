@@ -196,7 +196,7 @@ namespace adrift
             displayHelp[0] = menu.LoadImage("textures\\instruction_screens_00");
             displayHelp[1] = menu.LoadImage("textures\\instruction_screens_01");
             displayHelp[2] = menu.LoadImage("textures\\instruction_screens_02");
-            displayHelpSize = new Vector2((float)displayHelp[0].Width, (float)displayHelp[0].Height) * tempTextureResize;
+            displayHelpSize = new Vector2(displayHelp[0].Width, displayHelp[0].Height) * tempTextureResize;
             displayHelpState = -1;
             displayHelpPosition = new Vector2(259f, 188f) * tempTextureResize;
 
